@@ -1,0 +1,83 @@
+using UnityEngine;
+
+public class DialogManager : MonoBehaviour 
+{
+
+	public SequentialEventManager currentDialog = null;
+	void FixedUpdate()
+	{	
+		// A dialog that has been deactivated counts as finished and frees the slot.
+		if(currentDialog != null && currentDialog.gameObject.activeSelf == false)
+		{
+			currentDialog = null;	
+		}
+		
+		if(GetComponent<SequentialEventManager>())
+		{
+			SequentialEventManager semLocal = GetComponent<SequentialEventManager>();
+			
+			// The queued pair is dropped only once both dialogs are inactive; sEvent must hold two
+			// entries.
+			if (semLocal.sEvent[0].gameObject.activeSelf == false && (semLocal.sEvent[1].gameObject.activeSelf == false))
+			{
+				Destroy(semLocal);	
+			}
+		}
+	}
+	
+	public void SetDialog(SequentialEventManager sem)
+	{
+		// Only one dialog plays at a time; a later one is queued behind the current one.
+		if(currentDialog == null)
+		{
+			Debug.Log("Newly started dialog is the only currently active dialog");
+			currentDialog = sem;
+		}
+		else if(sem != null)
+		{
+			CreateDialogSEM(sem);
+		}
+		else
+		{
+			// A null argument clears the current dialog.
+			currentDialog = sem;	
+		}
+		
+		
+	}
+	
+	public bool IsDialogActive()
+	{
+		if(currentDialog != null)
+		{
+			return true;	
+		}
+		return false;
+	}
+	
+	private void CreateDialogSEM(SequentialEventManager semsem)
+	{
+		Debug.Log("There is already a dialog active. Adding as SequentialEvent");
+		
+		// Add a new SEM component
+		SequentialEventManager newSem = gameObject.AddComponent<SequentialEventManager>();	
+		// The new manager always chains exactly two dialogs, the current one first and the
+		// newcomer second.
+		newSem.sEvent = new SequentialEvent[2];
+		
+		// The newcomer is hidden until the chain reaches it.
+		semsem.gameObject.SetActive(false);
+		
+		// Add SE components so that our new SEM can manage events sequentially
+		currentDialog.gameObject.AddComponent<SequentialEvent>();
+		semsem.gameObject.AddComponent<SequentialEvent>();
+		
+		newSem.sEvent[0] = currentDialog.GetComponent<SequentialEvent>();
+		newSem.sEvent[1] = semsem.GetComponent<SequentialEvent>();
+		// Both dialogs and the chain restart so that playback begins at the first event.
+		currentDialog.RestartEvents();
+		semsem.RestartEvents();
+		newSem.RestartEvents();
+	}
+	
+}
