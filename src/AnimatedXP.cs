@@ -21,7 +21,7 @@ public class AnimatedXP : MonoBehaviour
 	private void OnEnable()
 	{
 		this.xplabel.text = "+ " + GameManager.Instance().player.lastXpInc;
-		if (this.mPostFight.state == UIPostfightState.PostFight.PlayerWon)
+		if (this.mPostFight.state == UIPostfightState.PostFightState.AfterBattle)
 		{
 			this.oldXp = PlayerPrefs.GetInt("Profile" + GameManager.profile + "PlayerOldXp");
 			this.targetXp = PlayerPrefs.GetInt("Profile" + GameManager.profile + "PlayerExperience");
@@ -40,7 +40,7 @@ public class AnimatedXP : MonoBehaviour
 	// Update is called once per frame
 	private void Update()
 	{
-		if (this.mPostFight.state == UIPostfightState.PostFight.PlayerWon)
+		if (this.mPostFight.state == UIPostfightState.PostFightState.AfterBattle)
 		{
 			// The step is a fortieth of the gain per frame, so the fill takes about 40 frames
 			// whatever the size of the gain; a zero or negative gain never moves it.

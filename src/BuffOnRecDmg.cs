@@ -250,7 +250,7 @@ public class BuffOnRecDmg : MonoBehaviour
 			}
 			
 			int[] ouch = neener.DealDiscreetDamage(neener.autoHit);
-			pAttacker.TakeDamage(ouch);
+			pAttacker.TakeDamage(ouch,0);
 			
 			
 			

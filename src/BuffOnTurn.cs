@@ -45,7 +45,7 @@ public class BuffOnTurn : MonoBehaviour
 				Instantiate(mParticle, ParticleSpawnPoint(GetComponent<SkillBuff>().GetSource()), Quaternion.identity);
 
 			// The source takes buff damage, while the target below takes regular damage.
-			GetComponent<SkillBuff>().GetSource().TakeBuffDamage(ouch);
+			GetComponent<SkillBuff>().GetSource().TakeBuffDamage(ouch,0);
 		}
 		else if (pointingChance >= mHitSourceChance)
 		{
@@ -54,7 +54,7 @@ public class BuffOnTurn : MonoBehaviour
 			if (mParticle != null)
 				Instantiate(mParticle, ParticleSpawnPoint(GetComponent<SkillBuff>().GetTarget()), Quaternion.identity);
 
-			GetComponent<SkillBuff>().GetTarget().TakeDamage(ouch);
+			GetComponent<SkillBuff>().GetTarget().TakeDamage(ouch,0);
 		}
 		
 		//KLON KLING KLANG

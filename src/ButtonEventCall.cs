@@ -232,7 +232,7 @@ public class ButtonEventCall : MonoBehaviour {
 					MonoBehaviour.Destroy(mSource.GetComponent<LootManager>().mShowcase.Item.gameObject);
 					// The win or loss flag comes from the post-fight GUI state, not from the
 					// encounter itself.
-					if(affectedObject.GetComponent<GameManager>().getPostFightGUI().GetComponent<UIPostfightState>().state == UIPostfightState.State.Won){
+					if(affectedObject.GetComponent<GameManager>().getPostFightGUI().GetComponent<UIPostfightState>().state == UIPostfightState.PostFightState.AfterBattle){
 						affectedObject.GetComponent<GameManager>().EndEncounter(true);
 					} else {
 						affectedObject.GetComponent<GameManager>().EndEncounter(false);
@@ -262,7 +262,7 @@ public class ButtonEventCall : MonoBehaviour {
 							mSource.GetComponent<LootManager>().mShowcase.Item.pending = false;
 						}
 						
-						if(affectedObject.GetComponent<GameManager>().getPostFightGUI().GetComponent<UIPostfightState>().state == UIPostfightState.State.Won){
+						if(affectedObject.GetComponent<GameManager>().getPostFightGUI().GetComponent<UIPostfightState>().state == UIPostfightState.PostFightState.AfterBattle){
 							affectedObject.GetComponent<GameManager>().EndEncounter(true);
 						} else {
 							affectedObject.GetComponent<GameManager>().EndEncounter(false);
@@ -286,7 +286,7 @@ public class ButtonEventCall : MonoBehaviour {
 				// Dismissed loot is destroyed without any reward.
 				MonoBehaviour.Destroy(mSource.GetComponent<LootManager>().mShowcase.Item.gameObject);
 				
-				if(affectedObject.GetComponent<GameManager>().getPostFightGUI().GetComponent<UIPostfightState>().state == UIPostfightState.State.Won){
+				if(affectedObject.GetComponent<GameManager>().getPostFightGUI().GetComponent<UIPostfightState>().state == UIPostfightState.PostFightState.AfterBattle){
 					affectedObject.GetComponent<GameManager>().EndEncounter(true);
 				} else {
 					affectedObject.GetComponent<GameManager>().EndEncounter(false);
@@ -538,7 +538,7 @@ public class ButtonEventCall : MonoBehaviour {
 				}
 				
 				// Re-centres on the grid child nearest the sold entry.
-				mSource.GetComponent<InvOrganizer>().Organize(InvOrganizer.FindClosest(itemgoo,mSource.GetComponent<UIGrid>().GetChildList()).transform);
+				mSource.GetComponent<InvOrganizer>().Organize(ShopOrganizer.FindClosest(itemgoo,mSource.GetComponent<UIGrid>().GetChildList()).transform);
 				
 				GuiSound gst = GetComponent<GuiSound>();
                 mSoundManager.PlaySound(GuiList.GUISound.sell);
@@ -833,7 +833,7 @@ public class ButtonEventCall : MonoBehaviour {
 	private void CheckForSpecialEncounter(){
 		GameManager mGameManager = affectedObject.GetComponent<GameManager>();
 		
-		if(!mGameManager.encounter.fighterTwo.IsThisBoss() && mGameManager.getPostFightGUI().GetComponent<UIPostfightState>().state == UIPostfightState.State.Won){
+		if(!mGameManager.encounter.fighterTwo.IsThisBoss() && mGameManager.getPostFightGUI().GetComponent<UIPostfightState>().state == UIPostfightState.PostFightState.AfterBattle){
 			// mMon is assigned but not used in this method.
 			Monster mMon = mGameManager.encounter.fighterTwo as Monster;
 			int tmpInt=0;

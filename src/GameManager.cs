@@ -914,7 +914,7 @@ public class GameManager : MonoBehaviour {
 
 
 			//Winning achievements
-			if(guiPostFightMenu.GetComponentInChildren<UIPostfightState>().state == UIPostfightState.PostFightState.loot)
+			if(guiPostFightMenu.GetComponentInChildren<UIPostfightState>().state == UIPostfightState.PostFightState.AfterBattle)
 			{
 				GetComponent<SkilltreeAchievements>().Wins++;
 				
@@ -954,7 +954,7 @@ public class GameManager : MonoBehaviour {
 
 			// Clearing the last boss records the dungeon as finished per profile and shows its
 			// one-time closing dialog.
-			if (encounter.gameObject.name == lastBoss.name && guiPostFightMenu.GetComponentInChildren<UIPostfightState>().state == UIPostfightState.PostFightState.loot) {
+			if (encounter.gameObject.name == lastBoss.name && guiPostFightMenu.GetComponentInChildren<UIPostfightState>().state == UIPostfightState.PostFightState.AfterBattle) {
 				Debug.Log("Dungeonname: " + dungeon.dungeonName);
 				if (dungeon.dungeonName == "Wald")
 				{

@@ -1,4 +1,4 @@
-using GUILoca;
+using static GUILoca;
 using UnityEngine;
 
 /// <summary>

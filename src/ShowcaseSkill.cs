@@ -1,5 +1,5 @@
 using UnityEngine;
-using GUILoca;
+using static GUILoca;
 
 /// <summary>
 /// Skill card: icon, price and tier frame.

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Credits panel of the settings screen.
+/// </summary>
+public class Credits : MonoBehaviour {
+
+	public GameObject mCredits;
+
+	/// <summary>
+	/// Shows the credits; pEndOfGame is set when they roll after the last boss.
+	/// </summary>
+	public void ShowCredits(bool pEndOfGame) {
+		Debug.Log("Showing credits, end of game: " + pEndOfGame);
+		mCredits.SetActive(true);
+	}
+}

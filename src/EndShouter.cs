@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The end screen's carousel.
+/// </summary>
+public class EndShouter : MonoBehaviour
+{
+}

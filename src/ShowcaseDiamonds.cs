@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// A card of the diamond shop.
+/// </summary>
+public class ShowcaseDiamonds : MonoBehaviour
+{
+}

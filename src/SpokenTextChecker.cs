@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// On the GameManager object: lets the skip button finish a dialog line still being shown.
+/// </summary>
+public class SpokenTextChecker : MonoBehaviour {
+
+	/// <summary>
+	/// True when a line was still being shown and is now skipped to its end; false lets the dialog go on.
+	/// </summary>
+	public bool TrySkip() {
+		// TODO(issue 9): skip the running SpokenText.
+		return false;
+	}
+}

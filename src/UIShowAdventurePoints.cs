@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows the player's adventure points.
+/// </summary>
+public class UIShowAdventurePoints : MonoBehaviour
+{
+	public UILabel mLabel;
+
+	public void Show()
+	{
+		mLabel.text = GameManager.Instance().Player.adventurePoints.ToString();
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The skill carousel's grid.
+/// </summary>
+public class UISkillShouter : MonoBehaviour
+{
+}

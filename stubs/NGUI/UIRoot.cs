@@ -1,0 +1,6 @@
+// Stand-in for the root of a UI screen.
+using UnityEngine;
+
+public class UIRoot : MonoBehaviour
+{
+}

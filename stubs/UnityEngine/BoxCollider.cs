@@ -1,0 +1,7 @@
+// Stand-in for a box collider.
+namespace UnityEngine
+{
+	public class BoxCollider : Collider
+	{
+	}
+}

@@ -1,0 +1,10 @@
+// Stand-in for the engine's rotation; only the identity is used.
+namespace UnityEngine
+{
+	public struct Quaternion
+	{
+		public float x, y, z, w;
+
+		public static Quaternion identity { get { return new Quaternion { w = 1 }; } }
+	}
+}

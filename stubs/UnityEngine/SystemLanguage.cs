@@ -1,0 +1,9 @@
+// Stand-in for the operating system's language.
+namespace UnityEngine
+{
+	public enum SystemLanguage
+	{
+		English,
+		German,
+	}
+}

@@ -1,0 +1,7 @@
+// Stand-in for a texture asset.
+namespace UnityEngine
+{
+	public class Texture : Object
+	{
+	}
+}

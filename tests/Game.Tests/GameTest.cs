@@ -1,0 +1,29 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Base of every test: a fresh engine, memory-only PlayerPrefs, a fixed random seed and profile 1.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	protected GameTest()
+	{
+		Driver.Reset();
+		UnityEngine.Random.InitState(7);
+		GameManager.profile = 1;
+	}
+
+	public virtual void Dispose()
+	{
+		Driver.Reset();
+	}
+
+	protected static T Make<T>(string name = "Test") where T : Component
+	{
+		return new GameObject(name).AddComponent<T>();
+	}
+}
