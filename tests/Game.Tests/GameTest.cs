@@ -22,6 +22,21 @@ public abstract class GameTest : IDisposable
 		Driver.Reset();
 	}
 
+	/// <summary>
+	/// Starts the game as the start program does: scene "Preload", which loads "ReleaseIOS".
+	/// </summary>
+	protected static void Boot()
+	{
+		Driver.LoadScene("Preload");
+		Driver.Advance(0.5f);
+	}
+
+	protected static void Click(string path)
+	{
+		Assert.True(NGUIDriver.Click(path), "nothing to click at " + path);
+		Driver.Advance(0.5f);
+	}
+
 	protected static T Make<T>(string name = "Test") where T : Component
 	{
 		return new GameObject(name).AddComponent<T>();
