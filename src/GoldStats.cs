@@ -8,9 +8,11 @@ public class GoldStats : MonoBehaviour
 	public float mDiamondPriceInvSlot;
 	public float mDiamondPriceSkillSlot;
 
+	// A gold drop: 10 at level 1, 5 more per level.
+	public float LootGold(int pLevel) { return 5 + 5 * pLevel; }
+	// Gear: 20 per attribute and item level.
+	public float GearPrice(int pQuality, int pLevel) { return 20 * pQuality * pLevel; }
 	// TODO(issue 5) every price below returns 0 for now
-	public float LootGold(int pLevel) { return 0; }
-	public float GearPrice(int pQuality, int pLevel) { return 0; }
 	public float GetSellPrice(int pValue) { return 0; }
 	public float PrizeToDiamond(int pValue) { return 0; }
 	public float GetInsurancePrice() { return 0; }

@@ -1,6 +1,23 @@
+using UnityEngine;
+
 /// <summary>
-/// Popup celebrating a level-up.
+/// Popup celebrating a level-up: shows the new level; a click claims the reward (full health and
+/// mana) and closes it, so its worker can show the next popup.
 /// </summary>
 public class GuiLevelUpPopup : GuiPopupBase {
-	// TODO(issue 5): show the new level and what it brings.
+
+	public UILabel mLevel;
+	public PopupWorkerBase mWorker;
+
+	// Shown before Player.LevelUp raises the level, so the label follows it each frame.
+	void Update() {
+		mLevel.text = GUILoca.Text("Stufe") + " " + GameManager.Instance().Player.level;
+	}
+
+	void OnClick() {
+		Debug.Log("Level up reward claimed");
+		GameManager.Instance().Player.LevelUpReward();
+		mWorker.showing = false;
+		gameObject.SetActive(false);
+	}
 }
