@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 public class GameManager : MonoBehaviour {
-    public static int profile;
+    public static int profile = 1;
 
     public enum GameSpeed
     {
@@ -447,6 +447,18 @@ public class GameManager : MonoBehaviour {
 				Debug.Log("saver is not given and player doesnt exist");
 				ShowRaceMenu();
 			}
+		}
+
+		// Catch-up for the time away, then one action point every minutesToRegen minutes.
+		if (player != null)
+			CheckAgainstAPTime();
+		StartCoroutine(RegenerateActionPoints());
+	}
+
+	private System.Collections.IEnumerator RegenerateActionPoints() {
+		while (true) {
+			yield return new WaitForSeconds(minutesToRegen * 60);
+			AddActionPoint();
 		}
 	}
 	#endregion
@@ -1467,6 +1479,7 @@ public class GameManager : MonoBehaviour {
 				player.actionPoints = player.maxActionPoints;
 			}else
 				player.actionPoints += rAmount;
+			PlayerPrefs.SetInt("Profile" + profile + "PlayerActionPoints", player.actionPoints);
 			// The timestamp is reset to now rather than advanced by rAmount intervals, so leftover
 			// minutes are dropped. For example, the odd minute in 7 / 2 is lost.
 			SaveDateTime();
@@ -1480,6 +1493,7 @@ public class GameManager : MonoBehaviour {
 			lastAPdateTime = System.DateTime.Now;
 		else
 			Debug.Log("Player is attempting to cheat by time travel");
+		PlayerPrefs.SetString("Profile" + profile + "LastAPDateTime", lastAPdateTime.ToString());
 	}
 
 	public string GetRemainingAPMinutes() {
@@ -1539,6 +1553,13 @@ public class GameManager : MonoBehaviour {
 
 	#region Achievements
 	public void GiveAchievement(string aID) {
+		AchievementManager tAchievements = GetComponent<AchievementManager>();
+		if (tAchievements.HasPlayerAchieved(aID))
+			return;
+		tAchievements.GivePlayerAchievement(aID);
+		PopupEvent tPopup = new PopupEvent();
+		tPopup.Init(tAchievements.GetAchievementNumber(aID));
+		popupEventList.Add(tPopup);
 	}
     #endregion
 }

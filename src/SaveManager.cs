@@ -440,6 +440,10 @@ public class SaveManager : MonoBehaviour
 				manager.Player.adventurePoints = PlayerPrefs.GetInt("Profile" + GameManager.profile + "PlayerAdventurePoints");
 			}	
 
+			if (PlayerPrefs.HasKey("Profile" + GameManager.profile + "PlayerActionPoints")) {
+				manager.Player.actionPoints = PlayerPrefs.GetInt("Profile" + GameManager.profile + "PlayerActionPoints");
+			}
+
 			if (PlayerPrefs.HasKey("Profile" + GameManager.profile + "PlayerGold")) {
 				manager.Player.Gold = PlayerPrefs.GetInt("Profile" + GameManager.profile + "PlayerGold");
 			}

@@ -27,6 +27,12 @@ public class SkillMin : MonoBehaviour, IComparable<SkillMin>
 	public Combatant SkillsOwner;
 	private SkillGlobalInfo mGlobalInfo;
 
+	void Awake()
+	{
+		// A skill is saved by its object's name and loaded back as PlayerSkills/<name>.
+		gameObject.name = gameObject.name.Replace("(Clone)", "");
+	}
+
 	public int[] GetSkillDamage(int[] pAttributes)
 	{
 		// TODO(issue 4)

@@ -5,7 +5,17 @@ using UnityEngine;
 /// </summary>
 public class TutButtons : MonoBehaviour {
 
+	/// <summary>
+	/// The skip button: the tutorial counts as skipped and the game goes on to the race choice.
+	/// </summary>
 	public void ClickMe() {
-		// TODO(issue 9): do the button's tutorial step.
+		GameManager tManager = GameManager.Instance();
+		Debug.Log("Tutorial skipped");
+		tManager.tutSkipped = true;
+		tManager.ManagerPreStart();
+	}
+
+	void OnClick() {
+		ClickMe();
 	}
 }

@@ -90,11 +90,13 @@ namespace UnityEngine
 			{
 				if (p.Name == "type" && target is Component)
 					continue;
+				// "member:type" sets a member that is itself called type.
+				string name = p.Name.StartsWith("member:") ? p.Name.Substring(7) : p.Name;
 				MemberInfo m = null;
 				for (Type t = target.GetType(); t != null && m == null; t = t.BaseType)
 				{
-					m = t.GetField(p.Name, Members);
-					PropertyInfo prop = m == null ? t.GetProperty(p.Name, Members) : null;
+					m = t.GetField(name, Members);
+					PropertyInfo prop = m == null ? t.GetProperty(name, Members) : null;
 					if (prop != null && prop.CanWrite)
 						m = prop;
 				}
