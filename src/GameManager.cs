@@ -668,6 +668,7 @@ public class GameManager : MonoBehaviour {
 			
 			saver.SavePlayer();
 			saver.SavePlayerItems();
+			saver.SaveEquipment();
 		}
 		
 		BlankGUI();
