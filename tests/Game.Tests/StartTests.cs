@@ -126,7 +126,11 @@ public class StartTests : GameTest
 		Assert.Equal(0.4f, PlayerPrefs.GetFloat("OptionEffectVolume"));
 		Assert.StartsWith("A role-playing game", Text("Settings(Clone)/Credits/Roll/Text"));
 
+		AchievementManager.Instance().IncrementAchievement("250_Golddrop");
+		AchievementManager.Instance().IncrementAchievement("250_Golddrop", 40);
 		Click("Language0");
+		Assert.Equal(41, AchievementManager.Instance().GetAchievementFromList("250_Golddrop").scoreValue);
+		Assert.Equal(41, AchievementManager.Instance().GetAchievementProgress("250_Golddrop"));
 		Assert.Equal(GameManager.Language.Deutsch, Manager.language);
 		Assert.Equal(2, GameManager.profile);
 		Assert.Equal("Mensch", Text("MainMenu/Race/Value"));
