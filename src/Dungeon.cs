@@ -94,7 +94,8 @@ public class Dungeon : MonoBehaviour
 		// The scenario comes first: the monster looks up its "Monsterfloor" when it starts.
 		mManager.scenario = (GameObject)Instantiate(mScenario.gameObject);
 		Monster tMonster = (Monster)Instantiate(tPrefab);
-		tMonster.AdjustByLevel(mDungeonLevel);
+		// The first monsters stand at the level the dungeon requires.
+		tMonster.AdjustByLevel(mDungeonLevel + levelRequirement - 1);
 		if (IsEliteLevel(mDungeonLevel))
 			tMonster.MakeElite();
 		Encounter tEncounter = tMonster.GetComponent<Encounter>();
