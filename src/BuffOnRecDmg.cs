@@ -125,7 +125,7 @@ public class BuffOnRecDmg : MonoBehaviour
 				// animation waits for the attacker's FX delay.
 				blocked = true;
 				Combatant neener = GetComponent<SkillBuff>().mSource;
-				ActiveBuffBimbo minibuffbimbo = neener.GetComponent<Combat>().GetCombatRound().GetBimbo();
+				ActiveBuffBimbo minibuffbimbo = neener.round.GetBimbo();
 				StartCoroutine(DoCounterAni(pAttacker.SkillSet[pRound.GetTurn()].mFXDelay,neener,pAttacker));
 			}		
 		}

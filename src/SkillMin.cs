@@ -19,7 +19,9 @@ public class SkillMin : MonoBehaviour, IComparable<SkillMin>
 	public AnimationClip mReplaceIdle;
 	public bool mOmittName;
 	public bool mTrueDamage;
+	public int mPhysicalPercent;
 	public int mMagicalPercent;
+	public int mManaCost;
 	public int mSkillXp;
 	public bool mlearned;
 	public SkillList.Tier mSkillTier;
@@ -27,10 +29,17 @@ public class SkillMin : MonoBehaviour, IComparable<SkillMin>
 	public Combatant SkillsOwner;
 	private SkillGlobalInfo mGlobalInfo;
 
+	/// <summary>
+	/// Scales the fighter's {physical, magic} by the skill's percents, plus a tenth per skill level.
+	/// For example, 40 physical at 120 percent and level 2 gives 40 * 1.2 * 1.2 = 57.
+	/// </summary>
 	public int[] GetSkillDamage(int[] pAttributes)
 	{
-		// TODO(issue 4)
-		return new int[2];
+		float tLevelFactor = 1 + 0.1f * mSkillXp;
+		int[] tDamage = new int[2];
+		tDamage[0] = (int)(pAttributes[0] * mPhysicalPercent / 100f * tLevelFactor);
+		tDamage[1] = (int)(pAttributes[1] * mMagicalPercent / 100f * tLevelFactor);
+		return tDamage;
 	}
 
 	public int GetPrice()
@@ -44,32 +53,57 @@ public class SkillMin : MonoBehaviour, IComparable<SkillMin>
 		mGlobalInfo = pGlobalInfo;
 	}
 
+	/// <summary>
+	/// Launches the projectile from the owner's launcher at the owner's opponent.
+	/// </summary>
 	public IEnumerator FireProjectile(float pDelay)
 	{
-		// TODO(issue 4)
-		yield break;
+		yield return new WaitForSeconds(pDelay);
+		Debug.Log(SkillsOwner.name + " fires the projectile of " + mSkillName);
+		Projectile tProjectile = Instantiate(mProjectile, SkillsOwner.GetLauncher(), Quaternion.identity) as Projectile;
+		tProjectile.SetTarget(SkillsOwner);
 	}
 
 	public IEnumerator DoMagicAttackParticle(float pDelay, Combatant pTarget)
 	{
-		// TODO(issue 4)
-		yield break;
+		yield return new WaitForSeconds(pDelay);
+		SpawnEffect(pTarget.GetHead(), null);
 	}
 
 	public IEnumerator DoRangedSpecialParticle(float pDelay, Combatant pTarget)
 	{
-		// TODO(issue 4)
-		yield break;
+		yield return new WaitForSeconds(pDelay);
+		SpawnEffect(pTarget.GetMiddle(), pTarget.eMiddle);
 	}
 
 	public void DoChargeParticle(Vector3 pPosition)
 	{
-		// TODO(issue 4)
+		SpawnEffect(pPosition, null);
 	}
 
 	public void DoMeleeParticle(Transform pHead)
 	{
-		// TODO(issue 4)
+		SpawnEffect(pHead.position, pHead);
+	}
+
+	/// <summary>
+	/// Spawns the skill's effect and its particle at the position; with a parent they follow it.
+	/// </summary>
+	private void SpawnEffect(Vector3 pPosition, Transform pParent)
+	{
+		if (mFX != null)
+		{
+			sdFX tFX = Instantiate(mFX, pPosition, Quaternion.identity) as sdFX;
+			if (pParent != null)
+				tFX.transform.parent = pParent;
+		}
+		if (mParticle != null)
+		{
+			ParticleSystem tParticle = Instantiate(mParticle, pPosition, Quaternion.identity) as ParticleSystem;
+			tParticle.Play();
+			if (pParent != null)
+				tParticle.transform.parent = pParent;
+		}
 	}
 
 	public int CompareTo(SkillMin pOther)
