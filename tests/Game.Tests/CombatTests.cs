@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -10,9 +9,10 @@ public class CombatTests : GameTest
 	}
 
 	/// <summary>
-	/// A hero made in code, as a race prefab holds one: stats, clips, effects, head and six slots.
+	/// A level 1 hero made in code as a race prefab holds one: all stats 10 (80 HP, 50 mana), the
+	/// clips, effects, head, six skill slots and Moskito's sting as the basic attack.
 	/// </summary>
-	static Player Hero(int pLevel = 1)
+	static Player Hero()
 	{
 		GameObject go = new GameObject("Held");
 		go.SetActive(false);
@@ -21,23 +21,17 @@ public class CombatTests : GameTest
 		Animation tAnimation = go.AddComponent<Animation>();
 		foreach (string tClip in new[] { "Idle", "Attack", "Hit1", "Hit2", "Die", "Konter" })
 			tAnimation.clips.Add(new AnimationClip { name = tClip, length = tClip == "Die" ? 1f : 0.5f, loop = tClip == "Idle" });
-		new GameObject("FX").transform.parent = go.transform;
-		go.transform.Find("FX").gameObject.AddComponent<FXCombatant>();
-		GameObject tHead = new GameObject("Head");
-		tHead.transform.parent = go.transform;
-		tHead.transform.localPosition = new Vector3(0, 1.5f, 0);
-		Transform tSkills = new GameObject("Skills").transform;
-		tSkills.parent = go.transform;
-		Transform tGear = new GameObject("Gear").transform;
-		tGear.parent = go.transform;
 		Player p = go.AddComponent<Player>();
+		foreach (string tChild in new[] { "FX", "Head", "Skills", "Gear" })
+			new GameObject(tChild).transform.parent = go.transform;
+		go.transform.Find("FX").gameObject.AddComponent<FXCombatant>();
+		p.eHead = go.transform.Find("Head");
+		p.mSkills = go.transform.Find("Skills");
+		p.mInventory = go.transform.Find("Gear");
 		p.name = "Held";
 		p.characterClass = "Mensch";
-		p.level = pLevel;
+		p.level = 1;
 		p.strength = p.endurance = p.intelligence = p.defense = p.resistance = p.initiative = 10;
-		p.eHead = tHead.transform;
-		p.mSkills = tSkills;
-		p.mInventory = tGear;
 		p.SkillSet = new SkillMin[6];
 		p.autoHit = Skill("Monsters/Moskito", "Stich");
 		go.SetActive(true);
@@ -45,18 +39,17 @@ public class CombatTests : GameTest
 	}
 
 	/// <summary>
-	/// A copy of a skill prefab, or of a monster's skill child, under the hero's skills.
+	/// A copy of a skill prefab, or of a monster's skill child.
 	/// </summary>
 	static SkillMin Skill(string pPrefab, string pChild = null)
 	{
-		GameObject tPrefab = (GameObject)Resources.Load(pPrefab);
-		SkillMin tSkill = (pChild == null ? tPrefab.transform : tPrefab.transform.Find("Skills/" + pChild)).GetComponent<SkillMin>();
-		return Object.Instantiate(tSkill) as SkillMin;
+		Transform tPrefab = ((GameObject)Resources.Load(pPrefab)).transform;
+		return Object.Instantiate((pChild == null ? tPrefab : tPrefab.Find("Skills/" + pChild)).GetComponent<SkillMin>()) as SkillMin;
 	}
 
 	/// <summary>
-	/// The booted scene with the hero in Wald and the monster as the encounter, as the dungeon sets
-	/// them up, then one frame so both have started.
+	/// Boots the scene and sets the hero in Wald against the monster prefab as the dungeon does,
+	/// at the pre-fight screen.
 	/// </summary>
 	static Monster Meet(Player pHero, string pMonster, int pLevel = 1)
 	{
@@ -65,6 +58,7 @@ public class CombatTests : GameTest
 		m.tutorial = null;
 		m.InitSaver();
 		m.shadow = new[] { new GameObject("ShadowOne"), new GameObject("ShadowTwo") };
+		m.lastBoss = new GameObject("Endboss").AddComponent<Encounter>();
 		new GameObject("Monsterfloor");
 		Driver.Step();
 		pHero.InitializeHitPoints();
@@ -73,38 +67,270 @@ public class CombatTests : GameTest
 		Monster tMonster = ((GameObject)Object.Instantiate(Resources.Load("Monsters/" + pMonster))).GetComponent<Monster>();
 		tMonster.AdjustByLevel(pLevel);
 		m.encounter = tMonster.GetComponent<Combat>();
-		m.lastBoss = new GameObject("Endboss").AddComponent<Encounter>();
 		m.ShowPreFightMenu();
 		Driver.Step();
+		// Only what the fight does from here on counts.
+		Driver.Errors.Clear();
 		return tMonster;
 	}
 
-	static void Boot2()
+	/// <summary>
+	/// What the pre-fight screen's fight button does.
+	/// </summary>
+	static void Fight()
+	{
+		Manager().encounter.GetComponent<Combat>().CompleteTheSet();
+		Manager().StartCombat(null);
+	}
+
+	/// <summary>
+	/// A fight whose round is made and then held still, for the buff rules.
+	/// </summary>
+	static CombatRound HeldRound(string pMonster)
 	{
 		Boot();
+		Monster tMonster = Meet(Hero(), pMonster);
+		Fight();
+		Driver.Step();
+		CombatRound tRound = tMonster.GetComponent<Combat>().GetCombatRound();
+		tRound.BreakAction = true;
+		Driver.Step();
+		return tRound;
+	}
+
+	static SkillBuff Lay(CombatRound pRound, string pSkill, Combatant pSource)
+	{
+		SkillBuff tBuff = Skill(pSkill).GetComponent<SkillBuff>();
+		pRound.GetBimbo().AddBuff(tBuff, pSource, pSource.GetOpponent());
+		return (tBuff.mOnSource ? pSource : pSource.GetOpponent()) == pRound.Fighters[0]
+			? pRound.GetBimbo().fighterOneBuffs[pRound.GetBimbo().fighterOneBuffs.Length - 1]
+			: pRound.GetBimbo().fighterTwoBuffs[pRound.GetBimbo().fighterTwoBuffs.Length - 1];
 	}
 
 	[Fact]
-	public void AWholeRoundRunsEverySlotAndEndsAtThePreFightScreen()
+	public void AFightRunsRoundAfterRoundUntilTheMonsterDiesIntoTheAftermath()
 	{
-		Boot2();
-		Driver.Log = System.Console.Out;
+		Boot();
 		Player tHero = Hero();
-		tHero.SkillSet[0] = Skill("PlayerSkills/Flammenhieb");
-		Monster tMonster = Meet(tHero, "Frostwolf", 3);
-		int tMonsterHP = tMonster.HPNow;
-		Manager().StartCombat(null);
-		Driver.Step(2);
-		CombatRound tRound = tMonster.GetComponent<Combat>().GetCombatRound();
-		Assert.NotNull(tRound);
-		Assert.Same(tHero, tRound.Fighters[0]);
-		Assert.Equal(50 - 12, tHero.ManaNow);
+		tHero.SkillSet[0] = Skill("PlayerSkills/Verderben");
+		tHero.SkillSet[1] = Skill("PlayerSkills/Erdschild");
+		Monster tMonster = Meet(tHero, "BrutalerPilz");
+		Fight();
+		// The hero is quicker (initiative 10 against 6): Verderben costs 12 mana and hits for 4
+		// (5 magic against resistance 4, plus the physical minimum); its poison ticks 2 when the
+		// mushroom acts.
+		Driver.Advance(1.2f);
 		string tScreen = NGUIDriver.Render();
-		Assert.Contains("CombatHUD", tScreen);
-		Driver.Advance(30f);
-		System.Console.WriteLine(string.Join("\n---\n", new HashSet<string>(Driver.Errors)));
-		Assert.Empty(Driver.Errors);
-		Assert.True(tMonster.HPNow < tMonsterHP);
+		Assert.Contains("\"Turn 1/6\"", tScreen);
+		Assert.Contains("\"38/50\"", tScreen);
+		Assert.Contains("\"49/55\"", tScreen);
+		Assert.Contains("# FloatingNumber(Clone)\n  \"4\"", tScreen);
+		Assert.Contains("[Verderben]", tScreen);
+
+		Manager().StopThePresses = true;
+		int tHP = tMonster.HPNow;
+		Driver.Advance(5f);
+		Assert.Equal(tHP, tMonster.HPNow);
+		Manager().StopThePresses = false;
+
+		Driver.Advance(20f);
 		Assert.True(Manager().PrefightIsActive());
+		Assert.InRange(tMonster.HPNow, 1, tHP - 1);
+		Assert.Equal(50 - 12 - 14, tHero.ManaNow);
+		Assert.Equal(0, tHero.manaUsed);
+		Assert.True(tMonster.GetComponent<Combat>().GetCombatRound() == null);
+
+		for (int i = 0; i < 3 && !Manager().PostfightIsActive(); i++)
+		{
+			Fight();
+			Driver.Advance(25f);
+		}
+		Assert.True(tMonster.HPNow <= 0);
+		Assert.True(Manager().PostfightIsActive());
+		Assert.Equal(UIPostfightState.PostFightState.AfterBattle, Manager().getPostFightGUI().GetComponent<UIPostfightState>().state);
+		Assert.Empty(Driver.Errors);
+	}
+
+	[Fact]
+	public void ThePlayerDyingEndsTheFightInTheDeathPath()
+	{
+		Boot();
+		Player tHero = Hero();
+		Monster tMonster = Meet(tHero, "Frostwolf", 5);
+		tHero.HPNow = 3;
+		Fight();
+		Driver.Advance(6f);
+		Assert.True(tHero.HPNow <= 0);
+		Assert.True(Manager().GUIDeathIsActive());
+		Assert.False(Manager().PostfightIsActive());
+		Assert.Null(tHero.GetComponent<StayDead>());
+		Assert.True(tMonster.HPNow > 0);
+		Assert.Empty(Driver.Errors);
+	}
+
+	[Fact]
+	public void EscapeInAFightShowsTheEscapeLabelForAWhile()
+	{
+		Boot();
+		Meet(Hero(), "Frostwolf");
+		Fight();
+		Driver.Advance(0.5f);
+		Driver.Key(KeyCode.Escape);
+		string tScreen = NGUIDriver.Render();
+		Assert.Contains("# CombatHUD(Clone)", tScreen);
+		Assert.Contains("\"There is no escape from a fight!\"", tScreen);
+		Driver.Advance(2.5f);
+		Assert.DoesNotContain("no escape", NGUIDriver.Render());
+		Assert.Contains("# CombatHUD(Clone)", NGUIDriver.Render());
+	}
+
+	[Fact]
+	public void DamageIsHalvedByDefenseAndResistanceWithAMinimumOfOneUnlessTrue()
+	{
+		CombatRound tRound = HeldRound("Frostwolf");
+		Combatant tHero = tRound.Fighters[0];
+		Combatant tWolf = tRound.Fighters[1];
+		// Frostwolf: 40 HP, defense 4, resistance 6.
+		tWolf.TakeDamage(new[] { 20, 9, 0 }, 0);
+		Assert.Equal(40 - 18 - 6, tWolf.HPNow);
+		tWolf.TakeDamage(new[] { 1, 0, 0 }, 0);
+		Assert.Equal(16 - 2, tWolf.HPNow);
+		tWolf.TakeDamage(new[] { 5, 0, 1 }, 0);
+		Assert.Equal(14 - 6, tWolf.HPNow);
+
+		// A skill scales strength and intelligence (10 each) by its percents, a tenth more per level.
+		SkillMin tSlash = Skill("PlayerSkills/Flammenhieb");
+		tSlash.mSkillXp = 2;
+		Assert.Equal(new[] { 9, 7, 0 }, tHero.DealDamage(tSlash));
+		Assert.Equal(1, tHero.DealDamage(Skill("PlayerSkills/Blitzangriff"))[2]);
+	}
+
+	[Fact]
+	public void BlocksZeroTheirKindOfDamageAndBothMakeImmune()
+	{
+		CombatRound tRound = HeldRound("Frostwolf");
+		Combatant tHero = tRound.Fighters[0];
+		ActiveBuffBimbo tBimbo = tRound.GetBimbo();
+		Lay(tRound, "PlayerSkills/Granitfaust", tHero);
+		int[] tDamage = tBimbo.OnReceiveDamage(SkillList.SkillType.melee, new[] { 20, 9, 0 }, tHero, tHero.GetOpponent());
+		Assert.Equal(new[] { 0, 9, 0 }, tDamage);
+		Assert.Contains("\"Blocked\"", NGUIDriver.Render());
+		tHero.TakeDamage(tDamage, 0);
+		Assert.Equal(80 - 4, tHero.HPNow);
+
+		Lay(tRound, "PlayerSkills/Atmosphaerentausch", tHero);
+		Assert.True(tHero.IsImmune(true, true));
+		tHero.TakeDamage(new[] { 20, 9, 0 }, 0);
+		Assert.Equal(76, tHero.HPNow);
+		Assert.False(tRound.Fighters[1].IsImmune(2));
+	}
+
+	[Fact]
+	public void DamageOverTimeGrowsEachTurnDeniesHealingAndEndsAfterItsDuration()
+	{
+		CombatRound tRound = HeldRound("Moskito");
+		Combatant tHero = tRound.Fighters[0];
+		ActiveBuffBimbo tBimbo = tRound.GetBimbo();
+		Combatant tMoskito = tRound.Fighters[1];
+		Lay(tRound, "PlayerSkills/Verderben", tHero);
+		Assert.True(tBimbo.IsFighterHealingDenied(tMoskito));
+		// 30 percent of intelligence 10, times 1 + 0.5 per turn gone: 3, 4, 6 magic against
+		// resistance 2, plus the physical minimum.
+		int[] tTicks = new int[3];
+		for (int i = 0; i < 3; i++)
+		{
+			int tBefore = tMoskito.HPNow;
+			tBimbo.OnAction(tMoskito);
+			tTicks[i] = tBefore - tMoskito.HPNow;
+			tBimbo.EndTurnBuffCheck(tMoskito);
+		}
+		Assert.Equal(new[] { 3, 4, 6 }, tTicks);
+		Assert.Empty(tBimbo.fighterTwoBuffs);
+		Assert.False(tBimbo.IsFighterHealingDenied(tMoskito));
+	}
+
+	[Fact]
+	public void RegenerationHealsButHurtsUnderHealDenial()
+	{
+		CombatRound tRound = HeldRound("BrutalerPilz");
+		Combatant tHero = tRound.Fighters[0];
+		ActiveBuffBimbo tBimbo = tRound.GetBimbo();
+		tHero.HPNow = 50;
+		Lay(tRound, "PlayerSkills/Regeneration", tHero);
+		tBimbo.OnAction(tHero);
+		Assert.Equal(50 + 4, tHero.HPNow);
+
+		// The mushroom's spores deny healing and poison for 2 (intelligence 9 at 25 percent
+		// against resistance 10, both kinds at their minimum).
+		Transform tPilz = ((GameObject)Resources.Load("Monsters/BrutalerPilz")).transform;
+		tBimbo.AddBuff(tPilz.Find("Skills/Sporen").GetComponent<SkillBuff>(), tRound.Fighters[1], tHero);
+		tBimbo.OnAction(tHero);
+		Assert.Equal(54 - 4 - 2, tHero.HPNow);
+	}
+
+	[Fact]
+	public void ReflectAndCounterAnswerAMeleeHit()
+	{
+		CombatRound tRound = HeldRound("Frostwolf");
+		Combatant tHero = tRound.Fighters[0];
+		ActiveBuffBimbo tBimbo = tRound.GetBimbo();
+		Combatant tWolf = tRound.Fighters[1];
+		Lay(tRound, "PlayerSkills/Luftspiegelung", tHero);
+		int[] tDamage = tBimbo.OnReceiveDamage(SkillList.SkillType.melee, new[] { 20, 0, 0 }, tHero, tWolf);
+		Assert.Equal(new[] { 20, 0, 0 }, tDamage);
+		// Half of the physical 20 goes back: 10 against defense 4, plus the magic minimum.
+		Assert.Equal(40 - 9, tWolf.HPNow);
+
+		tBimbo.RemoveAllBuffs();
+		Lay(tRound, "PlayerSkills/Diamantklinge", tHero);
+		tHero.lastOuch = SkillList.SkillType.magic;
+		Assert.False(tBimbo.CheckForCounters(tHero));
+		tHero.lastOuch = SkillList.SkillType.melee;
+		Assert.True(tBimbo.CheckForCounters(tHero));
+		tBimbo.OnReceiveDamage(SkillList.SkillType.melee, new[] { 20, 0, 0 }, tHero, tWolf);
+		Assert.Equal(31, tWolf.HPNow);
+		// After the wolf's effect delay the hero counters with its basic attack: 10 again.
+		Driver.Advance(0.4f);
+		Assert.Equal(31 - 9, tWolf.HPNow);
+		Assert.Empty(Driver.Errors);
+	}
+
+	[Fact]
+	public void AttributeAndConversionBuffsLastTheirTurns()
+	{
+		CombatRound tRound = HeldRound("Frostwolf");
+		Combatant tHero = tRound.Fighters[0];
+		ActiveBuffBimbo tBimbo = tRound.GetBimbo();
+		Lay(tRound, "PlayerSkills/Erdschild", tHero);
+		Lay(tRound, "PlayerSkills/Lavaschwert", tHero);
+		// Erdschild: defense 150 percent plus 2; Lavaschwert: 70 percent of the physical stays,
+		// 60 percent of it is added as magic.
+		Assert.Equal(10 + 5 + 2, tHero.totalDefense());
+		Assert.Equal(new[] { 14, 5 + 12, 0 }, tBimbo.OnAttackDamage(tHero, new[] { 20, 5, 0 }));
+		for (int i = 0; i < 2; i++)
+			tBimbo.EndTurnBuffCheck(tHero);
+		Assert.Equal(17, tHero.totalDefense());
+		tBimbo.EndTurnBuffCheck(tHero);
+		Assert.Equal(10, tHero.totalDefense());
+		Assert.Equal(new[] { 20, 5, 0 }, tBimbo.OnAttackDamage(tHero, new[] { 20, 5, 0 }));
+	}
+
+	[Fact]
+	public void ABlockedSkillTypeInterruptsTheMonstersTurn()
+	{
+		Boot();
+		Player tHero = Hero();
+		tHero.SkillSet[0] = Skill("PlayerSkills/Festfrieren");
+		Monster tWolf = Meet(tHero, "Frostwolf");
+		Fight();
+		// The hero is quicker and freezes the wolf, whose bite is then interrupted, for 2 turns.
+		Driver.Advance(1.0f);
+		Assert.Contains("\"Interrupted\"", NGUIDriver.Render());
+		Assert.NotNull(GameObject.Find("Stunned_in(Clone)"));
+		Driver.Advance(2.5f);
+		Assert.Equal(80, tHero.HPNow);
+		Driver.Advance(3f);
+		Assert.True(tHero.HPNow < 80);
+		Assert.True(tWolf.HPNow < 40);
 	}
 }
