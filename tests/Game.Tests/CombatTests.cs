@@ -126,6 +126,10 @@ public class CombatTests : GameTest
 		Assert.Contains("\"49/55\"", tScreen);
 		Assert.Contains("# FloatingNumber(Clone)\n  \"4\"", tScreen);
 		Assert.Contains("[Verderben]", tScreen);
+		Assert.True(NGUIDriver.Hover("CombatHUD(Clone)/Monster/Buffs/Buff1", true));
+		Assert.Contains("\"Verderben\"\n    \"Turns left: 3\"", NGUIDriver.Render());
+		Assert.True(NGUIDriver.Click("CombatHUD(Clone)/Tooltip/Close"));
+		Assert.DoesNotContain("Turns left", NGUIDriver.Render());
 
 		Manager().StopThePresses = true;
 		int tHP = tMonster.HPNow;
