@@ -29,6 +29,12 @@ public class SkillMin : MonoBehaviour, IComparable<SkillMin>
 	public Combatant SkillsOwner;
 	private SkillGlobalInfo mGlobalInfo;
 
+	void Awake()
+	{
+		// A skill is saved by its object's name and loaded back as PlayerSkills/<name>.
+		gameObject.name = gameObject.name.Replace("(Clone)", "");
+	}
+
 	/// <summary>
 	/// Scales the fighter's {physical, magic} by the skill's percents, plus a tenth per skill level.
 	/// For example, 40 physical at 120 percent and level 2 gives 40 * 1.2 * 1.2 = 57.
