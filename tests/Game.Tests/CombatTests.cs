@@ -9,33 +9,18 @@ public class CombatTests : GameTest
 	}
 
 	/// <summary>
-	/// A level 1 hero made in code as a race prefab holds one: all stats 10 (80 HP, 50 mana), the
-	/// clips, effects, head, six skill slots and Moskito's sting as the basic attack.
+	/// A new profile from the start: profile 1, tutorial skipped, race Mensch, so the city with a
+	/// level 3 hero (strength 12, endurance 11, intelligence 9, defense 11, resistance 9,
+	/// initiative 11: 85 HP, 55 mana), Elementargeschoss among its skills and the starter weapon.
 	/// </summary>
-	static Player Hero()
+	static Player City()
 	{
-		GameObject go = new GameObject("Held");
-		go.SetActive(false);
-		go.transform.position = new Vector3(2.5f, 0, 0);
-		go.AddComponent<Equipment>();
-		Animation tAnimation = go.AddComponent<Animation>();
-		foreach (string tClip in new[] { "Idle", "Attack", "Hit1", "Hit2", "Die", "Konter" })
-			tAnimation.clips.Add(new AnimationClip { name = tClip, length = tClip == "Die" ? 1f : 0.5f, loop = tClip == "Idle" });
-		Player p = go.AddComponent<Player>();
-		foreach (string tChild in new[] { "FX", "Head", "Skills", "Gear" })
-			new GameObject(tChild).transform.parent = go.transform;
-		go.transform.Find("FX").gameObject.AddComponent<FXCombatant>();
-		p.eHead = go.transform.Find("Head");
-		p.mSkills = go.transform.Find("Skills");
-		p.mInventory = go.transform.Find("Gear");
-		p.name = "Held";
-		p.characterClass = "Mensch";
-		p.level = 1;
-		p.strength = p.endurance = p.intelligence = p.defense = p.resistance = p.initiative = 10;
-		p.SkillSet = new SkillMin[6];
-		p.autoHit = Skill("Monsters/Moskito", "Stich");
-		go.SetActive(true);
-		return p;
+		PlayerPrefs.SetString("GameLanguage", "English");
+		Boot();
+		Click("Profile1");
+		Click("Tutorial/Step1/Skip");
+		Click("Mensch");
+		return Manager().Player;
 	}
 
 	/// <summary>
@@ -48,29 +33,20 @@ public class CombatTests : GameTest
 	}
 
 	/// <summary>
-	/// Boots the scene and sets the hero in Wald against the monster prefab as the dungeon does,
-	/// at the pre-fight screen.
+	/// From the city into Wald, against the monster prefab as the dungeon sets it up, at the
+	/// pre-fight screen.
 	/// </summary>
-	static Monster Meet(Player pHero, string pMonster, int pLevel = 1)
+	static Monster Meet(string pMonster, int pLevel = 1)
 	{
 		GameManager m = Manager();
-		m.tutorial.gameObject.SetActive(false);
-		m.tutorial = null;
-		m.InitSaver();
-		m.shadow = new[] { new GameObject("ShadowOne"), new GameObject("ShadowTwo") };
 		m.lastBoss = new GameObject("Endboss").AddComponent<Encounter>();
 		new GameObject("Monsterfloor");
-		Driver.Step();
-		pHero.InitializeHitPoints();
-		pHero.InitializeManaPoints();
 		m.StartDungeon(0, true);
 		Monster tMonster = ((GameObject)Object.Instantiate(Resources.Load("Monsters/" + pMonster))).GetComponent<Monster>();
 		tMonster.AdjustByLevel(pLevel);
 		m.encounter = tMonster.GetComponent<Combat>();
 		m.ShowPreFightMenu();
 		Driver.Step();
-		// Only what the fight does from here on counts.
-		Driver.Errors.Clear();
 		return tMonster;
 	}
 
@@ -84,12 +60,13 @@ public class CombatTests : GameTest
 	}
 
 	/// <summary>
-	/// A fight whose round is made and then held still, for the buff rules.
+	/// A fight whose round is made and then held still, for the buff rules; the hero without its
+	/// weapon, whose damage is random.
 	/// </summary>
 	static CombatRound HeldRound(string pMonster)
 	{
-		Boot();
-		Monster tMonster = Meet(Hero(), pMonster);
+		City().equipment.WeaponSlot = null;
+		Monster tMonster = Meet(pMonster);
 		Fight();
 		Driver.Step();
 		CombatRound tRound = tMonster.GetComponent<Combat>().GetCombatRound();
@@ -110,21 +87,21 @@ public class CombatTests : GameTest
 	[Fact]
 	public void AFightRunsRoundAfterRoundUntilTheMonsterDiesIntoTheAftermath()
 	{
-		Boot();
-		Player tHero = Hero();
-		tHero.SkillSet[0] = Skill("PlayerSkills/Verderben");
-		tHero.SkillSet[1] = Skill("PlayerSkills/Erdschild");
-		Monster tMonster = Meet(tHero, "BrutalerPilz");
+		Player tHero = City();
+		SkillMin tVerderben = Skill("PlayerSkills/Verderben");
+		tVerderben.transform.parent = tHero.mSkills;
+		tHero.EquipSkill(tHero.ShowSkillInventory()[0], 1);
+		tHero.EquipSkill(tVerderben, 0);
+		Monster tMonster = Meet("BrutalerPilz", 8);
 		Fight();
-		// The hero is quicker (initiative 10 against 6): Verderben costs 12 mana and hits for 4
-		// (5 magic against resistance 4, plus the physical minimum); its poison ticks 2 when the
-		// mushroom acts.
-		Driver.Advance(1.2f);
+		// The hero is quicker (initiative 11 against 6): Verderben costs 12 mana, hits, and its
+		// poison ticks when the mushroom acts.
+		Driver.Advance(1.5f);
 		string tScreen = NGUIDriver.Render();
 		Assert.Contains("\"Turn 1/6\"", tScreen);
-		Assert.Contains("\"38/50\"", tScreen);
-		Assert.Contains("\"49/55\"", tScreen);
-		Assert.Contains("# FloatingNumber(Clone)\n  \"4\"", tScreen);
+		Assert.Contains("\"43/55\"", tScreen);
+		Assert.Contains("\"" + tMonster.HPNow + "/" + tMonster.GetMaxHP() + "\"", tScreen);
+		Assert.Contains("# FloatingNumber(Clone)", tScreen);
 		Assert.Contains("[Verderben]", tScreen);
 		Assert.True(NGUIDriver.Hover("CombatHUD(Clone)/Monster/Buffs/Buff1", true));
 		Assert.Contains("\"Verderben\"\n    \"Turns left: 3\"", NGUIDriver.Render());
@@ -140,7 +117,8 @@ public class CombatTests : GameTest
 		Driver.Advance(20f);
 		Assert.True(Manager().PrefightIsActive());
 		Assert.InRange(tMonster.HPNow, 1, tHP - 1);
-		Assert.Equal(50 - 12 - 14, tHero.ManaNow);
+		Assert.InRange(tHero.HPNow, 1, 84);
+		Assert.Equal(55 - 12 - 10, tHero.ManaNow);
 		Assert.Equal(0, tHero.manaUsed);
 		Assert.True(tMonster.GetComponent<Combat>().GetCombatRound() == null);
 
@@ -158,9 +136,8 @@ public class CombatTests : GameTest
 	[Fact]
 	public void ThePlayerDyingEndsTheFightInTheDeathPath()
 	{
-		Boot();
-		Player tHero = Hero();
-		Monster tMonster = Meet(tHero, "Frostwolf", 5);
+		Player tHero = City();
+		Monster tMonster = Meet("Frostwolf", 5);
 		tHero.HPNow = 3;
 		Fight();
 		Driver.Advance(6f);
@@ -175,8 +152,8 @@ public class CombatTests : GameTest
 	[Fact]
 	public void EscapeInAFightShowsTheEscapeLabelForAWhile()
 	{
-		Boot();
-		Meet(Hero(), "Frostwolf");
+		City();
+		Meet("Frostwolf");
 		Fight();
 		Driver.Advance(0.5f);
 		Driver.Key(KeyCode.Escape);
@@ -202,10 +179,11 @@ public class CombatTests : GameTest
 		tWolf.TakeDamage(new[] { 5, 0, 1 }, 0);
 		Assert.Equal(14 - 6, tWolf.HPNow);
 
-		// A skill scales strength and intelligence (10 each) by its percents, a tenth more per level.
+		// A skill scales strength 12 and intelligence 9 by its percents (80 and 60), a tenth more
+		// per level.
 		SkillMin tSlash = Skill("PlayerSkills/Flammenhieb");
 		tSlash.mSkillXp = 2;
-		Assert.Equal(new[] { 9, 7, 0 }, tHero.DealDamage(tSlash));
+		Assert.Equal(new[] { 11, 6, 0 }, tHero.DealDamage(tSlash));
 		Assert.Equal(1, tHero.DealDamage(Skill("PlayerSkills/Blitzangriff"))[2]);
 	}
 
@@ -219,13 +197,14 @@ public class CombatTests : GameTest
 		int[] tDamage = tBimbo.OnReceiveDamage(SkillList.SkillType.melee, new[] { 20, 9, 0 }, tHero, tHero.GetOpponent());
 		Assert.Equal(new[] { 0, 9, 0 }, tDamage);
 		Assert.Contains("\"Blocked\"", NGUIDriver.Render());
+		// The magic 9 against resistance 9.
 		tHero.TakeDamage(tDamage, 0);
-		Assert.Equal(80 - 4, tHero.HPNow);
+		Assert.Equal(85 - 4, tHero.HPNow);
 
 		Lay(tRound, "PlayerSkills/Atmosphaerentausch", tHero);
 		Assert.True(tHero.IsImmune(true, true));
 		tHero.TakeDamage(new[] { 20, 9, 0 }, 0);
-		Assert.Equal(76, tHero.HPNow);
+		Assert.Equal(81, tHero.HPNow);
 		Assert.False(tRound.Fighters[1].IsImmune(2));
 	}
 
@@ -238,7 +217,7 @@ public class CombatTests : GameTest
 		Combatant tMoskito = tRound.Fighters[1];
 		Lay(tRound, "PlayerSkills/Verderben", tHero);
 		Assert.True(tBimbo.IsFighterHealingDenied(tMoskito));
-		// 30 percent of intelligence 10, times 1 + 0.5 per turn gone: 3, 4, 6 magic against
+		// 30 percent of intelligence 9, times 1 + 0.5 per turn gone: 2, 4, 5 magic against
 		// resistance 2, plus the physical minimum.
 		int[] tTicks = new int[3];
 		for (int i = 0; i < 3; i++)
@@ -248,7 +227,7 @@ public class CombatTests : GameTest
 			tTicks[i] = tBefore - tMoskito.HPNow;
 			tBimbo.EndTurnBuffCheck(tMoskito);
 		}
-		Assert.Equal(new[] { 3, 4, 6 }, tTicks);
+		Assert.Equal(new[] { 2, 4, 5 }, tTicks);
 		Assert.Empty(tBimbo.fighterTwoBuffs);
 		Assert.False(tBimbo.IsFighterHealingDenied(tMoskito));
 	}
@@ -265,7 +244,7 @@ public class CombatTests : GameTest
 		Assert.Equal(50 + 4, tHero.HPNow);
 
 		// The mushroom's spores deny healing and poison for 2 (intelligence 9 at 25 percent
-		// against resistance 10, both kinds at their minimum).
+		// against resistance 9, both kinds at their minimum).
 		Transform tPilz = ((GameObject)Resources.Load("Monsters/BrutalerPilz")).transform;
 		tBimbo.AddBuff(tPilz.Find("Skills/Sporen").GetComponent<SkillBuff>(), tRound.Fighters[1], tHero);
 		tBimbo.OnAction(tHero);
@@ -293,9 +272,9 @@ public class CombatTests : GameTest
 		Assert.True(tBimbo.CheckForCounters(tHero));
 		tBimbo.OnReceiveDamage(SkillList.SkillType.melee, new[] { 20, 0, 0 }, tHero, tWolf);
 		Assert.Equal(31, tWolf.HPNow);
-		// After the wolf's effect delay the hero counters with its basic attack: 10 again.
+		// After the wolf's effect delay the hero counters with its basic attack: strength 12.
 		Driver.Advance(0.4f);
-		Assert.Equal(31 - 9, tWolf.HPNow);
+		Assert.Equal(31 - 11, tWolf.HPNow);
 		Assert.Empty(Driver.Errors);
 	}
 
@@ -309,32 +288,55 @@ public class CombatTests : GameTest
 		Lay(tRound, "PlayerSkills/Lavaschwert", tHero);
 		// Erdschild: defense 150 percent plus 2; Lavaschwert: 70 percent of the physical stays,
 		// 60 percent of it is added as magic.
-		Assert.Equal(10 + 5 + 2, tHero.totalDefense());
+		Assert.Equal(11 + 5 + 2, tHero.totalDefense());
 		Assert.Equal(new[] { 14, 5 + 12, 0 }, tBimbo.OnAttackDamage(tHero, new[] { 20, 5, 0 }));
 		for (int i = 0; i < 2; i++)
 			tBimbo.EndTurnBuffCheck(tHero);
-		Assert.Equal(17, tHero.totalDefense());
+		Assert.Equal(18, tHero.totalDefense());
 		tBimbo.EndTurnBuffCheck(tHero);
-		Assert.Equal(10, tHero.totalDefense());
+		Assert.Equal(11, tHero.totalDefense());
 		Assert.Equal(new[] { 20, 5, 0 }, tBimbo.OnAttackDamage(tHero, new[] { 20, 5, 0 }));
 	}
 
 	[Fact]
 	public void ABlockedSkillTypeInterruptsTheMonstersTurn()
 	{
-		Boot();
-		Player tHero = Hero();
-		tHero.SkillSet[0] = Skill("PlayerSkills/Festfrieren");
-		Monster tWolf = Meet(tHero, "Frostwolf");
+		Player tHero = City();
+		SkillMin tFreeze = Skill("PlayerSkills/Festfrieren");
+		tFreeze.transform.parent = tHero.mSkills;
+		tHero.EquipSkill(tFreeze, 0);
+		Monster tWolf = Meet("Frostwolf");
 		Fight();
 		// The hero is quicker and freezes the wolf, whose bite is then interrupted, for 2 turns.
 		Driver.Advance(1.0f);
 		Assert.Contains("\"Interrupted\"", NGUIDriver.Render());
 		Assert.NotNull(GameObject.Find("Stunned_in(Clone)"));
 		Driver.Advance(2.5f);
-		Assert.Equal(80, tHero.HPNow);
+		Assert.Equal(85, tHero.HPNow);
 		Driver.Advance(3f);
-		Assert.True(tHero.HPNow < 80);
+		Assert.True(tHero.HPNow < 85);
 		Assert.True(tWolf.HPNow < 40);
+	}
+
+	[Fact]
+	public void TheQuickerActsFirstAndWithoutManaTheHeroUsesItsBasicAttack()
+	{
+		Player tHero = City();
+		SkillMin tVerderben = Skill("PlayerSkills/Verderben");
+		tVerderben.transform.parent = tHero.mSkills;
+		tHero.EquipSkill(tVerderben, 0);
+		Monster tMoskito = Meet("Moskito");
+		tHero.ManaNow = 11;
+		Fight();
+		// Moskito's initiative 14 beats 11.
+		Driver.Advance(1.2f);
+		Assert.True(tHero.HPNow < 85);
+		Assert.Equal(30, tMoskito.HPNow);
+		// Verderben costs 12: the hero's melee basic attack (Attack_Melee) hits instead.
+		Driver.Advance(2f);
+		Assert.True(tMoskito.HPNow < 30);
+		Assert.Equal(11, tHero.ManaNow);
+		Assert.Empty(tMoskito.GetComponent<Combat>().GetCombatRound().GetBimbo().fighterTwoBuffs);
+		Assert.Empty(Driver.Errors);
 	}
 }
