@@ -42,6 +42,10 @@ public class CombatTests : GameTest
 		m.lastBoss = new GameObject("Endboss").AddComponent<Encounter>();
 		new GameObject("Monsterfloor");
 		m.StartDungeon(0, true);
+		// The dungeon makes its first encounter on its first frame; the test meets its own monster.
+		Driver.Step();
+		Object.Destroy(m.encounter.gameObject);
+		Object.Destroy(m.scenario);
 		Monster tMonster = ((GameObject)Object.Instantiate(Resources.Load("Monsters/" + pMonster))).GetComponent<Monster>();
 		tMonster.AdjustByLevel(pLevel);
 		m.encounter = tMonster.GetComponent<Combat>();
@@ -141,8 +145,9 @@ public class CombatTests : GameTest
 		tHero.HPNow = 3;
 		Fight();
 		Driver.Advance(6f);
-		Assert.True(tHero.HPNow <= 0);
 		Assert.True(Manager().GUIDeathIsActive());
+		// The end screen (InvOrganizerEnd) sets the dead hero back to full health for the next run.
+		Assert.Equal(tHero.GetMaxHP(), tHero.HPNow);
 		Assert.False(Manager().PostfightIsActive());
 		Assert.Null(tHero.GetComponent<StayDead>());
 		Assert.True(tMonster.HPNow > 0);

@@ -58,21 +58,27 @@ public class DungeonTests : GameTest
 		Loot.mGearChance = pKind == 3 ? 100 : 0;
 	}
 
-	// Ends the fight with the monster dead, as Combat.EndCombatRound does.
+	// A fight from the pre-fight screen's button until one side is dead.
+	static void Fight(Combatant pLoser)
+	{
+		pLoser.HPNow = 1;
+		Click("StartCombat");
+		for (int i = 0; i < 20 && !Manager.PostfightIsActive() && !Manager.GUIDeathIsActive(); i++)
+			Driver.Advance(0.5f);
+	}
+
+	// The hero outlasts even a deep level's monster, which may strike first.
 	static void WinFight()
 	{
-		Assert.True(Manager.PrefightIsActive());
-		Manager.encounter.fighterTwo.HPNow = 0;
-		Manager.getPostFightGUI().GetComponent<UIPostfightState>().state = UIPostfightState.PostFightState.AfterBattle;
-		Manager.ShowCombatAftermath();
-		Driver.Advance(0.5f);
+		Hero.HPNow = 10000;
+		Fight(Manager.encounter.fighterTwo);
+		Assert.True(Manager.PostfightIsActive());
 	}
 
 	static void LoseFight()
 	{
-		Hero.HPNow = 0;
-		Manager.ShowCombatAftermath();
-		Driver.Advance(0.5f);
+		Fight(Hero);
+		Assert.True(Manager.GUIDeathIsActive());
 	}
 
 	static void NoSpecials()
@@ -121,9 +127,9 @@ public class DungeonTests : GameTest
 		Click("Dismiss");
 
 		Hero.PlayerXP = Hero.NeededXP() - 1;
-		Hero.HPNow = 5;
 		WinFight();
 		Assert.Equal(4, Hero.level);
+		Hero.HPNow = 5;
 		Assert.Equal("Level 4", Text("PostFight/LevelUp/Level"));
 		Click("PostFight/LevelUp");
 		Assert.False(Shows("PostFight/LevelUp"));
