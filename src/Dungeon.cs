@@ -92,7 +92,7 @@ public class Dungeon : MonoBehaviour
 		}
 
 		// The scenario comes first: the monster looks up its "Monsterfloor" when it starts.
-		mManager.scenario = (GameObject)Instantiate(mScenario.gameObject);
+		mManager.scenario = (GameObject)Instantiate(mScenario);
 		Monster tMonster = (Monster)Instantiate(tPrefab);
 		// The first monsters stand at the level the dungeon requires.
 		tMonster.AdjustByLevel(mDungeonLevel + levelRequirement - 1);

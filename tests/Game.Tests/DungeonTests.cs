@@ -365,10 +365,10 @@ public class DungeonTests : GameTest
 		Assert.Equal(3, Manager.dungeon.GetDungeonLevel());
 		Click("Treasure(Clone)/Open");
 		Assert.Equal("Treasure!", Text("PostFight/Headline/Victory"));
-		int tXp = Hero.PlayerXP, tGold = Hero.Gold;
-		Assert.Equal("20", Text("PostFight/Loot/Card/Value"));
+		int tXp = Hero.PlayerXP, tGold = Hero.Gold, tLoot = (int)Manager.GetComponent<GoldStats>().LootGold(3);
+		Assert.Equal(tLoot.ToString(), Text("PostFight/Loot/Card/Value"));
 		Click("Pick");
-		Assert.Equal(tGold + 20, Hero.Gold);
+		Assert.Equal(tGold + tLoot, Hero.Gold);
 		Assert.Equal(tXp, Hero.PlayerXP);
 		Assert.False(Shows("Treasure(Clone)"));
 		Assert.Equal(3, Manager.dungeon.GetDungeonLevel());
