@@ -1,4 +1,4 @@
-// Stand-in for the UI kit's click-to-centre: a click on a carousel card centres the carousel on it.
+// Stand-in for the UI kit's click-to-centre: a click on a carousel entry centres it in the carousel above.
 using UnityEngine;
 
 public class UICenterOnClick : MonoBehaviour
