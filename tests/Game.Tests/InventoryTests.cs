@@ -117,24 +117,25 @@ public class InventoryTests : GameTest
 		Click("DungeonMenu(Clone)/Map/Go");
 		Click("PreFight/Camera/Anchor/Prefight/StartCombat");
 
-		SkillMin tHit = Hero.autoHit;
-		int[] tLow = tHit.GetSkillDamage(new[] { Hero.totalStrength() + 10, Hero.totalIntelligence() + 10 });
-		int[] tHigh = tHit.GetSkillDamage(new[] { Hero.totalStrength() + 30, Hero.totalIntelligence() + 30 });
+		// The starter skill: magic damage from intelligence.
+		SkillMin tSkill = Object.Instantiate(Resources.Load("PlayerSkills/Elementargeschoss", typeof(SkillMin))) as SkillMin;
+		int[] tLow = tSkill.GetSkillDamage(new[] { Hero.totalStrength() + 10, Hero.totalIntelligence() + 10 });
+		int[] tHigh = tSkill.GetSkillDamage(new[] { Hero.totalStrength() + 30, Hero.totalIntelligence() + 30 });
+		Assert.True(tLow[1] < tHigh[1]);
 		int tMin = int.MaxValue, tMaxDamage = 0;
 		for (int i = 0; i < 100; i++)
 		{
-			int[] tDamage = Hero.DealDamage(tHit);
-			Assert.InRange(tDamage[0], tLow[0], tHigh[0]);
+			int[] tDamage = Hero.DealDamage(tSkill);
 			Assert.InRange(tDamage[1], tLow[1], tHigh[1]);
-			tMin = System.Math.Min(tMin, tDamage[0]);
-			tMaxDamage = System.Math.Max(tMaxDamage, tDamage[0]);
+			tMin = System.Math.Min(tMin, tDamage[1]);
+			tMaxDamage = System.Math.Max(tMaxDamage, tDamage[1]);
 		}
-		Assert.Equal(tLow[0], tMin);
-		Assert.Equal(tHigh[0], tMaxDamage);
+		Assert.Equal(tLow[1], tMin);
+		Assert.Equal(tHigh[1], tMaxDamage);
 
 		// Without a weapon only the attributes count.
 		Hero.UnEquipGear(tSword);
-		Assert.Equal(tHit.GetSkillDamage(new[] { Hero.totalStrength(), Hero.totalIntelligence() })[0], Hero.DealDamage(tHit)[0]);
+		Assert.Equal(tSkill.GetSkillDamage(new[] { Hero.totalStrength(), Hero.totalIntelligence() })[1], Hero.DealDamage(tSkill)[1]);
 	}
 
 	[Fact]
@@ -304,7 +305,8 @@ public class InventoryTests : GameTest
 			Equipment tEquipment = Hero.equipment;
 			Assert.Equal(tName, tEquipment.HeadSlot.getName());
 			Assert.Equal(2, tEquipment.HeadSlot.mItemLevel);
-			Assert.NotNull(tEquipment.WeaponSlot);
+			Assert.Equal(1, tEquipment.WeaponSlot.minDamage);
+			Assert.Equal(3, tEquipment.WeaponSlot.maxDamage);
 			Assert.Equal(4, Hero.ShowInventory().Length);
 			Assert.Equal(tMax, Hero.GetMaxHP());
 			Click("MainMenu/Buttons/Inventory");
@@ -429,11 +431,18 @@ public class InventoryTests : GameTest
 	}
 
 	[Fact]
-	public void WeaponDamageStaysInItsRange()
+	public void AWeaponWithoutARangeTakesItFromItsLevelAndRollsWithinIt()
 	{
+		// Saved, looted and shop weapons carry only their level.
+		Weapon tLoaded = MakeGear<Weapon>(GuiList.ItemType.weapon, 2);
 		Weapon tSword = MakeGear<Weapon>(GuiList.ItemType.weapon, 1);
 		tSword.minDamage = 2;
 		tSword.maxDamage = 4;
+		Driver.Step();
+		Assert.Equal(2, tLoaded.minDamage);
+		Assert.Equal(6, tLoaded.maxDamage);
+		Assert.Equal(4, tSword.maxDamage);
+
 		bool tMin = false, tMax = false;
 		for (int i = 0; i < 200; i++)
 		{
@@ -444,9 +453,10 @@ public class InventoryTests : GameTest
 		}
 		Assert.True(tMin && tMax, "both ends of the range are rolled");
 
+		// A monster's weapon grows with the monster.
 		tSword.SetDamageRange(6);
 		Assert.Equal(6, tSword.minDamage);
-		Assert.Equal(12, tSword.maxDamage);
+		Assert.Equal(18, tSword.maxDamage);
 	}
 
 	[Fact]
