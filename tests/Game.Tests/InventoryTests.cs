@@ -31,9 +31,16 @@ public class InventoryTests : GameTest
 		return pItem;
 	}
 
-	static Consumable Potion(int pAmount)
+	/// <summary>
+	/// A small potion as the market sells it: a quarter of the maximum, plus one.
+	/// </summary>
+	static Consumable Potion(GUILoca.GuiContent pKind, Consumable.UseEffect pEffect, int pAmount = 1)
 	{
-		Consumable tPotion = Object.Instantiate(Resources.Load("Shop/PotionHeal1", typeof(Consumable))) as Consumable;
+		Consumable tPotion = new GameObject("Potion").AddComponent<Consumable>();
+		tPotion.mItemType = GuiList.ItemType.potion;
+		tPotion.mKindOfPotion = pKind;
+		tPotion.mUseEffect = pEffect;
+		tPotion.mAmountInPercent = 25;
 		tPotion.mAmountofConsumables = pAmount;
 		return Give(tPotion);
 	}
@@ -142,7 +149,7 @@ public class InventoryTests : GameTest
 	public void AHealingPotionHealsAndItsStackGoesDownButNotAtFullHp()
 	{
 		ToCity();
-		Consumable tPotion = Potion(2);
+		Consumable tPotion = Potion(GUILoca.GuiContent.PotionHeal1, Consumable.UseEffect.plusHP, 2);
 		Click("MainMenu/Buttons/Inventory");
 		int tMax = Hero.GetMaxHP();
 		Pick(tPotion);
@@ -176,7 +183,7 @@ public class InventoryTests : GameTest
 	public void SellingAnUnequippedItemPaysGoldStatsSellPrice()
 	{
 		ToCity();
-		Consumable tPotion = Potion(2);
+		Consumable tPotion = Potion(GUILoca.GuiContent.PotionHeal1, Consumable.UseEffect.plusHP, 2);
 		Click("MainMenu/Buttons/Inventory");
 		GoldStats tStats = Manager.GetComponent<GoldStats>();
 		Gear tCap = System.Array.Find(Hero.ShowGearInventory(), g => g.mItemType == GuiList.ItemType.head);
@@ -324,8 +331,8 @@ public class InventoryTests : GameTest
 	public void EnergyAndManaPotionsAreRefusedOnlyWhileTheirOwnStatIsFull()
 	{
 		ToCity();
-		Consumable tEnergy = Give(Object.Instantiate(Resources.Load("Shop/PotionEnergy1", typeof(Consumable))) as Consumable);
-		Consumable tMana = Give(Object.Instantiate(Resources.Load("Shop/PotionMana1", typeof(Consumable))) as Consumable);
+		Consumable tEnergy = Potion(GUILoca.GuiContent.PotionEnergy1, Consumable.UseEffect.plusAP);
+		Consumable tMana = Potion(GUILoca.GuiContent.PotionMana1, Consumable.UseEffect.plusMana);
 		Click("MainMenu/Buttons/Inventory");
 
 		Hero.actionPoints = Hero.maxActionPoints;
@@ -354,7 +361,7 @@ public class InventoryTests : GameTest
 	public void TheRowListsGearBySlotThenPotionsThenEmptySlotsAndFiltersBySlot()
 	{
 		ToCity();
-		Potion(1);
+		Potion(GUILoca.GuiContent.PotionHeal1, Consumable.UseEffect.plusHP);
 		Gear tBoots = Give(MakeGear<Gear>(GuiList.ItemType.feet, 1, GuiList.Attrib.Ausdauer));
 		Click("MainMenu/Buttons/Inventory");
 		List<InvShowcase> tCards = Cards();
