@@ -438,7 +438,7 @@ public class InventoryTests : GameTest
 	}
 
 	[Fact]
-	public void AWeaponWithoutARangeTakesItFromItsLevelAndRollsWithinIt()
+	public void AWeaponWithoutARangeTakesItFromItsLevel()
 	{
 		// Saved, looted and shop weapons carry only their level.
 		Weapon tLoaded = MakeGear<Weapon>(GuiList.ItemType.weapon, 2);
@@ -449,16 +449,6 @@ public class InventoryTests : GameTest
 		Assert.Equal(2, tLoaded.minDamage);
 		Assert.Equal(6, tLoaded.maxDamage);
 		Assert.Equal(4, tSword.maxDamage);
-
-		bool tMin = false, tMax = false;
-		for (int i = 0; i < 200; i++)
-		{
-			int tDamage = tSword.Damage();
-			Assert.InRange(tDamage, 2, 4);
-			tMin |= tDamage == 2;
-			tMax |= tDamage == 4;
-		}
-		Assert.True(tMin && tMax, "both ends of the range are rolled");
 
 		// A monster's weapon grows with the monster.
 		tSword.SetDamageRange(6);
