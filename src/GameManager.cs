@@ -1124,6 +1124,25 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public void ShowDiamondShopGUI() {
+		// The screen it was opened from is where GoBackBeforeDiamondShop returns to.
+		lastGuiBeforeDiamondShop = ActiveGui();
+		BlankGUI();
+		if (guiDiamondShop == null) {
+			if (PlayerPrefs.HasKey("AspectRatio") && PlayerPrefs.GetFloat("AspectRatio") == 0.75f && prefabGuiDiamondShopSmall != null) {
+				useSmallGuis = true;
+				globals.SetGlobal("SmallGuis", "yes");
+				guiDiamondShop = Instantiate(prefabGuiDiamondShopSmall) as UIRoot;
+			} else {
+				globals.SetGlobal("SmallGuis", "no");
+				guiDiamondShop = Instantiate(prefabGuiDiamondShop) as UIRoot;
+			}
+
+			if (!PlayerPrefs.HasKey("Profile" + profile + "DialogDiamond") && diamondDialog != null) {
+				diamondDialog.gameObject.SetActive(true);
+				PlayerPrefs.SetInt("Profile" + profile + "DialogDiamond", 1);
+			}
+		}
+		guiDiamondShop.gameObject.SetActive(true);
 	}
 
 	public void ShowGameOverScreen() {

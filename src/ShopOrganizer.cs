@@ -120,6 +120,7 @@ public class ShopOrganizer : MonoBehaviour
 		{
 			AddShowcaseEnsurance();
 		}
+		AddSkillShowcase();
 		
 		AddShopShowcase(GuiList.ItemType.potion);
 		AddGold();
@@ -161,6 +162,7 @@ public class ShopOrganizer : MonoBehaviour
         {
             AddShowcaseEnsurance();
         }
+        AddSkillShowcase();
 
         AddShopShowcase(GuiList.ItemType.potion);
         AddGold();
@@ -198,6 +200,7 @@ public class ShopOrganizer : MonoBehaviour
         {
             AddShowcaseEnsurance();
         }
+        AddSkillShowcase();
 
         AddShopShowcase(GuiList.ItemType.potion);
         AddGold();
@@ -300,6 +303,13 @@ public class ShopOrganizer : MonoBehaviour
 	
 	private void AddSkillShowcase()
 	{
+		// The second-level skill is rolled on the first showing; later a purchase rolls it again.
+		if(mFirstTime)
+		{
+			mFirstTime	=	false;
+			SndSkillRandom();
+		}
+		
 		GameObject temp		=	NGUITools.AddChild(this.gameObject, mPShowcaseSkill.gameObject);
 		ShowcaseSkill temp2	=	temp.GetComponent<ShowcaseSkill>();
 		
@@ -308,9 +318,11 @@ public class ShopOrganizer : MonoBehaviour
 		
 		SkillMin skillMin	=	Instantiate(Resources.Load("PlayerSkills/" + mStandardSkill, typeof(SkillMin))) as SkillMin;
 		skillMin.transform.parent	=	temp2.transform;
+		temp2.SetSkill(skillMin);
 		
 		SkillMin skillMin2		=	Instantiate(Resources.Load("PlayerSkills/" + mSecondLevelSkill, typeof(SkillMin))) as SkillMin;
 		skillMin2.transform.parent	=	temp4.transform;
+		temp4.SetSkill(skillMin2);
 	}
 	
 	/// <summary>

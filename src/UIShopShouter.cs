@@ -5,8 +5,14 @@ using UnityEngine;
 /// </summary>
 public class UIShopShouter : MonoBehaviour
 {
+	/// <summary>
+	/// Called when a filter leaves the row empty: the row goes back to its start and centres on
+	/// nothing.
+	/// </summary>
 	public void ResetInterface()
 	{
-		// TODO(issue 7)
+		Debug.Log("Nothing to show in the shop row, resetting it");
+		NGUITools.FindInParents<UIResetPos>(gameObject).ResetToStartPos();
+		GetComponent<UICenterOnChild>().CenterOn(null);
 	}
 }
