@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 public class GameManager : MonoBehaviour {
-    public static int profile;
+    public static int profile = 1;
 
     public enum GameSpeed
     {
@@ -448,6 +448,18 @@ public class GameManager : MonoBehaviour {
 				ShowRaceMenu();
 			}
 		}
+
+		// Catch-up for the time away, then one action point every minutesToRegen minutes.
+		if (player != null)
+			CheckAgainstAPTime();
+		StartCoroutine(RegenerateActionPoints());
+	}
+
+	private System.Collections.IEnumerator RegenerateActionPoints() {
+		while (true) {
+			yield return new WaitForSeconds(minutesToRegen * 60);
+			AddActionPoint();
+		}
 	}
 	#endregion
 	#region Reset the damn profile
@@ -656,6 +668,7 @@ public class GameManager : MonoBehaviour {
 			
 			saver.SavePlayer();
 			saver.SavePlayerItems();
+			saver.SaveEquipment();
 		}
 		
 		BlankGUI();
@@ -1486,6 +1499,7 @@ public class GameManager : MonoBehaviour {
 				player.actionPoints = player.maxActionPoints;
 			}else
 				player.actionPoints += rAmount;
+			PlayerPrefs.SetInt("Profile" + profile + "PlayerActionPoints", player.actionPoints);
 			// The timestamp is reset to now rather than advanced by rAmount intervals, so leftover
 			// minutes are dropped. For example, the odd minute in 7 / 2 is lost.
 			SaveDateTime();
@@ -1499,6 +1513,7 @@ public class GameManager : MonoBehaviour {
 			lastAPdateTime = System.DateTime.Now;
 		else
 			Debug.Log("Player is attempting to cheat by time travel");
+		PlayerPrefs.SetString("Profile" + profile + "LastAPDateTime", lastAPdateTime.ToString());
 	}
 
 	public string GetRemainingAPMinutes() {
@@ -1558,6 +1573,13 @@ public class GameManager : MonoBehaviour {
 
 	#region Achievements
 	public void GiveAchievement(string aID) {
+		AchievementManager tAchievements = GetComponent<AchievementManager>();
+		if (tAchievements.HasPlayerAchieved(aID))
+			return;
+		tAchievements.GivePlayerAchievement(aID);
+		PopupEvent tPopup = new PopupEvent();
+		tPopup.Init(tAchievements.GetAchievementNumber(aID));
+		popupEventList.Add(tPopup);
 	}
     #endregion
 }
