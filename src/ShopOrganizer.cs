@@ -206,9 +206,7 @@ public class ShopOrganizer : MonoBehaviour
         AddGold();
         AddDiamond();
 
-        // This overload records all instead of none, so ReOrganize afterwards goes through
-        // OrganizeOnly.
-        mDisplayedType = GuiList.ItemType.all;
+        mDisplayedType = GuiList.ItemType.none;
 
         // Repositions immediately rather than through repositionNow, so the local positions
         // compared below are already the new ones.

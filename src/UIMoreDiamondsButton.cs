@@ -7,8 +7,6 @@ public class UIMoreDiamondsButton : MonoBehaviour
     public void OnClick()
     {
         mGameManager.ShowDiamondShopGUI();
-		// Records the shop as the menu to return to before this menu is deactivated.
-		mGameManager.LastMenu = mGameManager.prefabGuiShop;
 		GetComponent<DeactivateOther>().DeactivateTarget();
     }
 }
