@@ -10,8 +10,7 @@ public class GoldStats : MonoBehaviour
 
 	public float mLootGoldBase;
 	public float mLootGoldPerLevel;
-	public float mGearPriceBase;
-	public float mGearPricePerLevel;
+	public float mGearPrice;
 	public float mSellFactor;
 	public int mGoldPerDiamond = 1;
 	public float mInsurancePrice;
@@ -25,11 +24,11 @@ public class GoldStats : MonoBehaviour
 		return mLootGoldBase + mLootGoldPerLevel * pLevel;
 	}
 
-	// Every attribute (quality) adds the level price once more. Example: base 10, 10 per level,
-	// level 2 quality 3 gives 30 * 4 = 120.
+	// mGearPrice for each attribute (quality) and item level. Example: 20, quality 3, level 2
+	// gives 120.
 	public float GearPrice(int pQuality, int pLevel)
 	{
-		return (mGearPriceBase + mGearPricePerLevel * pLevel) * (pQuality + 1);
+		return mGearPrice * pQuality * pLevel;
 	}
 
 	public float GetSellPrice(int pValue)
