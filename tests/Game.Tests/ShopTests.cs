@@ -230,6 +230,43 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
+	public void TheMerchantInADungeonSellsAndReturnsToTheEncounter()
+	{
+		OpenShop();
+		Click(Shop + "Back");
+		Click("MainMenu/Buttons/Dungeon");
+		Click("DungeonMenu(Clone)/Map/Go");
+		Encounter tEncounter = Manager.encounter;
+		PlayerPrefs.SetInt("Profile1NewShopItems", 0);
+		// What a won fight's merchant roll does.
+		Manager.DoMerchant();
+		Driver.Advance(0.5f);
+		Assert.True(Active("Merchant(Clone)"));
+		Assert.Equal(0, PlayerPrefs.GetInt("Profile1NewShopItems"));
+		ShopOrganizer tMerchant = Driver.Find("Merchant(Clone)/Scroll/ShopShouter").GetComponent<ShopOrganizer>();
+		Gear[] tStock = tMerchant.mItems;
+		Assert.Equal(7, tStock.Length);
+
+		GameObject tCard = null;
+		for (int i = 0; i < 10 && !GoldGear(tCard = tMerchant.GetComponent<UICenterOnChild>().centeredObject); i++)
+			Click("Merchant(Clone)/Next");
+		Item tItem = tCard.GetComponent<ShopShowcase>().Item;
+		int tGold = Hero.Gold;
+		Click("Merchant(Clone)/BuyItem");
+		Assert.Equal(tGold - tItem.getGoldValue(), Hero.Gold);
+		Assert.Same(Hero.mInventory, tItem.transform.parent);
+		Assert.Same(tStock, tMerchant.mItems);
+
+		Click("Merchant(Clone)/Resume");
+		Assert.False(Active("Merchant(Clone)"));
+		Assert.True(Active("PreFight"));
+		Assert.Same(tEncounter, Manager.encounter);
+		Assert.False(Manager.merchantActive);
+		Assert.Equal(1, PlayerPrefs.GetInt("Profile1NewShopItems"));
+		Assert.Empty(Driver.Errors);
+	}
+
+	[Fact]
 	public void FiltersShowOneSlotAndAnEmptyFilterResetsTheRow()
 	{
 		OpenShop();
