@@ -12,14 +12,19 @@ public class ShopTests : GameTest
 	static ShopOrganizer Organizer { get { return Driver.Find(Shop + "Scroll/ShopShouter").GetComponent<ShopOrganizer>(); } }
 	static GameObject Centred { get { return Organizer.GetComponent<UICenterOnChild>().centeredObject; } }
 
-	// A new profile that skipped the tutorial (200 gold, 1 diamond, level 3), in the city's shop.
-	static void OpenShop()
+	// A new profile that skipped the tutorial: the city with 200 gold, 1 diamond, level 3.
+	static void City()
 	{
 		PlayerPrefs.SetString("GameLanguage", "English");
 		Boot();
 		Click("Profile1");
 		Click("Tutorial/Step1/Skip");
 		Click("Elf");
+	}
+
+	static void OpenShop()
+	{
+		City();
 		Click("MainMenu/Buttons/Shop");
 	}
 
@@ -54,11 +59,7 @@ public class ShopTests : GameTest
 	[Fact]
 	public void FirstVisitRollsTheStockOncePerFlagAndShowsTheMarketDialog()
 	{
-		PlayerPrefs.SetString("GameLanguage", "English");
-		Boot();
-		Click("Profile1");
-		Click("Tutorial/Step1/Skip");
-		Click("Elf");
+		City();
 		Assert.Equal(1, PlayerPrefs.GetInt("Profile1NewShopItems"));
 		// The city's own dialog is closed first, so the market's shows at once.
 		Manager.cityDialog.gameObject.SetActive(false);
@@ -232,8 +233,7 @@ public class ShopTests : GameTest
 	[Fact]
 	public void TheMerchantInADungeonSellsAndReturnsToTheEncounter()
 	{
-		OpenShop();
-		Click(Shop + "Back");
+		City();
 		Click("MainMenu/Buttons/Dungeon");
 		Click("DungeonMenu(Clone)/Map/Go");
 		Encounter tEncounter = Manager.encounter;
