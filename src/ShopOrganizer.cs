@@ -120,6 +120,7 @@ public class ShopOrganizer : MonoBehaviour
 		{
 			AddShowcaseEnsurance();
 		}
+		AddSkillShowcase();
 		
 		AddShopShowcase(GuiList.ItemType.potion);
 		AddGold();
@@ -161,6 +162,7 @@ public class ShopOrganizer : MonoBehaviour
         {
             AddShowcaseEnsurance();
         }
+        AddSkillShowcase();
 
         AddShopShowcase(GuiList.ItemType.potion);
         AddGold();
@@ -198,14 +200,13 @@ public class ShopOrganizer : MonoBehaviour
         {
             AddShowcaseEnsurance();
         }
+        AddSkillShowcase();
 
         AddShopShowcase(GuiList.ItemType.potion);
         AddGold();
         AddDiamond();
 
-        // This overload records all instead of none, so ReOrganize afterwards goes through
-        // OrganizeOnly.
-        mDisplayedType = GuiList.ItemType.all;
+        mDisplayedType = GuiList.ItemType.none;
 
         // Repositions immediately rather than through repositionNow, so the local positions
         // compared below are already the new ones.
@@ -300,6 +301,13 @@ public class ShopOrganizer : MonoBehaviour
 	
 	private void AddSkillShowcase()
 	{
+		// The second-level skill is rolled on the first showing; later a purchase rolls it again.
+		if(mFirstTime)
+		{
+			mFirstTime	=	false;
+			SndSkillRandom();
+		}
+		
 		GameObject temp		=	NGUITools.AddChild(this.gameObject, mPShowcaseSkill.gameObject);
 		ShowcaseSkill temp2	=	temp.GetComponent<ShowcaseSkill>();
 		
@@ -308,9 +316,11 @@ public class ShopOrganizer : MonoBehaviour
 		
 		SkillMin skillMin	=	Instantiate(Resources.Load("PlayerSkills/" + mStandardSkill, typeof(SkillMin))) as SkillMin;
 		skillMin.transform.parent	=	temp2.transform;
+		temp2.SetSkill(skillMin);
 		
 		SkillMin skillMin2		=	Instantiate(Resources.Load("PlayerSkills/" + mSecondLevelSkill, typeof(SkillMin))) as SkillMin;
 		skillMin2.transform.parent	=	temp4.transform;
+		temp4.SetSkill(skillMin2);
 	}
 	
 	/// <summary>
