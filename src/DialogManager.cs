@@ -16,9 +16,9 @@ public class DialogManager : MonoBehaviour
 		{
 			SequentialEventManager semLocal = GetComponent<SequentialEventManager>();
 			
-			// The queued pair is dropped only once both dialogs are inactive; sEvent must hold two
-			// entries.
-			if (semLocal.sEvent[0].gameObject.activeSelf == false && (semLocal.sEvent[1].gameObject.activeSelf == false))
+			// The queued pair is dropped only once both dialogs are inactive and the second has
+			// played; sEvent must hold two entries.
+			if (semLocal.sEvent[0].gameObject.activeSelf == false && (semLocal.sEvent[1].gameObject.activeSelf == false) && semLocal.sEvent[1].Finished)
 			{
 				Destroy(semLocal);	
 			}

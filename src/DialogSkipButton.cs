@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Marks the button that skips dialog text (SEventButton asks SpokenTextChecker first).
+/// Marks the button that skips dialog text (SEventButton asks SpokenTextChecker first). It has no
+/// behaviour of its own.
 /// </summary>
 public class DialogSkipButton : MonoBehaviour {
-	// TODO(issue 9): the skip button's own behaviour, if any.
 }

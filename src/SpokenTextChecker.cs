@@ -9,7 +9,14 @@ public class SpokenTextChecker : MonoBehaviour {
 	/// True when a line was still being shown and is now skipped to its end; false lets the dialog go on.
 	/// </summary>
 	public bool TrySkip() {
-		// TODO(issue 9): skip the running SpokenText.
-		return false;
+		bool rSkipped = false;
+		foreach (SpokenText tText in SpokenText.Shown) {
+			if (tText != null && tText.Speaking) {
+				Debug.Log("Skipping to the end of " + tText.textNode);
+				tText.Complete();
+				rSkipped = true;
+			}
+		}
+		return rSkipped;
 	}
 }

@@ -136,7 +136,7 @@ namespace UnityEngine
 		{
 			if (!typeof(Component).IsAssignableFrom(type) || type == typeof(Transform) || type.IsAbstract)
 				throw new ArgumentException("Cannot add " + type.Name + " as a component");
-			Component c = Attach((Component)Activator.CreateInstance(type, true));
+			Component c = Attach(Serialized((Component)Activator.CreateInstance(type, true)));
 			if (live)
 				c.Enable();
 			return c;

@@ -106,6 +106,29 @@ namespace UnityEngine
 				((Behaviour)to).mEnabled = ((Behaviour)from).mEnabled;
 		}
 
+		// The engine's serializer never leaves a script's serialized string, array or list null: a new component has "", [] and an empty list.
+		internal static Component Serialized(Component c)
+		{
+			if (!(c is MonoBehaviour))
+				return c;
+			for (Type t = c.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+			{
+				bool priv = t.IsDefined(typeof(SerializePrivateVariables), false);
+				foreach (FieldInfo f in t.GetFields(Fields))
+					if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.Name.StartsWith("<") && f.GetValue(c) == null
+						&& (f.IsPublic || priv || f.IsDefined(typeof(SerializeField), false)) && Serializable(f.FieldType))
+					{
+						if (f.FieldType == typeof(string))
+							f.SetValue(c, "");
+						else if (f.FieldType.IsArray)
+							f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+						else if (IsList(f.FieldType))
+							f.SetValue(c, Activator.CreateInstance(f.FieldType));
+					}
+			}
+			return c;
+		}
+
 		internal static bool IsList(Type t) { return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>); }
 
 		static bool Serializable(Type t)

@@ -76,7 +76,7 @@ namespace UnityEngine
 					Type t = FindType(c.GetProperty("type").GetString(), where);
 					if (!typeof(Component).IsAssignableFrom(t) || t == typeof(Transform) || t.IsAbstract)
 						throw new InvalidDataException(where + ": " + t.Name + " is not a component to add");
-					parts.Add((go.Attach((Component)Activator.CreateInstance(t, true)), c));
+					parts.Add((go.Attach(Object.Serialized((Component)Activator.CreateInstance(t, true))), c));
 				}
 			if (e.TryGetProperty("children", out v))
 				foreach (JsonElement c in v.EnumerateArray())
