@@ -13,7 +13,8 @@ public class TutorialUpdates : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// True when the tutorial handles the player's death itself.
+	/// True when the tutorial handles the player's death itself: while it runs, a death ends in its
+	/// own steps instead of the death screen.
 	/// </summary>
 	public bool CheckTutDeath() {
 		// TODO(issue 9): the tutorial's own death handling.
