@@ -13,11 +13,15 @@ public class TutorialUpdates : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// True when the tutorial handles the player's death itself: while it runs, a death ends in its
-	/// own steps instead of the death screen.
+	/// True when the tutorial handles the player's death itself: while it runs, the player gets up
+	/// again with full hit points before the same fight instead of seeing the death screen.
 	/// </summary>
 	public bool CheckTutDeath() {
-		// TODO(issue 9): the tutorial's own death handling.
-		return false;
+		if (!gameObject.activeInHierarchy)
+			return false;
+		Debug.Log("The tutorial takes over the player's death");
+		manager.Player.HPNow = manager.Player.GetMaxHP();
+		manager.ShowPreFightMenu();
+		return true;
 	}
 }
