@@ -17,12 +17,6 @@ public class TutButtons : MonoBehaviour {
 	// PickRace: 1 Mensch, 2 Elf, 3 Zwerg, as ButtonEventCall.PickRace.
 	public int affectedValue = -1;
 
-	void Start() {
-		UILabel tLabel = GetComponentInChildren<UILabel>();
-		if (tLabel != null)
-			tLabel.text = GUILoca.Text(tLabel.text);
-	}
-
 	void OnClick() {
 		ClickMe();
 	}
