@@ -1,8 +1,124 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
 public class DialogTests : GameTest
 {
+	readonly string mPrefs = Path.Combine(Path.GetTempPath(), "dialog-tests-" + Guid.NewGuid().ToString("N") + ".json");
+
+	public override void Dispose()
+	{
+		base.Dispose();
+		File.Delete(mPrefs);
+	}
+
+	// A start with the prefs file as the last run left it.
+	void Restart()
+	{
+		Driver.Reset();
+		Driver.PrefsPath = mPrefs;
+		Boot();
+	}
+
+	static bool Shown(string path) { return Driver.Find(path) != null; }
+
+	// Clicks the tutorial's continue button until the step is shown; a click on a line still
+	// being spoken only completes it.
+	static void NextUntil(string step)
+	{
+		for (int i = 0; i < 20 && !Shown("Tutorial/" + step); i++)
+			Click("Tutorial/Next");
+		Assert.True(Shown("Tutorial/" + step), "tutorial step " + step + " not reached");
+	}
+
+	[Fact]
+	public void NewProfileRunsTheTutorialToTheCity()
+	{
+		Driver.PrefsPath = mPrefs;
+		Boot();
+		GameManager gm = GameManager.Instance();
+		Assert.StartsWith("Welcome", Driver.Find("Tutorial/Step1").GetComponent<UILabel>().text);
+		NextUntil("Race");
+		Assert.False(Shown("Tutorial/Next"));
+		Click("Tutorial/Race/Elf");
+		Driver.Advance(2f);
+		Assert.Equal("An elf! Your intelligence makes your magic stronger.", Driver.Find("Tutorial/RaceLine").GetComponent<UILabel>().text);
+		Assert.Equal(Player.Race.Elf, gm.Player.race);
+		NextUntil("End");
+		Click("Tutorial/End/City");
+
+		Assert.Null(gm.tutorial);
+		Assert.False(gm.hiddenTut.gameObject.activeSelf);
+		Assert.Equal(1, PlayerPrefs.GetInt("Profile1TutorialDone"));
+		Assert.True(gm.CheckForMainMenu());
+		Assert.Equal("Elf", Driver.Find("MainMenu/Race/Value").GetComponent<UILabel>().text);
+		Assert.Equal("1", Driver.Find("MainMenu/Level/Value").GetComponent<UILabel>().text);
+		Assert.Equal("Elementargeschoss", gm.Player.SkillSet[0].name);
+		// The tutorial's player is handed over, not kept beside the loaded one.
+		Assert.Single(Driver.Roots, r => r.GetComponent<Player>() != null);
+		Assert.True(gm.cityDialog.gameObject.activeSelf);
+		Assert.Empty(Driver.Errors);
+	}
+
+	void TutorialToCity(string pRace)
+	{
+		NextUntil("Race");
+		Click("Tutorial/Race/" + pRace);
+		NextUntil("End");
+		Click("Tutorial/End/City");
+	}
+
+	[Fact]
+	public void SecondNewProfileSkipsTheTutorialFromItsFirstLine()
+	{
+		Driver.PrefsPath = mPrefs;
+		Boot();
+		TutorialToCity("Mensch");
+		// The profile choice reloads the scene; the tutorial is back for a profile without it.
+		Click("MainMenu/Buttons/Settings");
+		Click("Settings(Clone)/Profiles");
+		Click("Profile2");
+		GameManager gm = GameManager.Instance();
+		Assert.True(gm.tutorial.gameObject.activeSelf);
+		Assert.True(Shown("Tutorial/Step1"));
+		Click("Tutorial/Step1/Skip");
+		Assert.Null(gm.tutorial);
+		Assert.True(gm.tutSkipped);
+		Click("Zwerg");
+		Assert.True(gm.CheckForMainMenu());
+		Assert.Equal("3", Driver.Find("MainMenu/Level/Value").GetComponent<UILabel>().text);
+		Assert.Equal(1, PlayerPrefs.GetInt("Profile2TutorialDone"));
+		Assert.Equal("Mensch", PlayerPrefs.GetString("Profile1CharacterRace"));
+		Assert.Empty(Driver.Errors);
+	}
+
+	[Fact]
+	public void CityDialogShowsOnceAndNotAfterARestart()
+	{
+		Driver.PrefsPath = mPrefs;
+		Boot();
+		TutorialToCity("Elf");
+		GameManager gm = GameManager.Instance();
+		Assert.True(gm.cityDialog.gameObject.activeSelf);
+		for (int i = 0; i < 6 && gm.cityDialog.gameObject.activeSelf; i++)
+			Click("Dialogs/cityDialog/Next");
+		Assert.False(gm.cityDialog.gameObject.activeSelf);
+		// Back in the city from a menu: no dialog.
+		Click("MainMenu/Buttons/Settings");
+		Click("Settings(Clone)/Back");
+		gm.ShowMainMenu(true);
+		Driver.Advance(0.5f);
+		Assert.False(gm.cityDialog.gameObject.activeSelf);
+
+		Restart();
+		Click("Profile1");
+		gm = GameManager.Instance();
+		Assert.True(gm.CheckForMainMenu());
+		Assert.False(gm.cityDialog.gameObject.activeSelf);
+		Assert.DoesNotContain("Welcome to the city", NGUIDriver.Render());
+		Assert.Empty(Driver.Errors);
+	}
 	// The scene with a profile past the tutorial, so no tutorial step runs beside the dialogs.
 	static GameManager BootPastTutorial()
 	{
