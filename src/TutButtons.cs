@@ -16,6 +16,8 @@ public class TutButtons : MonoBehaviour {
 	public TutFunction tutFunction;
 	// PickRace: 1 Mensch, 2 Elf, 3 Zwerg, as ButtonEventCall.PickRace.
 	public int affectedValue = -1;
+	// StartFight: the tutorial's dungeon, named "Tutorial" so that ManagerPreStart drops it.
+	public Dungeon mDungeon;
 
 	void OnClick() {
 		ClickMe();
@@ -57,6 +59,11 @@ public class TutButtons : MonoBehaviour {
 			break;
 
 		case TutFunction.StartFight:
+			// The dungeon makes its first encounter when it starts and shows the pre-fight screen.
+			tManager.dungeon = mDungeon;
+			mDungeon.Manager = tManager;
+			mDungeon.player = tManager.Player;
+			mDungeon.gameObject.SetActive(true);
 			break;
 
 		case TutFunction.EndTutorial:
@@ -68,6 +75,8 @@ public class TutButtons : MonoBehaviour {
 			tManager.saver.SavePlayerItems();
 			tManager.saver.SaveEquipment();
 			Destroy(tManager.Player.gameObject);
+			if (tManager.dungeon != null)
+				tManager.dungeon.StopMusic();
 			PlayerPrefs.SetInt("Profile" + GameManager.profile + "TutorialDone", 1);
 			tManager.ManagerPreStart();
 			break;
