@@ -1,0 +1,285 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class DialogTests : GameTest
+{
+	readonly string mPrefs = Path.Combine(Path.GetTempPath(), "dialog-tests-" + Guid.NewGuid().ToString("N") + ".json");
+
+	public override void Dispose()
+	{
+		base.Dispose();
+		File.Delete(mPrefs);
+	}
+
+	// A start with the prefs file as the last run left it.
+	void Restart()
+	{
+		Driver.Reset();
+		Driver.PrefsPath = mPrefs;
+		Boot();
+	}
+
+	static bool Shown(string path) { return Driver.Find(path) != null; }
+
+	// Clicks the tutorial's continue button until the step is shown; a click on a line still
+	// being spoken only completes it.
+	static void NextUntil(string step)
+	{
+		for (int i = 0; i < 20 && !Shown("Tutorial/" + step); i++)
+			Click("Tutorial/Next");
+		Assert.True(Shown("Tutorial/" + step), "tutorial step " + step + " not reached");
+	}
+
+	[Fact]
+	public void NewProfileRunsTheTutorialToTheCity()
+	{
+		Driver.PrefsPath = mPrefs;
+		Boot();
+		GameManager gm = GameManager.Instance();
+		Assert.StartsWith("Welcome", Driver.Find("Tutorial/Step1").GetComponent<UILabel>().text);
+		NextUntil("Race");
+		Assert.False(Shown("Tutorial/Next"));
+		Click("Tutorial/Race/Elf");
+		Driver.Advance(2f);
+		Assert.Equal("An elf! Your intelligence makes your magic stronger.", Driver.Find("Tutorial/RaceLine").GetComponent<UILabel>().text);
+		Assert.Equal(Player.Race.Elf, gm.Player.race);
+		NextUntil("End");
+		Click("Tutorial/End/City");
+
+		Assert.Null(gm.tutorial);
+		Assert.False(gm.hiddenTut.gameObject.activeSelf);
+		Assert.Equal(1, PlayerPrefs.GetInt("Profile1TutorialDone"));
+		Assert.True(gm.CheckForMainMenu());
+		Assert.Equal("Elf", Driver.Find("MainMenu/Race/Value").GetComponent<UILabel>().text);
+		Assert.Equal("1", Driver.Find("MainMenu/Level/Value").GetComponent<UILabel>().text);
+		Assert.Equal("Elementargeschoss", gm.Player.SkillSet[0].name);
+		// The tutorial's player is handed over, not kept beside the loaded one.
+		Assert.Single(Driver.Roots, r => r.GetComponent<Player>() != null);
+		Assert.True(gm.cityDialog.gameObject.activeSelf);
+		Assert.Empty(Driver.Errors);
+	}
+
+	void TutorialToCity(string pRace)
+	{
+		NextUntil("Race");
+		Click("Tutorial/Race/" + pRace);
+		NextUntil("End");
+		Click("Tutorial/End/City");
+	}
+
+	[Fact]
+	public void SecondNewProfileSkipsTheTutorialFromItsFirstLine()
+	{
+		Driver.PrefsPath = mPrefs;
+		Boot();
+		TutorialToCity("Mensch");
+		// The profile choice reloads the scene; the tutorial is back for a profile without it.
+		Click("MainMenu/Buttons/Settings");
+		Click("Settings(Clone)/Profiles");
+		Click("Profile2");
+		GameManager gm = GameManager.Instance();
+		Assert.True(gm.tutorial.gameObject.activeSelf);
+		Assert.True(Shown("Tutorial/Step1"));
+		Click("Tutorial/Step1/Skip");
+		Assert.Null(gm.tutorial);
+		Assert.True(gm.tutSkipped);
+		Click("Zwerg");
+		Assert.True(gm.CheckForMainMenu());
+		Assert.Equal("3", Driver.Find("MainMenu/Level/Value").GetComponent<UILabel>().text);
+		Assert.Equal(1, PlayerPrefs.GetInt("Profile2TutorialDone"));
+		Assert.Equal("Mensch", PlayerPrefs.GetString("Profile1CharacterRace"));
+		Assert.Empty(Driver.Errors);
+	}
+
+	[Fact]
+	public void CityDialogShowsOnceAndNotAfterARestart()
+	{
+		Driver.PrefsPath = mPrefs;
+		Boot();
+		TutorialToCity("Elf");
+		GameManager gm = GameManager.Instance();
+		Assert.True(gm.cityDialog.gameObject.activeSelf);
+		for (int i = 0; i < 6 && gm.cityDialog.gameObject.activeSelf; i++)
+			Click("Dialogs/cityDialog/Next");
+		Assert.False(gm.cityDialog.gameObject.activeSelf);
+		// Back in the city from a menu: no dialog.
+		Click("MainMenu/Buttons/Settings");
+		Click("Settings(Clone)/Back");
+		gm.ShowMainMenu(true);
+		Driver.Advance(0.5f);
+		Assert.False(gm.cityDialog.gameObject.activeSelf);
+
+		Restart();
+		Click("Profile1");
+		gm = GameManager.Instance();
+		Assert.True(gm.CheckForMainMenu());
+		Assert.False(gm.cityDialog.gameObject.activeSelf);
+		Assert.DoesNotContain("Welcome to the city", NGUIDriver.Render());
+		Assert.Empty(Driver.Errors);
+	}
+	// The scene with a profile past the tutorial, so no tutorial step runs beside the dialogs.
+	static GameManager BootPastTutorial()
+	{
+		PlayerPrefs.SetInt("Profile1TutorialDone", 1);
+		Boot();
+		return GameManager.Instance();
+	}
+
+	static string Screen() { return NGUIDriver.Render(); }
+
+	[Fact]
+	public void SecondDialogWaitsBehindTheFirstThenShows()
+	{
+		GameManager gm = BootPastTutorial();
+		DialogManager dm = GameObject.Find("Dialogs").GetComponent<DialogManager>();
+		gm.cityDialog.gameObject.SetActive(true);
+		Driver.Advance(0.5f);
+		gm.lowHpDialog.gameObject.SetActive(true);
+		Driver.Advance(0.5f);
+		Assert.Contains("Welcome to the city!", Screen());
+		Assert.DoesNotContain("Your hit points are low", Screen());
+		Assert.Same(gm.cityDialog, dm.currentDialog);
+
+		// Each line: the first click shows it whole, the second goes on.
+		for (int i = 0; i < 6; i++)
+			Click("Dialogs/cityDialog/Next");
+		Assert.False(gm.cityDialog.gameObject.activeSelf);
+		Driver.Advance(2f);
+		Assert.Contains("Your hit points are low!", Screen());
+		Assert.Same(gm.lowHpDialog, dm.currentDialog);
+
+		// The line is whole by now, so one click ends it.
+		Click("Dialogs/lowHpDialog/Next");
+		Assert.False(gm.lowHpDialog.gameObject.activeSelf);
+		Assert.False(dm.IsDialogActive());
+		// The chain that queued them is gone, so the next dialog plays on its own.
+		Assert.Null(dm.GetComponent<SequentialEventManager>());
+		gm.firstTreasureDialog.gameObject.SetActive(true);
+		Driver.Advance(2f);
+		Assert.Contains("A treasure chest! Take what lies inside.", Screen());
+		Assert.Same(gm.firstTreasureDialog, dm.currentDialog);
+	}
+
+	[Fact]
+	public void SkipButtonCompletesTheLineThenEndsTheDialog()
+	{
+		GameManager gm = BootPastTutorial();
+		gm.dungeonForest5Dialog.gameObject.SetActive(true);
+		Driver.Step(3);
+		UILabel line = GameObject.Find("Dialogs/dungeonForest5Dialog/1").GetComponent<UILabel>();
+		Assert.NotEqual("Level 5! You are making good progress.", line.text);
+		Assert.StartsWith(line.text, "Level 5! You are making good progress.");
+
+		Click("Dialogs/dungeonForest5Dialog/Next");
+		Assert.Equal("Level 5! You are making good progress.", line.text);
+		Assert.True(line.gameObject.activeSelf);
+
+		Click("Dialogs/dungeonForest5Dialog/Next");
+		Assert.False(line.gameObject.activeSelf);
+		Assert.StartsWith("Watch your", GameObject.Find("Dialogs/dungeonForest5Dialog/2").GetComponent<UILabel>().text);
+		Click("Dialogs/dungeonForest5Dialog/Next");
+		Click("Dialogs/dungeonForest5Dialog/Next");
+		Assert.False(gm.dungeonForest5Dialog.gameObject.activeSelf);
+		Assert.False(GameObject.Find("Dialogs").GetComponent<DialogManager>().IsDialogActive());
+	}
+
+	[Fact]
+	public void LinesAreShownInTheProfileLanguage()
+	{
+		GameManager gm = BootPastTutorial();
+		gm.SetLanguage("Deutsch");
+		gm.lowMpDialog.gameObject.SetActive(true);
+		Driver.Advance(3f);
+		Assert.Contains("Dein Mana geht zur Neige! Ein Manatrank füllt es wieder auf.", Screen());
+	}
+
+	static SequentialEvent MakeEvent(string condition, string value, bool skipIfUnmet, int timer, UIButton button)
+	{
+		GameObject go = new GameObject("Step");
+		go.SetActive(false);
+		SequentialEvent e = go.AddComponent<SequentialEvent>();
+		e.activateCondition = condition;
+		e.conditionValue = value;
+		e.skipIfUnmet = skipIfUnmet;
+		e.timedFinish = timer;
+		e.theButton = button;
+		e.activate = new[] { new GameObject("Shown") };
+		e.activate[0].SetActive(false);
+		e.setCondition = "StepRan";
+		e.setValue = "yes";
+		return e;
+	}
+
+	[Fact]
+	public void SequentialEventRunsOnlyWhenItsConditionHolds()
+	{
+		GameManager gm = BootPastTutorial();
+		UIButton button = Make<UIButton>("Button");
+
+		// Unmet and waiting: nothing is shown until the global matches, then it runs late and
+		// waits for its button.
+		SequentialEvent wait = MakeEvent("Door", "open", false, -1, button);
+		wait.gameObject.SetActive(true);
+		Driver.Advance(0.2f);
+		Assert.False(wait.activate[0].activeSelf);
+		Assert.False(wait.Finished);
+		Assert.Equal("", gm.Globals.GetGlobal("StepRan"));
+		gm.Globals.SetGlobal("Door", "open");
+		Driver.Advance(0.1f);
+		Assert.True(wait.activate[0].activeSelf);
+		Assert.Equal("yes", gm.Globals.GetGlobal("StepRan"));
+		Assert.False(wait.Finished);
+		Assert.True(NGUIDriver.Click("Button"));
+		Assert.True(wait.Finished);
+
+		// Unmet with skipIfUnmet: finished at once, nothing run.
+		SequentialEvent skip = MakeEvent("Window", "open", true, -1, null);
+		skip.gameObject.SetActive(true);
+		Assert.True(skip.Finished);
+		Assert.False(skip.activate[0].activeSelf);
+
+		// Late run without button or timer: nothing to wait for.
+		SequentialEvent late = MakeEvent("Window", "open", false, -1, null);
+		late.gameObject.SetActive(true);
+		Driver.Advance(0.1f);
+		Assert.False(late.Finished);
+		gm.Globals.SetGlobal("Window", "open");
+		Driver.Advance(0.05f);
+		Assert.True(late.Finished);
+		Assert.True(late.activate[0].activeSelf);
+	}
+
+	[Fact]
+	public void SequentialEventTimerCountsFixedStepsWhileItsConditionHolds()
+	{
+		GameManager gm = BootPastTutorial();
+		UIButton button = Make<UIButton>("Button");
+		int clicks = 0;
+		button.gameObject.AddComponent<ClickCounter>().onClick = () => clicks++;
+
+		SequentialEvent timed = MakeEvent("Clock", "on", false, 5, button);
+		timed.gameObject.SetActive(true);
+		Driver.Advance(0.5f);
+		Assert.Equal(5, timed.timedFinish);
+		Assert.False(timed.Finished);
+
+		gm.Globals.SetGlobal("Clock", "on");
+		Driver.Step(1);
+		Assert.InRange(timed.timedFinish, 1, 4);
+		Assert.False(timed.Finished);
+		Assert.Equal(0, clicks);
+		Driver.Advance(0.1f);
+		Assert.True(timed.Finished);
+		Assert.Equal(0, timed.timedFinish);
+		// The timer clicks the button once, which also finishes the event through SEventButton.
+		Assert.Equal(1, clicks);
+	}
+}
+
+public class ClickCounter : MonoBehaviour
+{
+	public System.Action onClick;
+	void OnClick() { onClick(); }
+}
