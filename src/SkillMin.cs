@@ -33,10 +33,23 @@ public class SkillMin : MonoBehaviour, IComparable<SkillMin>
 		return new int[2];
 	}
 
+	/// <summary>
+	/// Adventure points to learn the skill, or to raise a learned one a level (the last entry
+	/// from there on).
+	/// </summary>
 	public int GetPrice()
 	{
-		// TODO(issue 8)
-		return 0;
+		// Only evolutions are handed the shared values; every other skill finds them itself.
+		if (mGlobalInfo == null)
+		{
+			mGlobalInfo = GameObject.Find("GameManager").GetComponent<SkillGlobalInfo>();
+		}
+		if (!mlearned)
+		{
+			return mGlobalInfo.mLearnPrices[(int)mSkillTier];
+		}
+		int tLevel = Mathf.Clamp(mSkillXp, 0, mGlobalInfo.mUpgradePrices.Length - 1);
+		return mGlobalInfo.mUpgradePrices[tLevel] * ((int)mSkillTier + 1);
 	}
 
 	public void SetGlobalInfo(SkillGlobalInfo pGlobalInfo)

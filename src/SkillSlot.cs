@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// One equipped-skill slot; mSkillNumber counts from 1.
+/// One equipped-skill slot; mSkillNumber counts from 1. A click makes it the chosen slot.
 /// </summary>
 public class SkillSlot : MonoBehaviour
 {
@@ -10,5 +10,10 @@ public class SkillSlot : MonoBehaviour
 	public SkillMin Skill
 	{
 		get { return GameManager.Instance().Player.SkillSet[mSkillNumber - 1]; }
+	}
+
+	private void OnClick()
+	{
+		NGUITools.FindInParents<SkillSlotOrganizer>(gameObject).Choose(this);
 	}
 }

@@ -5,6 +5,7 @@ using UnityEngine;
 /// </summary>
 public class SkillSlotOrganizer : MonoBehaviour
 {
+	public UIButtonEquip[] mButtons;
 	private SkillSlot mSkillSlotActive;
 
 	public SkillSlot SkillSlotActive
@@ -12,8 +13,32 @@ public class SkillSlotOrganizer : MonoBehaviour
 		get { return mSkillSlotActive; }
 	}
 
+	private void OnEnable()
+	{
+		PlaceSkills();
+	}
+
+	/// <summary>
+	/// Shows each slot's skill by its icon; the slot's SkillName lets a click centre that skill.
+	/// </summary>
 	public void PlaceSkills()
 	{
-		// TODO(issue 8)
+		foreach (SkillSlot tSlot in GetComponentsInChildren<SkillSlot>())
+		{
+			SkillMin tSkill = tSlot.Skill;
+			string tName = tSkill != null ? tSkill.mAnimation : string.Empty;
+			tSlot.GetComponent<UISprite>().spriteName = tName;
+			tSlot.GetComponent<SkillName>().mSkill = tName;
+		}
+	}
+
+	public void Choose(SkillSlot pSlot)
+	{
+		Debug.Log("Skill slot " + pSlot.mSkillNumber + " chosen");
+		mSkillSlotActive = pSlot;
+		foreach (UIButtonEquip tButton in mButtons)
+		{
+			tButton.ChooseFunction();
+		}
 	}
 }

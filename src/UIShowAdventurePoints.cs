@@ -7,6 +7,11 @@ public class UIShowAdventurePoints : MonoBehaviour
 {
 	public UILabel mLabel;
 
+	private void OnEnable()
+	{
+		Show();
+	}
+
 	public void Show()
 	{
 		mLabel.text = GameManager.Instance().Player.adventurePoints.ToString();
