@@ -1,9 +1,12 @@
-// Stand-in for the UI kit's panel; an alpha of 0 hides everything below it.
+// Stand-in for the UI kit's panel; an alpha of 0 hides everything below it, and alpha stays within 0..1.
+using System;
 using UnityEngine;
 
 public class UIPanel : MonoBehaviour
 {
-	public float alpha = 1;
+	float mAlpha = 1;
+
+	public float alpha { get { return mAlpha; } set { mAlpha = Math.Min(Math.Max(value, 0f), 1f); } }
 
 	public Transform cachedTransform { get { return transform; } }
 

@@ -1,0 +1,242 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class SkillsTests : GameTest
+{
+	readonly string mPrefs = Path.Combine(Path.GetTempPath(), "skills-tests-" + Guid.NewGuid().ToString("N") + ".json");
+
+	public override void Dispose()
+	{
+		base.Dispose();
+		File.Delete(mPrefs);
+	}
+
+	static Player Hero { get { return GameManager.Instance().Player; } }
+
+	static GameObject Find(string path)
+	{
+		GameObject go = Driver.Find(path);
+		Assert.True(go != null, "no object at " + path);
+		return go;
+	}
+
+	static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
+
+	// What a button offers: its label, or "" while it is switched off.
+	static string Offer(string path)
+	{
+		GameObject go = Find(path);
+		return go.GetComponent<UIButton>().isEnabled ? go.GetComponentInChildren<UILabel>().text : "";
+	}
+
+	static SkillMin Skill(string pAnimation)
+	{
+		return Array.Find(Hero.ShowSkillInventory(), s => s.mAnimation == pAnimation);
+	}
+
+	// A new profile (tutorial skipped: level 3 Elementargeschoss, 20 adventure points, 1 diamond) on the skills screen.
+	void OpenSkills()
+	{
+		Driver.PrefsPath = mPrefs;
+		PlayerPrefs.SetString("GameLanguage", "English");
+		Boot();
+		Click("Profile1");
+		Click("Tutorial/Step1/Skip");
+		Click("Elf");
+		Click("MainMenu/Buttons/Skills");
+	}
+
+	[Fact]
+	public void EquippingIntoSlotTwoAndUnequippingEmptiesIt()
+	{
+		OpenSkills();
+		SkillMin tSkill = Skill("Elementargeschoss");
+		Assert.Equal("", Offer("Skills/Equip"));
+		Click("Skills/Slots/Slot2");
+		Assert.Equal("Equip", Offer("Skills/Equip"));
+		Click("Skills/Equip");
+		Assert.Same(tSkill, Hero.SkillSet[1]);
+		Assert.Equal("Elementargeschoss", Find("Skills/Slots/Slot2").GetComponent<UISprite>().spriteName);
+		Assert.True(Find("Skills/ScrollView/Grid/Elementargeschoss/Equipped").activeSelf);
+		Assert.Equal("Unequip", Offer("Skills/Equip"));
+
+		Click("Skills/Equip");
+		Assert.Null(Hero.SkillSet[1]);
+		Assert.Equal("", Find("Skills/Slots/Slot2").GetComponent<UISprite>().spriteName);
+		Assert.Null(Driver.Find("Skills/ScrollView/Grid/Elementargeschoss/Equipped"));
+		Assert.Equal("Equip", Offer("Skills/Equip"));
+		Assert.Empty(Driver.Errors);
+	}
+
+	[Fact]
+	public void UpgradeToLevelFourOffersEvolutionsAndOneIsLearnedForItsPrice()
+	{
+		OpenSkills();
+		SkillMin tSkill = Skill("Elementargeschoss");
+		Assert.Equal(3, tSkill.mSkillXp);
+		Assert.Equal("Upgrade", Offer("Skills/Learn"));
+		Assert.Equal("10", Text("Skills/ScrollView/Grid/Elementargeschoss/Price/Value"));
+		Click("Skills/Learn");
+		Assert.Equal(4, tSkill.mSkillXp);
+		Assert.Equal(10, Hero.adventurePoints);
+		Assert.Equal("10", Text("Skills/AdventurePoints/Value"));
+		Assert.Equal("", Offer("Skills/Learn"));
+		Assert.Same(tSkill, Find("Skills/ScrollView/Grid").GetComponent<UICenterOnChild>().centeredObject.GetComponent<ShowcaseSkill>().MSkill);
+
+		foreach (string tName in new[] { "Flammenhieb", "Erdschild", "Blitzangriff2", "Verderben" })
+		{
+			Assert.False(Skill(tName).mlearned);
+			Assert.Equal("10", Text("Skills/ScrollView/Grid/" + tName + "/Price/Value"));
+		}
+		Click("Skills/ScrollView/Grid/Flammenhieb");
+		Assert.Equal("Learn", Offer("Skills/Learn"));
+		Assert.Equal("", Offer("Skills/Equip"));
+		Click("Skills/Learn");
+		Assert.True(Skill("Flammenhieb").mlearned);
+		Assert.Equal(0, Hero.adventurePoints);
+		Assert.Equal(2, Hero.CountLearnedSkills());
+		Assert.Equal("Upgrade", Offer("Skills/Learn"));
+		Assert.Empty(Driver.Errors);
+	}
+
+	[Fact]
+	public void UpgradeAndLearningAreRefusedWithTheWindowWhenPointsAreShort()
+	{
+		OpenSkills();
+		SkillMin tSkill = Skill("Elementargeschoss");
+		Hero.adventurePoints = 9;
+		Click("Skills/Learn");
+		Assert.Equal(3, tSkill.mSkillXp);
+		Assert.Equal(9, Hero.adventurePoints);
+		Assert.True(Find("Skills/NoPoints").activeSelf);
+		Assert.Equal("You do not have enough adventure points.", Text("Skills/NoPoints"));
+		Click("Skills/NoPoints/Ok");
+		Assert.Null(Driver.Find("Skills/NoPoints"));
+
+		Hero.adventurePoints = 19;
+		Click("Skills/Learn");
+		Click("Skills/ScrollView/Grid/Erdschild");
+		Click("Skills/Learn");
+		Assert.False(Skill("Erdschild").mlearned);
+		Assert.Equal(9, Hero.adventurePoints);
+		Assert.True(Find("Skills/NoPoints").activeSelf);
+		Assert.Empty(Driver.Errors);
+	}
+
+	[Fact]
+	public void SkillSlotIsBoughtForDiamondsOrRefusedWithThePopup()
+	{
+		OpenSkills();
+		Click("Skills/ScrollView/Grid/SkillSlotCard");
+		Assert.Equal("Buy", Offer("Skills/Learn"));
+		Assert.Equal("", Offer("Skills/Equip"));
+		Assert.Equal("1/7", Text("Skills/ScrollView/Grid/SkillSlotCard"));
+		Click("Skills/Learn");
+		Assert.Equal(7, Hero.mMaxSkillSlots);
+		Assert.Equal(1, Hero.Diamond);
+		Assert.True(Find("Skills/NoDiamonds").activeSelf);
+		Click("Skills/NoDiamonds/Ok");
+
+		Hero.IncreaseDiamonds(5);
+		Click("Skills/Learn");
+		Assert.Equal(8, Hero.mMaxSkillSlots);
+		Assert.Equal(1, Hero.Diamond);
+		Assert.Equal("1/8", Text("Skills/ScrollView/Grid/SkillSlotCard"));
+		Assert.Null(Driver.Find("Skills/NoDiamonds"));
+		Assert.Empty(Driver.Errors);
+	}
+
+	[Fact]
+	public void SlotsLevelsEvolutionsAndBoughtSlotsSurviveARestart()
+	{
+		OpenSkills();
+		Click("Skills/Slots/Slot2");
+		Click("Skills/Equip");
+		Click("Skills/Learn");
+		Click("Skills/ScrollView/Grid/Verderben");
+		Click("Skills/Learn");
+		Hero.IncreaseDiamonds(5);
+		Click("Skills/ScrollView/Grid/SkillSlotCard");
+		Click("Skills/Learn");
+		Click("Skills/Back");
+		Click("MainMenu/Buttons/Settings");
+		Click("Settings(Clone)/Quit");
+
+		Driver.Reset();
+		Driver.PrefsPath = mPrefs;
+		Boot();
+		Click("Profile1");
+		Assert.Equal("Elementargeschoss", Hero.SkillSet[1].mAnimation);
+		Assert.Null(Hero.SkillSet[0]);
+		Assert.Equal(4, Hero.SkillSet[1].mSkillXp);
+		Assert.True(Skill("Verderben").mlearned);
+		Assert.False(Skill("Flammenhieb").mlearned);
+		Assert.Equal(5, Hero.ShowSkillInventory().Length);
+		Assert.Equal(0, Hero.adventurePoints);
+		Assert.Equal(8, Hero.mMaxSkillSlots);
+		Click("MainMenu/Buttons/Skills");
+		Assert.Equal("Elementargeschoss", Find("Skills/Slots/Slot2").GetComponent<UISprite>().spriteName);
+		Assert.Equal("5/8", Text("Skills/ScrollView/Grid/SkillSlotCard"));
+		Assert.Empty(Driver.Errors);
+	}
+
+	[Fact]
+	public void ButtonsFollowTheCentredCardAndTheChosenSlot()
+	{
+		OpenSkills();
+		UIButtonEquip tEquip = Find("Skills/Equip").GetComponent<UIButtonEquip>();
+		Click("Skills/Learn");
+		// Centred Elementargeschoss at level 4, no slot chosen: nothing on the right, nothing left to upgrade.
+		Assert.Equal("", Offer("Skills/Equip"));
+		Assert.Equal("", Offer("Skills/Learn"));
+		Click("Skills/Slots/Slot1");
+		Assert.Equal("Equip", Offer("Skills/Equip"));
+		// A call for a skill that is not the centred one leaves the button off.
+		tEquip.ChooseFunction(Skill("Erdschild"));
+		Assert.Equal("", Offer("Skills/Equip"));
+		tEquip.ChooseFunction(Skill("Elementargeschoss"));
+		Assert.Equal("Equip", Offer("Skills/Equip"));
+		// A slot click centres the skill it holds.
+		Click("Skills/Equip");
+		Click("Skills/ScrollView/Grid/Blitzangriff2");
+		Assert.Equal("", Offer("Skills/Equip"));
+		Assert.Equal("Learn", Offer("Skills/Learn"));
+		Click("Skills/Slots/Slot1");
+		Assert.Equal("Elementargeschoss", Find("Skills/ScrollView/Grid").GetComponent<UICenterOnChild>().centeredObject.name);
+		Assert.Equal("Unequip", Offer("Skills/Equip"));
+		Click("Skills/Slots/Slot3");
+		Assert.Equal("Equip", Offer("Skills/Equip"));
+		Assert.Empty(Driver.Errors);
+	}
+
+	[Fact]
+	public void AttributeTooltipShowsAfterAHoverAndFadesWhenLeft()
+	{
+		OpenSkills();
+		NGUIDriver.Hover("Skills/Attributes/Ausdauer", true);
+		NGUIDriver.Hover("Skills/Attributes/Ausdauer", false);
+		Driver.Advance(1f);
+		Assert.Null(Driver.Find("Skills/Tooltip"));
+
+		NGUIDriver.Hover("Skills/Attributes/Staerke", true);
+		Driver.Advance(0.6f);
+		Assert.Null(Driver.Find("Skills/Tooltip"));
+		Driver.Advance(0.2f);
+		Assert.Equal("Strength", Text("Skills/Tooltip/Name"));
+		Assert.Equal("Increases the damage of your melee attacks.", Text("Skills/Tooltip/Desc"));
+		Assert.Equal("Str", Find("Skills/Tooltip/Icon").GetComponent<UISprite>().spriteName);
+		Driver.Advance(1f);
+		Assert.Contains("\"Strength\"", NGUIDriver.Render());
+		NGUIDriver.Hover("Skills/Attributes/Staerke", false);
+		Driver.Advance(0.5f);
+		Assert.Null(Driver.Find("Skills/Tooltip"));
+
+		Click("Skills/Attributes/Resistenz");
+		Assert.Equal("Resistance", Text("Skills/Tooltip/Name"));
+		Driver.Advance(7f);
+		Assert.Null(Driver.Find("Skills/Tooltip"));
+		Assert.Empty(Driver.Errors);
+	}
+}
