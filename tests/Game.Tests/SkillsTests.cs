@@ -71,6 +71,44 @@ public class SkillsTests : GameTest
 	}
 
 	[Fact]
+	public void TheNextFightUsesTheSkillOfSlotTwoInTurnTwo()
+	{
+		OpenSkills();
+		Click("Skills/Slots/Slot2");
+		Click("Skills/Equip");
+		Click("Skills/Back");
+		// Into Wald against a Frostwolf at the pre-fight screen, as the combat tests meet one.
+		GameManager tManager = GameManager.Instance();
+		tManager.lastBoss = new GameObject("Endboss").AddComponent<Encounter>();
+		new GameObject("Monsterfloor");
+		tManager.StartDungeon(0, true);
+		Monster tWolf = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Monsters/Frostwolf"))).GetComponent<Monster>();
+		tWolf.AdjustByLevel(1);
+		tManager.encounter = tWolf.GetComponent<Combat>();
+		tManager.ShowPreFightMenu();
+		Driver.Step();
+		int tMana = Hero.ManaNow;
+		Combat tCombat = tManager.encounter.GetComponent<Combat>();
+		tCombat.CompleteTheSet();
+		tManager.StartCombat(null);
+		Driver.Step(2);
+		CombatRound tRound = tCombat.GetCombatRound();
+		Assert.Equal(0, tRound.GetTurn());
+		Assert.Same(Hero.autoHit, Hero.SkillSet[0]);
+		Assert.Equal(GUILoca.Text(Hero.autoHit.mSkillName), Text("CombatHUD(Clone)/Player/Skill"));
+		// The auto hit of turn 1 costs no mana; Elementargeschoss in turn 2 costs its 10.
+		for (int i = 0; i < 600 && tRound.GetTurn() < 1; i++)
+		{
+			Assert.Equal(tMana, Hero.ManaNow);
+			Driver.Step();
+		}
+		Assert.Equal("Turn 2/6", Text("CombatHUD(Clone)/Turn"));
+		Assert.Equal("Elementargeschoss", Text("CombatHUD(Clone)/Player/Skill"));
+		Assert.Equal(tMana - 10, Hero.ManaNow);
+		Assert.Empty(Driver.Errors);
+	}
+
+	[Fact]
 	public void UpgradeToLevelFourOffersEvolutionsAndOneIsLearnedForItsPrice()
 	{
 		OpenSkills();
