@@ -274,6 +274,9 @@ public class AchievementManager : MonoBehaviour
                 }
                 if (IsAchievementAchieved(id))
                 {
+                    // Reached and not granted yet: the GameManager grants it and queues its popup.
+                    if (!HasPlayerAchieved(id))
+                        SendMessage("GiveAchievement", id);
                     a.achieved = true;
                     if (SteamLink.SteamInterface != null)
                     {

@@ -511,6 +511,8 @@ public class GameManager : MonoBehaviour {
 
 		PlayerPrefs.DeleteKey("Profile" + profile + "LastDungeon");
 		PlayerPrefs.DeleteKey("Profile" + profile + "EnsuranceUse");
+		PlayerPrefs.DeleteKey("Profile" + profile + "Wins");
+		PlayerPrefs.DeleteKey("Profile" + profile + "BossKills");
 
 		GetComponent<AchievementManager>().ClearAchievements();
 
@@ -1539,6 +1541,13 @@ public class GameManager : MonoBehaviour {
 
 	#region Achievements
 	public void GiveAchievement(string aID) {
+		AchievementManager tManager = GetComponent<AchievementManager>();
+		if (tManager.HasPlayerAchieved(aID))
+			return;
+		tManager.GivePlayerAchievement(aID);
+		PopupEvent tEvent = new PopupEvent();
+		tEvent.Init(tManager.GetAchievementNumber(aID));
+		popupEventList.Add(tEvent);
 	}
     #endregion
 }

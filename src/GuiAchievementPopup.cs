@@ -1,12 +1,26 @@
 using UnityEngine;
 
 /// <summary>
-/// Popup announcing a reached achievement.
+/// Popup announcing a reached achievement; a click on it closes it.
 /// </summary>
 public class GuiAchievementPopup : GuiPopupBase {
 
+	public UILabel mTitle;
+	public UILabel mDescription;
+	public UILabel mReward;
+
+	/// <summary>
+	/// Shows the achievement at index pAchievement of AchievementManager.achievements.
+	/// </summary>
 	public void SetAchievement(int pAchievement) {
 		Debug.Log("Achievement popup for " + pAchievement);
-		// TODO(issue 10): show the achievement's title, description and reward.
+		Achievement tAchievement = AchievementManager.Instance().achievements[pAchievement];
+		mTitle.text = GUILoca.Text(tAchievement.title.ToString());
+		mDescription.text = GUILoca.Text(tAchievement.descr.ToString());
+		mReward.text = string.Format(GUILoca.Text("AchievementReward"), tAchievement.giveXP, tAchievement.giveGold, tAchievement.giveDiamond);
+	}
+
+	void OnClick() {
+		ClosePopup();
 	}
 }
