@@ -1,16 +1,195 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
 public class AchievementTests : GameTest
 {
+	readonly string mPrefs = Path.Combine(Path.GetTempPath(), "achievement-tests-" + Guid.NewGuid().ToString("N") + ".json");
+
+	public override void Dispose()
+	{
+		base.Dispose();
+		File.Delete(mPrefs);
+	}
+
 	static AchievementManager Achievements { get { return AchievementManager.Instance(); } }
 	static GameManager Manager { get { return GameManager.Instance(); } }
+
+	void Restart()
+	{
+		Driver.Reset();
+		Driver.PrefsPath = mPrefs;
+		Boot();
+	}
+
+	// A new English profile in slot 1, tutorial skipped, in the city.
+	void NewGame()
+	{
+		Driver.PrefsPath = mPrefs;
+		PlayerPrefs.SetString("GameLanguage", "English");
+		Restart();
+		Click("Profile1");
+		Click("Tutorial/Step1/Skip");
+		Click("Mensch");
+	}
+
+	static string Text(string pPath)
+	{
+		return Driver.Find(pPath).GetComponent<UILabel>().text;
+	}
+
+	static string Popup()
+	{
+		GameObject tPopup = Driver.Find("Popups/AchievementPopup");
+		return tPopup == null ? null : Text("Popups/AchievementPopup/Title");
+	}
 
 	static void Queue(int pValue)
 	{
 		PopupEvent tEvent = new PopupEvent();
 		tEvent.Init(pValue);
 		Manager.popupEventList.Add(tEvent);
+	}
+
+	// A won fight at pLevel as the post-fight screen takes it (the dungeons and fights are not there yet).
+	static void WinFight(string pMonster, int pLevel)
+	{
+		if (Manager.dungeon == null)
+		{
+			Manager.dungeon = UnityEngine.Object.Instantiate(Manager.dungeons[0]) as Dungeon;
+			Manager.lastBoss = Make<Encounter>("LastBoss");
+		}
+		Manager.dungeon.SetDungeonProgress(pLevel, 0);
+		Manager.encounter = Make<Encounter>(pMonster);
+		Manager.ShowCombatAftermath();
+	}
+
+	[Fact]
+	public void TenWonFightsMoveWinsMoskitoAndTheWinstreak()
+	{
+		NewGame();
+		SkilltreeAchievements sk = SkilltreeAchievements.Instance;
+		WinFight("Moskito", 1);
+		WinFight("Rasender Moskito", 2);
+		for (int i = 3; i <= 9; i++)
+			WinFight("Frostwolf", i);
+		Assert.Equal(9, Achievements.GetAchievementProgress("10_Winstreak"));
+		Assert.Null(Popup());
+
+		WinFight("Frostwolf", 10);
+		Assert.Equal(10, Achievements.GetAchievementProgress("10_Winstreak"));
+		Assert.Equal(10, Achievements.GetAchievementProgress("25_Winstreak"));
+		Assert.Equal(10, Achievements.GetAchievementProgress("Wins"));
+		Assert.Equal(10, sk.Wins);
+		Assert.Equal(2, Achievements.GetAchievementProgress("Moskito"));
+		Assert.Equal(8, Achievements.GetAchievementProgress("Frostwolf"));
+		Assert.True(Achievements.HasPlayerAchieved("10_Winstreak"));
+		Assert.False(Achievements.HasPlayerAchieved("Wins"));
+		Driver.Advance(0.1f);
+		Assert.Equal("On the way", Popup());
+
+		// A repeated level adds no winstreak progress.
+		WinFight("Moskito", 10);
+		Assert.Equal(10, Achievements.GetAchievementProgress("10_Winstreak"));
+		Assert.Equal(3, Achievements.GetAchievementProgress("Moskito"));
+		Assert.Single(Manager.popupEventList);
+		Assert.Empty(Driver.Errors);
+	}
+
+	[Fact]
+	public void LootedGoldPopsUpOnceAndCloses()
+	{
+		NewGame();
+		Manager.Player.IncreaseGold(100, true);
+		Manager.Player.IncreaseGold(500, false);
+		Driver.Advance(0.1f);
+		Assert.Null(Popup());
+		Manager.Player.IncreaseGold(150, true);
+		Driver.Advance(0.1f);
+		Assert.Equal("Gold digger", Popup());
+		Assert.Equal("Loot 250 gold.", Text("Popups/AchievementPopup/Description"));
+		Assert.Equal("Reward: 0 XP, 0 gold, 0 diamonds", Text("Popups/AchievementPopup/Reward"));
+
+		Click("Popups/AchievementPopup");
+		Assert.Null(Popup());
+		Assert.Empty(Manager.popupEventList);
+		Manager.Player.IncreaseGold(50, true);
+		Driver.Advance(0.1f);
+		Assert.Null(Popup());
+		Assert.Equal(300, Achievements.GetAchievementProgress("250_Golddrop"));
+		Assert.Empty(Driver.Errors);
+	}
+
+	[Fact]
+	public void AchievementsReachedAtOnceShowOneAfterTheOther()
+	{
+		NewGame();
+		Manager.Player.IncreaseGold(1000, true);
+		Assert.Equal(2, Manager.popupEventList.Count);
+		Driver.Advance(0.1f);
+		Assert.Equal("Gold digger", Popup());
+		Driver.Advance(1f);
+		Assert.Equal("Gold digger", Popup());
+		Click("Popups/AchievementPopup");
+		Assert.Equal("Treasure hunter", Popup());
+		Click("Popups/AchievementPopup");
+		Assert.Null(Popup());
+		Assert.Empty(Manager.popupEventList);
+		Assert.Empty(Driver.Errors);
+	}
+
+	[Fact]
+	public void LevelFiveGrantsItsAchievementAfterTheLevelUps()
+	{
+		NewGame();
+		Manager.getPreFightGUI().gameObject.SetActive(true);
+		Manager.Player.LevelUp(false);
+		Assert.False(Achievements.HasPlayerAchieved("Reach_Level5"));
+		Manager.Player.LevelUp(false);
+		Assert.Equal(5, Manager.Player.level);
+		Assert.True(Achievements.HasPlayerAchieved("Reach_Level5"));
+
+		// During the pre-fight screen each level-up waits in the list as -2, before the achievement.
+		Assert.Equal(new[] { -2, -2, Achievements.GetAchievementNumber("Reach_Level5") }, Manager.popupEventList.ConvertAll(e => e.GetValue()).ToArray());
+		Driver.Advance(0.1f);
+		Assert.True(Driver.Find("Popups/LevelUpPopup").activeSelf);
+		for (int i = 0; i < 2; i++)
+		{
+			Driver.Find("Popups/LevelUpPopup").GetComponent<GuiPopupBase>().ClosePopup();
+			Driver.Advance(0.1f);
+		}
+		Assert.Equal("Apprentice", Popup());
+		Assert.Null(Driver.Find("Popups/LevelUpPopup"));
+		Assert.Empty(Driver.Errors);
+	}
+
+	[Fact]
+	public void ScreenProgressSurvivesARestartAndAResetClearsIt()
+	{
+		NewGame();
+		WinFight("Moskito", 1);
+		Driver.Key(KeyCode.Escape);
+		Click("Settings(Clone)/Quit");
+		Restart();
+		Click("Profile1");
+		Click("MainMenu/Buttons/Achievements");
+		Assert.Equal("Mosquito plague", Text("Achievements(Clone)/List/Moskito/Title"));
+		Assert.Equal("1 / 10", Text("Achievements(Clone)/List/Moskito/Progress"));
+		Assert.Equal("2 / 10", Text("Achievements(Clone)/List/Logins/Progress"));
+		Assert.Equal(1, SkilltreeAchievements.Instance.Wins);
+
+		Restart();
+		Click("NewProfile");
+		Click("NewProfilePopup/Reset1");
+		Assert.Equal(0, SkilltreeAchievements.Instance.Wins);
+		Assert.Equal(-1, Achievements.GetAchievementProgress("Moskito"));
+		Click("Tutorial/Step1/Skip");
+		Click("Mensch");
+		Click("MainMenu/Buttons/Achievements");
+		Assert.Equal("0 / 10", Text("Achievements(Clone)/List/Moskito/Progress"));
+		Assert.Equal("1 / 10", Text("Achievements(Clone)/List/Logins/Progress"));
+		Assert.Empty(Driver.Errors);
 	}
 
 	[Fact]
@@ -38,38 +217,6 @@ public class AchievementTests : GameTest
 	}
 
 	[Fact]
-	public void PopupsShowOneAfterTheOther()
-	{
-		Boot();
-		SkilltreeAchievements sk = SkilltreeAchievements.Instance;
-		Achievements.UpdateAchievementProgress("Fountains", 4);
-		Achievements.UpdateAchievementProgress("Treasures", 4);
-		sk.FoundFountains++;
-		sk.FoundTreasures++;
-		Driver.Advance(0.1f);
-		string tScreen = NGUIDriver.Render();
-		Assert.Contains("# Popups/AchievementPopup", tScreen);
-		Assert.Contains("\"Spring seeker\"", tScreen);
-		Assert.Contains("\"Find 5 fountains.\"", tScreen);
-		Assert.Contains("\"Reward: 50 XP, 50 gold, 0 diamonds\"", tScreen);
-		Assert.DoesNotContain("Treasure hunter", tScreen);
-
-		Click("Popups/AchievementPopup");
-		tScreen = NGUIDriver.Render();
-		Assert.Contains("\"Treasure hunter\"", tScreen);
-		Assert.DoesNotContain("Spring seeker", tScreen);
-
-		Queue(-2);
-		Click("Popups/AchievementPopup");
-		Assert.Contains("# Popups/LevelUpPopup", NGUIDriver.Render());
-		Assert.DoesNotContain("AchievementPopup", NGUIDriver.Render());
-		Driver.Find("Popups/LevelUpPopup").GetComponent<GuiPopupBase>().ClosePopup();
-		Driver.Advance(0.1f);
-		Assert.Empty(Manager.popupEventList);
-		Assert.DoesNotContain("# Popups", NGUIDriver.Render());
-	}
-
-	[Fact]
 	public void ClosingFreesTheRightWorkerEvenWhenTheListWasCleared()
 	{
 		Boot();
@@ -80,6 +227,7 @@ public class AchievementTests : GameTest
 		Manager.popupEventList.Clear();
 		Click("Popups/AchievementPopup");
 		Assert.False(Driver.Find("Popups").GetComponent<PopupEventWorker>().showing);
+		Assert.Null(Popup());
 
 		// A level-up popup of the LevelUpWorker is no event of the list.
 		LevelUpWorker tWorker = Make<LevelUpWorker>("PostFightTest");
@@ -105,7 +253,6 @@ public class AchievementTests : GameTest
 		sk.IncrWins();
 		sk.BrownieKills++;
 		sk.IncLearnedSkills(3);
-		sk.IncLogins();
 		Assert.Equal(2, sk.Wins);
 		Assert.Equal(1, Achievements.GetAchievementProgress("Wins"));
 		Assert.Equal(1, sk.BrownieKills);
