@@ -66,11 +66,36 @@ public class AchievementTests : GameTest
 	}
 
 	[Fact]
-	public void TenWonFightsMoveWinsMoskitoAndTheWinstreak()
+	public void KillingAMoskitoInAFightCountsForItsAchievement()
+	{
+		NewGame();
+		// Into Wald against a Moskito, as the combat tests meet it (the dungeon's spawns are not there yet).
+		Manager.lastBoss = Make<Encounter>("LastBoss");
+		new GameObject("Monsterfloor");
+		Manager.StartDungeon(0, true);
+		Manager.encounter = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Monsters/Moskito"))).GetComponent<Combat>();
+		Manager.ShowPreFightMenu();
+		Driver.Step();
+		for (int i = 0; i < 4 && !Manager.PostfightIsActive(); i++)
+		{
+			Manager.encounter.GetComponent<Combat>().CompleteTheSet();
+			Manager.StartCombat(null);
+			Driver.Advance(25f);
+		}
+		Assert.True(Manager.PostfightIsActive());
+		Assert.Equal("Moskito", Manager.encounter.name);
+		Assert.Equal(1, Achievements.GetAchievementProgress("Moskito"));
+		Assert.Equal(1, Achievements.GetAchievementProgress("Wins"));
+		Assert.Equal(0, Achievements.GetAchievementProgress("Frostwolf"));
+		Assert.Empty(Driver.Errors);
+	}
+
+	[Fact]
+	public void TenWonFightsMoveWinsAndTheWinstreak()
 	{
 		NewGame();
 		SkilltreeAchievements sk = SkilltreeAchievements.Instance;
-		WinFight("Moskito", 1);
+		WinFight("Rasender Moskito", 1);
 		WinFight("Rasender Moskito", 2);
 		for (int i = 3; i <= 9; i++)
 			WinFight("Frostwolf", i);
@@ -90,9 +115,9 @@ public class AchievementTests : GameTest
 		Assert.Equal("On the way", Popup());
 
 		// A repeated level adds no winstreak progress.
-		WinFight("Moskito", 10);
+		WinFight("Frostwolf", 10);
 		Assert.Equal(10, Achievements.GetAchievementProgress("10_Winstreak"));
-		Assert.Equal(3, Achievements.GetAchievementProgress("Moskito"));
+		Assert.Equal(9, Achievements.GetAchievementProgress("Frostwolf"));
 		Assert.Single(Manager.popupEventList);
 		Assert.Empty(Driver.Errors);
 	}
