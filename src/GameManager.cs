@@ -523,6 +523,8 @@ public class GameManager : MonoBehaviour {
 
 		PlayerPrefs.DeleteKey("Profile" + profile + "LastDungeon");
 		PlayerPrefs.DeleteKey("Profile" + profile + "EnsuranceUse");
+		PlayerPrefs.DeleteKey("Profile" + profile + "Wins");
+		PlayerPrefs.DeleteKey("Profile" + profile + "BossKills");
 
 		GetComponent<AchievementManager>().ClearAchievements();
 
