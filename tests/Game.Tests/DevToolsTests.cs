@@ -45,6 +45,45 @@ public class DevToolsTests : GameTest
 		Assert.Empty(Driver.Errors);
 	}
 
+	// The developers' scene opened by name after a first game, with that profile picked: the city.
+	static void Workshop()
+	{
+		NewGame();
+		Driver.LoadScene("DungeonWorkshop");
+		Driver.Advance(0.5f);
+		Click("Profile1");
+		Assert.True(Manager.CheckForMainMenu());
+	}
+
+	[Fact]
+	public void TheWorkshopHelpersSetLanguageFontsLevelAndHP()
+	{
+		Workshop();
+		Click("Workshop/English");
+		Assert.Equal("English", PlayerPrefs.GetString("Profile1Language"));
+
+		UILabel tShown = Driver.Find("MainMenu/Level/Value").GetComponent<UILabel>();
+		UILabel tHidden = Driver.Find("MainMenu/Buttons/Shop/Label").GetComponent<UILabel>();
+		tShown.fontSize = 31;
+		tHidden.fontSize = 12;
+		tHidden.gameObject.SetActive(false);
+		Click("Workshop/Fonts");
+		Assert.Equal(20, tShown.fontSize);
+		Assert.Equal(20, tHidden.fontSize);
+
+		Click("Workshop/LevelUp");
+		Assert.Equal(4, Manager.Player.level);
+		Click("Workshop/NoHP");
+		Assert.Equal(0, Manager.Player.HPNow);
+		Click("Workshop/OneHP");
+		Assert.Equal(1, Manager.Player.HPNow);
+		Assert.Empty(Driver.Errors);
+
+		Click("Workshop/Reload");
+		Assert.Equal("DungeonWorkshop", Application.loadedLevelName);
+		Assert.True(Driver.Find("Profiles(Clone)").activeSelf);
+	}
+
 	[Fact]
 	public void TheAspectIsStoredInBucketsBeforeTheGameLoads()
 	{
