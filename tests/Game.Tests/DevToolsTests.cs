@@ -84,6 +84,65 @@ public class DevToolsTests : GameTest
 		Assert.True(Driver.Find("Profiles(Clone)").activeSelf);
 	}
 
+	// From the city into Wald's first pre-fight screen.
+	static void EnterWood()
+	{
+		Click("MainMenu/Buttons/Dungeon");
+		Click("DungeonMenu(Clone)/Map/Go");
+		Assert.True(Manager.PrefightIsActive());
+	}
+
+	[Fact]
+	public void InTheWorkshopOneButtonMakesTheNextEncounterAndAnotherFightsIt()
+	{
+		Workshop();
+		EnterWood();
+		Encounter tFirst = Manager.encounter;
+		Click("Workshop/Encounter");
+		Assert.NotSame(tFirst, Manager.encounter);
+		Assert.Equal("Level 2 Mosquito", Driver.Find("Prefight/Monster/MonsterName").GetComponent<UILabel>().text);
+		Assert.Null(Driver.Find("Workshop/Encounter"));
+		Assert.Equal(2, PlayerPrefs.GetInt("Profile1ActiveDungeonLevel"));
+
+		Combat tCombat = Manager.encounter.GetComponent<Combat>();
+		Click("Moskito/Fight");
+		Assert.NotNull(tCombat.GetCombatRound());
+		Assert.Null(Driver.Find("Moskito/Fight"));
+		for (int i = 0; i < 20 && !Manager.PostfightIsActive(); i++)
+			Driver.Advance(1f);
+		Assert.Equal(0, Manager.encounter.fighterTwo.HPNow);
+		Assert.True(Manager.PostfightIsActive());
+	}
+
+	// Real seconds from the pre-fight's fight button to the first blow, at the overlay's game speed.
+	static float FirstBlowAt(float pSpeed)
+	{
+		Driver.Reset();
+		UnityEngine.Random.InitState(7);
+		NewGame();
+		EnterWood();
+		Driver.Key(KeyCode.E, KeyCode.D, KeyCode.B, KeyCode.G);
+		Driver.SetGuiSlider(0, pSpeed);
+		Driver.Step();
+		Assert.Contains("<" + pSpeed + ">", Driver.GuiLines);
+		Assert.Equal(pSpeed, Time.timeScale);
+		int tHP = Manager.Player.HPNow + Manager.encounter.fighterTwo.HPNow;
+		Assert.True(NGUIDriver.Click("PreFight/Camera/Anchor/Prefight/StartCombat"));
+		int tFrames = 0;
+		for (; tFrames < 900 && Manager.Player.HPNow + Manager.encounter.fighterTwo.HPNow == tHP; tFrames++)
+			Driver.Step();
+		return tFrames * Driver.FrameTime;
+	}
+
+	[Fact]
+	public void TheGameSpeedSliderHalvesTheSpeedOfAFight()
+	{
+		float tNormal = FirstBlowAt(1);
+		float tHalf = FirstBlowAt(0.5f);
+		Assert.InRange(tNormal, 0.1f, 5);
+		Assert.InRange(tHalf, 2 * tNormal - 0.1f, 2 * tNormal + 0.1f);
+	}
+
 	[Fact]
 	public void TheAspectIsStoredInBucketsBeforeTheGameLoads()
 	{
