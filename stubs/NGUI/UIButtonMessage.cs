@@ -1,4 +1,4 @@
-// Stand-in for the UI kit's button message: a click sends functionName to the target object.
+// Stand-in for the UI kit's button message: a click calls the named method on the target (or on its own object).
 using UnityEngine;
 
 public class UIButtonMessage : MonoBehaviour
