@@ -96,7 +96,9 @@ public class DevToolsTests : GameTest
 	public void InTheWorkshopOneButtonMakesTheNextEncounterAndAnotherFightsIt()
 	{
 		Workshop();
-		EnterWood();
+		Click("Workshop/Enter");
+		Assert.Same(Driver.Find("Workshop/Dungeon").GetComponent<Dungeon>(), Manager.dungeon);
+		Assert.Equal("Level 1 Raging mosquito (Boss)", Driver.Find("Prefight/Monster/MonsterName").GetComponent<UILabel>().text);
 		Encounter tFirst = Manager.encounter;
 		Click("Workshop/Encounter");
 		Assert.NotSame(tFirst, Manager.encounter);
@@ -110,8 +112,9 @@ public class DevToolsTests : GameTest
 		Assert.Null(Driver.Find("Moskito/Fight"));
 		for (int i = 0; i < 20 && !Manager.PostfightIsActive(); i++)
 			Driver.Advance(1f);
-		Assert.Equal(0, Manager.encounter.fighterTwo.HPNow);
+		Assert.True(Manager.encounter.fighterTwo.HPNow <= 0);
 		Assert.True(Manager.PostfightIsActive());
+		Assert.Empty(Driver.Errors);
 	}
 
 	// Real seconds from the pre-fight's fight button to the first blow, at the overlay's game speed.
