@@ -45,6 +45,9 @@ public class SkillOrganize : MonoBehaviour
 	/// </summary>
 	public void Organize(SkillMin pSkill)
 	{
+		// Evolutions offered at level 4 join the player's skills and get cards of their own, so no
+		// separate choice of evolutions is on show.
+		mEvolutions = null;
 		foreach (Showcase tOld in GetComponentsInChildren<Showcase>(true))
 		{
 			NGUITools.Destroy(tOld.gameObject);
