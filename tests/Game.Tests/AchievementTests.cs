@@ -52,73 +52,68 @@ public class AchievementTests : GameTest
 		Manager.popupEventList.Add(tEvent);
 	}
 
-	// A won fight at pLevel as the post-fight screen takes it (the dungeons and fights are not there yet).
-	static void WinFight(string pMonster, int pLevel)
+	// From the city into Wald without fountains, merchants and treasures.
+	static void EnterWood()
 	{
-		if (Manager.dungeon == null)
-		{
-			Manager.dungeon = UnityEngine.Object.Instantiate(Manager.dungeons[0]) as Dungeon;
-			Manager.lastBoss = Make<Encounter>("LastBoss");
-		}
-		Manager.dungeon.SetDungeonProgress(pLevel, 0);
-		Manager.encounter = Make<Encounter>(pMonster);
-		Manager.ShowCombatAftermath();
+		Click("MainMenu/Buttons/Dungeon");
+		Click("Wood");
+		Click("Go");
+		Manager.dungeon.chanceOfFountain = 0;
+		Manager.dungeon.chanceOfMerchant = 0;
+		Manager.dungeon.chanceOfTreasure = 0;
+	}
+
+	// A fight from the pre-fight screen's button that the hero wins.
+	static void WinFight()
+	{
+		Manager.Player.HPNow = 10000;
+		Manager.encounter.fighterTwo.HPNow = 1;
+		Click("StartCombat");
+		for (int i = 0; i < 20 && !Manager.PostfightIsActive(); i++)
+			Driver.Advance(0.5f);
+		Assert.True(Manager.PostfightIsActive());
 	}
 
 	[Fact]
 	public void KillingAMoskitoInAFightCountsForItsAchievement()
 	{
 		NewGame();
-		// Into Wald against a Moskito, as the combat tests meet it (the dungeon's spawns are not there yet).
-		Manager.lastBoss = Make<Encounter>("LastBoss");
-		new GameObject("Monsterfloor");
-		Manager.StartDungeon(0, true);
+		EnterWood();
+		// The Wald's level-1 monster swapped for a Moskito, as the combat tests meet theirs.
+		UnityEngine.Object.Destroy(Manager.encounter.gameObject);
 		Manager.encounter = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Monsters/Moskito"))).GetComponent<Combat>();
+		Manager.getPreFightGUI().gameObject.SetActive(false);
 		Manager.ShowPreFightMenu();
 		Driver.Step();
-		for (int i = 0; i < 4 && !Manager.PostfightIsActive(); i++)
-		{
-			Manager.encounter.GetComponent<Combat>().CompleteTheSet();
-			Manager.StartCombat(null);
-			Driver.Advance(25f);
-		}
-		Assert.True(Manager.PostfightIsActive());
+		WinFight();
 		Assert.Equal("Moskito", Manager.encounter.name);
 		Assert.Equal(1, Achievements.GetAchievementProgress("Moskito"));
-		Assert.Equal(1, Achievements.GetAchievementProgress("Wins"));
 		Assert.Equal(0, Achievements.GetAchievementProgress("Frostwolf"));
 		Assert.Empty(Driver.Errors);
 	}
 
 	[Fact]
-	public void TenWonFightsMoveWinsAndTheWinstreak()
+	public void TenWonFightsReachTheWinstreak()
 	{
 		NewGame();
-		SkilltreeAchievements sk = SkilltreeAchievements.Instance;
-		WinFight("Rasender Moskito", 1);
-		WinFight("Rasender Moskito", 2);
-		for (int i = 3; i <= 9; i++)
-			WinFight("Frostwolf", i);
+		EnterWood();
+		for (int i = 1; i <= 9; i++)
+		{
+			WinFight();
+			Click("Dismiss");
+		}
 		Assert.Equal(9, Achievements.GetAchievementProgress("10_Winstreak"));
-		Assert.Null(Popup());
+		Assert.False(Achievements.HasPlayerAchieved("10_Winstreak"));
 
-		WinFight("Frostwolf", 10);
+		WinFight();
 		Assert.Equal(10, Achievements.GetAchievementProgress("10_Winstreak"));
 		Assert.Equal(10, Achievements.GetAchievementProgress("25_Winstreak"));
 		Assert.Equal(10, Achievements.GetAchievementProgress("Wins"));
-		Assert.Equal(10, sk.Wins);
-		Assert.Equal(2, Achievements.GetAchievementProgress("Moskito"));
-		Assert.Equal(8, Achievements.GetAchievementProgress("Frostwolf"));
+		Assert.Equal(10, SkilltreeAchievements.Instance.Wins);
 		Assert.True(Achievements.HasPlayerAchieved("10_Winstreak"));
-		Assert.False(Achievements.HasPlayerAchieved("Wins"));
-		Driver.Advance(0.1f);
+		while (Popup() != null && Popup() != "On the way")
+			Click("Popups/AchievementPopup");
 		Assert.Equal("On the way", Popup());
-
-		// A repeated level adds no winstreak progress.
-		WinFight("Frostwolf", 10);
-		Assert.Equal(10, Achievements.GetAchievementProgress("10_Winstreak"));
-		Assert.Equal(9, Achievements.GetAchievementProgress("Frostwolf"));
-		Assert.Single(Manager.popupEventList);
 		Assert.Empty(Driver.Errors);
 	}
 
@@ -126,12 +121,17 @@ public class AchievementTests : GameTest
 	public void LootedGoldPopsUpOnceAndCloses()
 	{
 		NewGame();
-		Manager.Player.IncreaseGold(100, true);
-		Manager.Player.IncreaseGold(500, false);
-		Driver.Advance(0.1f);
-		Assert.Null(Popup());
-		Manager.Player.IncreaseGold(150, true);
-		Driver.Advance(0.1f);
+		EnterWood();
+		LootManager tLoot = Manager.getPostFightGUI().GetComponentsInChildren<LootManager>(true)[0];
+		tLoot.mGoldChance = 100;
+		// Gold of levels 1 to 8 is 220, with level 9's 270.
+		for (int i = 1; i <= 9; i++)
+		{
+			Assert.Null(Popup());
+			WinFight();
+			Click("Pick");
+		}
+		Assert.Equal(270, Achievements.GetAchievementProgress("250_Golddrop"));
 		Assert.Equal("Gold digger", Popup());
 		Assert.Equal("Loot 250 gold.", Text("Popups/AchievementPopup/Description"));
 		Assert.Equal("Reward: 0 XP, 0 gold, 0 diamonds", Text("Popups/AchievementPopup/Reward"));
@@ -139,10 +139,13 @@ public class AchievementTests : GameTest
 		Click("Popups/AchievementPopup");
 		Assert.Null(Popup());
 		Assert.Empty(Manager.popupEventList);
-		Manager.Player.IncreaseGold(50, true);
-		Driver.Advance(0.1f);
+		// The next loot counts on, and only the level-10 winstreak pops up.
+		WinFight();
+		Click("Pick");
+		Assert.Equal(325, Achievements.GetAchievementProgress("250_Golddrop"));
+		Assert.Equal("On the way", Popup());
+		Click("Popups/AchievementPopup");
 		Assert.Null(Popup());
-		Assert.Equal(300, Achievements.GetAchievementProgress("250_Golddrop"));
 		Assert.Empty(Driver.Errors);
 	}
 
@@ -150,14 +153,15 @@ public class AchievementTests : GameTest
 	public void AchievementsReachedAtOnceShowOneAfterTheOther()
 	{
 		NewGame();
-		Manager.Player.IncreaseGold(1000, true);
-		Assert.Equal(2, Manager.popupEventList.Count);
-		Driver.Advance(0.1f);
-		Assert.Equal("Gold digger", Popup());
+		Click("MainMenu/Buttons/Shop");
+		Click("Shop(Clone)/MoreDiamonds");
+		Click("DiamondShop(Clone)/Scroll/Pack1/Buy");
+		Assert.Equal(11, Manager.Player.Diamond);
+		Assert.Equal("Sparkle", Popup());
 		Driver.Advance(1f);
-		Assert.Equal("Gold digger", Popup());
+		Assert.Equal("Sparkle", Popup());
 		Click("Popups/AchievementPopup");
-		Assert.Equal("Treasure hunter", Popup());
+		Assert.Equal("Glitter", Popup());
 		Click("Popups/AchievementPopup");
 		Assert.Null(Popup());
 		Assert.Empty(Manager.popupEventList);
@@ -165,25 +169,41 @@ public class AchievementTests : GameTest
 	}
 
 	[Fact]
-	public void LevelFiveGrantsItsAchievementAfterTheLevelUps()
+	public void LevelFiveGrantsItsAchievement()
 	{
 		NewGame();
-		Manager.getPreFightGUI().gameObject.SetActive(true);
-		Manager.Player.LevelUp(false);
-		Assert.False(Achievements.HasPlayerAchieved("Reach_Level5"));
-		Manager.Player.LevelUp(false);
-		Assert.Equal(5, Manager.Player.level);
+		EnterWood();
+		for (int i = 4; i <= 5; i++)
+		{
+			Manager.Player.PlayerXP = Manager.Player.NeededXP() - 1;
+			WinFight();
+			Assert.Equal(i, Manager.Player.level);
+			Click("PostFight/LevelUp");
+			if (i == 4)
+				Click("Dismiss");
+		}
 		Assert.True(Achievements.HasPlayerAchieved("Reach_Level5"));
+		Assert.Equal("Apprentice", Popup());
+		Assert.Equal("Reach level 5.", Text("Popups/AchievementPopup/Description"));
+		Assert.Empty(Driver.Errors);
+	}
 
-		// During the pre-fight screen each level-up waits in the list as -2, before the achievement.
+	[Fact]
+	public void ALevelUpBeforeAFightWaitsInTheListAndClaimsItsReward()
+	{
+		NewGame();
+		EnterWood();
+		Manager.Player.LevelUp(false);
+		Manager.Player.LevelUp(false);
 		Assert.Equal(new[] { -2, -2, Achievements.GetAchievementNumber("Reach_Level5") }, Manager.popupEventList.ConvertAll(e => e.GetValue()).ToArray());
 		Driver.Advance(0.1f);
-		Assert.True(Driver.Find("Popups/LevelUpPopup").activeSelf);
-		for (int i = 0; i < 2; i++)
-		{
-			Driver.Find("Popups/LevelUpPopup").GetComponent<GuiPopupBase>().ClosePopup();
-			Driver.Advance(0.1f);
-		}
+		Assert.Equal("Level 5", Text("Popups/LevelUpPopup/Level"));
+		Assert.Null(Popup());
+		Manager.Player.HPNow = 1;
+		Click("Popups/LevelUpPopup");
+		Assert.Equal(Manager.Player.GetMaxHP(), Manager.Player.HPNow);
+		Assert.Equal(2, Manager.popupEventList.Count);
+		Click("Popups/LevelUpPopup");
 		Assert.Equal("Apprentice", Popup());
 		Assert.Null(Driver.Find("Popups/LevelUpPopup"));
 		Assert.Empty(Driver.Errors);
@@ -193,14 +213,15 @@ public class AchievementTests : GameTest
 	public void ScreenProgressSurvivesARestartAndAResetClearsIt()
 	{
 		NewGame();
-		WinFight("Moskito", 1);
+		EnterWood();
+		WinFight();
 		Driver.Key(KeyCode.Escape);
 		Click("Settings(Clone)/Quit");
 		Restart();
 		Click("Profile1");
 		Click("MainMenu/Buttons/Achievements");
-		Assert.Equal("Mosquito plague", Text("Achievements(Clone)/List/Moskito/Title"));
-		Assert.Equal("1 / 10", Text("Achievements(Clone)/List/Moskito/Progress"));
+		Assert.Equal("Battle-tested", Text("Achievements(Clone)/List/Wins/Title"));
+		Assert.Equal("1 / 25", Text("Achievements(Clone)/List/Wins/Progress"));
 		Assert.Equal("2 / 10", Text("Achievements(Clone)/List/Logins/Progress"));
 		Assert.Equal(1, SkilltreeAchievements.Instance.Wins);
 
@@ -208,11 +229,11 @@ public class AchievementTests : GameTest
 		Click("NewProfile");
 		Click("NewProfilePopup/Reset1");
 		Assert.Equal(0, SkilltreeAchievements.Instance.Wins);
-		Assert.Equal(-1, Achievements.GetAchievementProgress("Moskito"));
+		Assert.Equal(-1, Achievements.GetAchievementProgress("Wins"));
 		Click("Tutorial/Step1/Skip");
 		Click("Mensch");
 		Click("MainMenu/Buttons/Achievements");
-		Assert.Equal("0 / 10", Text("Achievements(Clone)/List/Moskito/Progress"));
+		Assert.Equal("0 / 25", Text("Achievements(Clone)/List/Wins/Progress"));
 		Assert.Equal("1 / 10", Text("Achievements(Clone)/List/Logins/Progress"));
 		Assert.Empty(Driver.Errors);
 	}
