@@ -17,7 +17,9 @@ public class GuiAchievementPopup : GuiPopupBase {
 		Achievement tAchievement = AchievementManager.Instance().achievements[pAchievement];
 		mTitle.text = GUILoca.Text(tAchievement.title.ToString());
 		mDescription.text = GUILoca.Text(tAchievement.descr.ToString());
-		mReward.text = string.Format(GUILoca.Text("AchievementReward"), tAchievement.giveXP, tAchievement.giveGold, tAchievement.giveDiamond);
+		// An achievement without a reward leaves the reward line empty.
+		mReward.text = tAchievement.giveXP + tAchievement.giveGold + tAchievement.giveDiamond == 0 ? "" :
+			string.Format(GUILoca.Text("AchievementReward"), tAchievement.giveXP, tAchievement.giveGold, tAchievement.giveDiamond);
 	}
 
 	void OnClick() {

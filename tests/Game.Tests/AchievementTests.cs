@@ -134,7 +134,7 @@ public class AchievementTests : GameTest
 		Assert.Equal(270, Achievements.GetAchievementProgress("250_Golddrop"));
 		Assert.Equal("Gold digger", Popup());
 		Assert.Equal("Loot 250 gold.", Text("Popups/AchievementPopup/Description"));
-		Assert.Equal("Reward: 0 XP, 0 gold, 0 diamonds", Text("Popups/AchievementPopup/Reward"));
+		Assert.Equal("", Text("Popups/AchievementPopup/Reward"));
 
 		Click("Popups/AchievementPopup");
 		Assert.Null(Popup());
@@ -269,6 +269,7 @@ public class AchievementTests : GameTest
 		Queue(Achievements.GetAchievementNumber("Logins"));
 		Queue(Achievements.GetAchievementNumber("Wins"));
 		Driver.Advance(0.1f);
+		Assert.Equal("Reward: 50 XP, 50 gold, 1 diamonds", Text("Popups/AchievementPopup/Reward"));
 		// A return to the city clears the pending events while the popup is up.
 		Manager.popupEventList.Clear();
 		Click("Popups/AchievementPopup");
