@@ -7,7 +7,6 @@ using UnityEngine;
 public class GuiLevelUpPopup : GuiPopupBase {
 
 	public UILabel mLevel;
-	public PopupWorkerBase mWorker;
 
 	// Shown before Player.LevelUp raises the level, so the label follows it each frame.
 	void Update() {
@@ -17,7 +16,6 @@ public class GuiLevelUpPopup : GuiPopupBase {
 	void OnClick() {
 		Debug.Log("Level up reward claimed");
 		GameManager.Instance().Player.LevelUpReward();
-		mWorker.showing = false;
-		gameObject.SetActive(false);
+		ClosePopup();
 	}
 }

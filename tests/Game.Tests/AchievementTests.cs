@@ -52,16 +52,18 @@ public class AchievementTests : GameTest
 		Manager.popupEventList.Add(tEvent);
 	}
 
-	// A won fight at pLevel as the post-fight screen takes it (the dungeons and fights are not there yet).
+	// A won fight at pLevel in Wald against the monster prefab, as the post-fight screen takes it.
 	static void WinFight(string pMonster, int pLevel)
 	{
 		if (Manager.dungeon == null)
 		{
-			Manager.dungeon = UnityEngine.Object.Instantiate(Manager.dungeons[0]) as Dungeon;
-			Manager.lastBoss = Make<Encounter>("LastBoss");
+			Manager.StartDungeon(0, true);
+			Driver.Step();
 		}
 		Manager.dungeon.SetDungeonProgress(pLevel, 0);
-		Manager.encounter = Make<Encounter>(pMonster);
+		Manager.encounter = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Monsters/" + pMonster.Replace(" ", "")))).GetComponent<Combat>();
+		// The fight's XP would bring level-ups and their achievement into the popups.
+		Manager.Player.PlayerXP = 0;
 		Manager.ShowCombatAftermath();
 	}
 
@@ -73,6 +75,10 @@ public class AchievementTests : GameTest
 		Manager.lastBoss = Make<Encounter>("LastBoss");
 		new GameObject("Monsterfloor");
 		Manager.StartDungeon(0, true);
+		// The dungeon makes its first encounter on its first frame; the test meets its own Moskito.
+		Driver.Step();
+		UnityEngine.Object.Destroy(Manager.encounter.gameObject);
+		UnityEngine.Object.Destroy(Manager.scenario);
 		Manager.encounter = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Monsters/Moskito"))).GetComponent<Combat>();
 		Manager.ShowPreFightMenu();
 		Driver.Step();
@@ -168,7 +174,10 @@ public class AchievementTests : GameTest
 	public void LevelFiveGrantsItsAchievementAfterTheLevelUps()
 	{
 		NewGame();
-		Manager.getPreFightGUI().gameObject.SetActive(true);
+		// Into Wald's pre-fight screen.
+		Click("MainMenu/Buttons/Dungeon");
+		Click("Go");
+		Assert.True(Manager.PrefightIsActive());
 		Manager.Player.LevelUp(false);
 		Assert.False(Achievements.HasPlayerAchieved("Reach_Level5"));
 		Manager.Player.LevelUp(false);
