@@ -42,12 +42,6 @@ public class UISkillBonus : MonoBehaviour
 		mTitle.text			= GetComponent<GUILoca>().LocaGui(GUILoca.GuiContent.BonusAPTitle);
 	}	
 	
-	//the bonus window is its own Okay button
-	void OnClick()
-	{
-		Accept();
-	}
-
 	//what happens if the user clicks Okay
 	public void Accept()
 	{

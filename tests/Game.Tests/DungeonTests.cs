@@ -111,6 +111,7 @@ public class DungeonTests : GameTest
 		Assert.Equal("Level 1 " + Manager.encounter.fighterTwo.name, Text("Prefight/Monster/MonsterName"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Profile1ActiveDungeonLevel"));
 		Assert.True(Manager.dungeon.mThemes[0].isPlaying);
+		Assert.Empty(Driver.Errors);
 	}
 
 	[Fact]
@@ -135,6 +136,7 @@ public class DungeonTests : GameTest
 		Assert.False(Shows("PostFight/LevelUp"));
 		Assert.Equal(Hero.GetMaxHP(), Hero.HPNow);
 		Assert.False(Hero.Leveled);
+		Assert.Empty(Driver.Errors);
 	}
 
 	[Fact]
@@ -159,6 +161,7 @@ public class DungeonTests : GameTest
 		Assert.Equal(4, Hero.ShowInventory().Length);
 		Assert.Equal(3, Manager.dungeon.GetDungeonLevel());
 		Assert.Equal(3, PlayerPrefs.GetInt("Profile1ActiveDungeonLevel"));
+		Assert.Empty(Driver.Errors);
 	}
 
 	[Fact]
@@ -209,6 +212,7 @@ public class DungeonTests : GameTest
 		Assert.False(tInsured.pending);
 		Assert.False(Hero.goblinEnsurance);
 		Assert.Equal(Hero.GetMaxHP(), Hero.HPNow);
+		Assert.Empty(Driver.Errors);
 	}
 
 	[Fact]
@@ -230,6 +234,7 @@ public class DungeonTests : GameTest
 		Assert.Equal(2, Manager.dungeon.GetDungeonLevel());
 		Assert.Equal(tMonster, Manager.encounter.name);
 		Assert.Equal("Level 2 " + Manager.encounter.fighterTwo.name, Text("Prefight/Monster/MonsterName"));
+		Assert.Empty(Driver.Errors);
 	}
 
 	[Fact]
@@ -247,6 +252,7 @@ public class DungeonTests : GameTest
 		Assert.Equal("3", Text("Map/TopValue"));
 		Click("Cave");
 		Assert.Equal("0", Text("Map/TopValue"));
+		Assert.Empty(Driver.Errors);
 	}
 
 	// The encounter of a chosen level, made as the dungeon makes the next one.
@@ -298,6 +304,7 @@ public class DungeonTests : GameTest
 		Click("MainMenu/Buttons/Dungeon");
 		Assert.Equal("Abgeschlossen", Text("Map/Complete"));
 		Assert.False(Driver.Find("Map/TopValue").GetComponent<UILabel>().enabled);
+		Assert.Empty(Driver.Errors);
 	}
 
 	[Fact]
@@ -316,6 +323,7 @@ public class DungeonTests : GameTest
 		Hero.level = 1;
 		tMonster.level = 4;
 		Assert.Equal(73, tMonster.XpForVictory());
+		Assert.Empty(Driver.Errors);
 	}
 
 	[Fact]
@@ -341,6 +349,7 @@ public class DungeonTests : GameTest
 		WinFight();
 		Assert.False(Shows("PostFight/Bonus/SkillBonus"));
 		Assert.Equal(2, PlayerPrefs.GetInt("Profile1NextBonus"));
+		Assert.Empty(Driver.Errors);
 	}
 
 	[Fact]
@@ -381,6 +390,7 @@ public class DungeonTests : GameTest
 		Assert.Equal(2, Hero.Diamond);
 		Assert.True(Manager.PrefightIsActive());
 		Assert.True(Manager.encounter.fighterTwo is Boss);
+		Assert.Empty(Driver.Errors);
 	}
 
 	[Fact]
@@ -405,5 +415,6 @@ public class DungeonTests : GameTest
 			Click("PlayerDeath(Clone)/Leave");
 		}
 		Assert.Equal(tFinalBoss, Manager.lastBoss.name);
+		Assert.Empty(Driver.Errors);
 	}
 }
