@@ -197,10 +197,13 @@ public class DungeonTests : GameTest
 		Assert.True(tLost == null);
 		Assert.True(tKept != null);
 
+		Click("MainMenu/Buttons/Shop");
+		Click("Shop(Clone)/BuyInsurance");
+		Click("Shop(Clone)/Back");
+		Assert.True(Hero.goblinEnsurance);
 		Click("MainMenu/Buttons/Dungeon");
 		Click("Go");
 		NoSpecials();
-		Hero.goblinEnsurance = true;
 		NextLoot(3);
 		WinFight();
 		Gear tInsured = (Gear)Loot.mShowcase.Item;
