@@ -370,20 +370,29 @@ public class DungeonTests : GameTest
 		Assert.Equal(2, Manager.dungeon.GetDungeonLevel());
 
 		Manager.dungeon.chanceOfFountain = 0;
+		Manager.dungeon.chanceOfMerchant = 100;
+		WinFight();
+		Click("Dismiss");
+		Assert.True(Manager.merchantActive);
+		Click("Merchant(Clone)/Resume");
+		Assert.True(Manager.PrefightIsActive());
+		Assert.Equal(3, Manager.dungeon.GetDungeonLevel());
+
+		Manager.dungeon.chanceOfMerchant = 0;
 		Manager.dungeon.chanceOfTreasure = 100;
 		NextLoot(1);
 		WinFight();
 		Click("Pick");
-		Assert.Equal(3, Manager.dungeon.GetDungeonLevel());
+		Assert.Equal(4, Manager.dungeon.GetDungeonLevel());
 		Click("Treasure(Clone)/Open");
 		Assert.Equal("Treasure!", Text("PostFight/Headline/Victory"));
-		int tXp = Hero.PlayerXP, tGold = Hero.Gold, tLoot = (int)Manager.GetComponent<GoldStats>().LootGold(3);
+		int tXp = Hero.PlayerXP, tGold = Hero.Gold, tLoot = (int)Manager.GetComponent<GoldStats>().LootGold(4);
 		Assert.Equal(tLoot.ToString(), Text("PostFight/Loot/Card/Value"));
 		Click("Pick");
 		Assert.Equal(tGold + tLoot, Hero.Gold);
 		Assert.Equal(tXp, Hero.PlayerXP);
 		Assert.False(Shows("Treasure(Clone)"));
-		Assert.Equal(3, Manager.dungeon.GetDungeonLevel());
+		Assert.Equal(4, Manager.dungeon.GetDungeonLevel());
 
 		// The roll looks at the encounter made next: none before a boss.
 		GoToLevel(19);
