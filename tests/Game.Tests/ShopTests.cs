@@ -285,6 +285,23 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
+	public void SellingBuysThePlayersItemBack()
+	{
+		OpenShop();
+		Transform tRow = Driver.Find(Shop + "SellScroll/SellShouter").transform;
+		InvShowcase tCard = tRow.GetChild(2).GetComponent<InvShowcase>();
+		Item tItem = tCard.Item;
+		int tPrice = (int)Manager.GetComponent<GoldStats>().GetSellPrice(tItem.getGoldValue());
+		Assert.True(tPrice > 0);
+		Click(Shop + "SellScroll/SellShouter/Card2");
+		Click(Shop + "Sell");
+		Assert.Equal(200 + tPrice, Hero.Gold);
+		Assert.True(tItem == null);
+		Assert.Equal(2, Hero.ShowInventory().Length);
+		Assert.Empty(Driver.Errors);
+	}
+
+	[Fact]
 	public void CreateItemTypeTurnsTheSlotsAround()
 	{
 		OpenShop();
