@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class SkillOrganize : MonoBehaviour
 {
-	public SkillMin[] mEvolutions;
+	[System.NonSerialized] public SkillMin[] mEvolutions;
 	public ShowcaseSkill mPShowcaseSkill;
 	public Showcase mPShowcaseSlot;
 	public UIButtonEquip[] mButtons;

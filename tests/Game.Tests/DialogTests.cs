@@ -45,6 +45,22 @@ public class DialogTests : GameTest
 		Driver.Advance(2f);
 		Assert.Equal("An elf! Your intelligence makes your magic stronger.", Driver.Find("Tutorial/RaceLine").GetComponent<UILabel>().text);
 		Assert.Equal(Player.Race.Elf, gm.Player.race);
+
+		// The guided fight: the tutorial's own dungeon, the player at 60 hit points.
+		NextUntil("Fight");
+		Assert.False(Shown("Tutorial/Next"));
+		Assert.True(gm.PrefightIsActive());
+		Assert.Equal("Tutorial", gm.dungeon.name);
+		Assert.Equal(60, gm.Player.HPNow);
+		Assert.Equal("Level 1 Mosquito", Driver.Find("PreFight/Camera/Anchor/Prefight/Monster/MonsterName").GetComponent<UILabel>().text);
+		Fight(gm);
+		Assert.True(Shown("Tutorial/Round"));
+		Assert.Equal(133, gm.Player.SkillSet[0].mMagicalPercent);
+		Assert.True(gm.encounter.fighterTwo.HPNow <= 0);
+		Click("PostFight/Loot/Pick");
+		Assert.True(Shown("Tutorial/Won"));
+		Assert.False(gm.PrefightIsActive());
+		Assert.Equal(2, gm.Player.SkillSet[0].mSkillXp);
 		NextUntil("End");
 		Click("Tutorial/End/City");
 
@@ -55,6 +71,10 @@ public class DialogTests : GameTest
 		Assert.Equal("Elf", Driver.Find("MainMenu/Race/Value").GetComponent<UILabel>().text);
 		Assert.Equal("1", Driver.Find("MainMenu/Level/Value").GetComponent<UILabel>().text);
 		Assert.Equal("Elementargeschoss", gm.Player.SkillSet[0].name);
+		// What the tutorial gave is saved and loaded back.
+		Assert.Equal(2, gm.Player.SkillSet[0].mSkillXp);
+		Assert.True(gm.Player.PlayerXP > 0);
+		Assert.Null(gm.dungeon);
 		// The tutorial's player is handed over, not kept beside the loaded one.
 		Assert.Single(Driver.Roots, r => r.GetComponent<Player>() != null);
 		Assert.True(gm.cityDialog.gameObject.activeSelf);
@@ -65,8 +85,37 @@ public class DialogTests : GameTest
 	{
 		NextUntil("Race");
 		Click("Tutorial/Race/" + pRace);
+		NextUntil("Fight");
+		Fight(GameManager.Instance());
+		Click("PostFight/Loot/Pick");
 		NextUntil("End");
 		Click("Tutorial/End/City");
+	}
+
+	[Fact]
+	public void TheTutorialTakesOverADeathInItsFight()
+	{
+		Driver.PrefsPath = mPrefs;
+		Boot();
+		GameManager gm = GameManager.Instance();
+		NextUntil("Race");
+		Click("Tutorial/Race/Zwerg");
+		NextUntil("Fight");
+		Make<NullPlayerHP>("Faint");
+		Assert.Equal(0, gm.Player.HPNow);
+		Click("PreFight/Camera/Anchor/Prefight/StartCombat");
+		for (int k = 0; k < 40 && !gm.PrefightIsActive(); k++)
+			Driver.Advance(0.5f);
+
+		// No death screen: the player stands again before the same monster, the tutorial waits on.
+		Assert.True(gm.PrefightIsActive());
+		Assert.False(gm.GUIDeathIsActive());
+		Assert.Equal(gm.Player.GetMaxHP(), gm.Player.HPNow);
+		Assert.True(Shown("Tutorial/Round"));
+		Assert.True(Driver.Errors.Count == 0, string.Join("\n", Driver.Errors));
+		Fight(gm);
+		Click("PostFight/Loot/Pick");
+		Assert.True(Shown("Tutorial/Won"));
 	}
 
 	[Fact]
@@ -193,6 +242,65 @@ public class DialogTests : GameTest
 		gm.lowMpDialog.gameObject.SetActive(true);
 		Driver.Advance(3f);
 		Assert.Contains("Dein Mana geht zur Neige! Ein Manatrank füllt es wieder auf.", Screen());
+	}
+
+	static void ReadThrough(SequentialEventManager pDialog)
+	{
+		for (int i = 0; i < 12 && pDialog.gameObject.activeSelf; i++)
+			Click("Dialogs/" + pDialog.name + "/Next");
+		Assert.False(pDialog.gameObject.activeSelf);
+	}
+
+	// Fights round after round until the fight is over.
+	static void Fight(GameManager gm)
+	{
+		for (int i = 0; i < 10 && gm.PrefightIsActive(); i++)
+		{
+			Click("PreFight/Camera/Anchor/Prefight/StartCombat");
+			for (int k = 0; k < 40 && !gm.PrefightIsActive() && !gm.PostfightIsActive() && !gm.GUIDeathIsActive(); k++)
+				Driver.Advance(0.5f);
+		}
+		Assert.True(gm.PostfightIsActive());
+	}
+
+	[Fact]
+	public void LowHpHintShowsOnceAfterAFightThatLeavesThePlayerUnder35Percent()
+	{
+		Driver.PrefsPath = mPrefs;
+		PlayerPrefs.SetString("GameLanguage", "English");
+		Boot();
+		Click("Profile1");
+		Click("Tutorial/Step1/Skip");
+		Click("Elf");
+		GameManager gm = GameManager.Instance();
+		ReadThrough(gm.cityDialog);
+		Click("MainMenu/Buttons/Dungeon");
+		ReadThrough(gm.dungeonDialog);
+		Click("Wood");
+		Click("Go");
+		gm.dungeon.chanceOfFountain = gm.dungeon.chanceOfMerchant = gm.dungeon.chanceOfTreasure = 0;
+
+		// A won fight that ends above 35 % of the hit points: no hint.
+		Fight(gm);
+		Assert.True(gm.Player.HPNow >= (int)(gm.Player.GetMaxHP() * 0.35f));
+		Assert.False(gm.lowHpDialog.gameObject.activeSelf);
+		Click("PostFight/Loot/Pick");
+
+		gm.Player.HPNow = (int)(gm.Player.GetMaxHP() * 0.35f) + 1;
+		Fight(gm);
+		Assert.InRange(gm.Player.HPNow, 1, (int)(gm.Player.GetMaxHP() * 0.35f) - 1);
+		Assert.True(gm.lowHpDialog.gameObject.activeSelf);
+		Driver.Advance(3f);
+		Assert.Contains("Your hit points are low! Drink a healing potion or return to the city.", NGUIDriver.Render());
+		ReadThrough(gm.lowHpDialog);
+
+		// Once only.
+		Click("PostFight/Loot/Pick");
+		gm.Player.HPNow = (int)(gm.Player.GetMaxHP() * 0.35f) + 1;
+		Fight(gm);
+		Assert.True(gm.Player.HPNow < (int)(gm.Player.GetMaxHP() * 0.35f));
+		Assert.False(gm.lowHpDialog.gameObject.activeSelf);
+		Assert.True(Driver.Errors.Count == 0, string.Join("\n", Driver.Errors));
 	}
 
 	static SequentialEvent MakeEvent(string condition, string value, bool skipIfUnmet, int timer, UIButton button)
