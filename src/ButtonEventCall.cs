@@ -478,13 +478,10 @@ public class ButtonEventCall : MonoBehaviour {
 									int tmpPrize = 0;
 									tmpPrize = (int)mGameManagerGoldStats.PrizeToDiamond(mItem.getGoldValue());
 									if(cPlayer.Purchase(tmpPrize,true)){
-										// In the diamond branch only consumables are copied into
-										// the inventory; for other items the price is charged and
-										// the buy sound plays, but no item is added.
-										if(mItem.GetComponent<Consumable>() != null){
+										{
 											// Consumables are cloned so the shop keeps its own
 											// copy.
-											mItem = (Item) Instantiate(mItem);
+											if(mItem.GetComponent<Consumable>() != null) mItem = (Item) Instantiate(mItem);
 											cPlayer.PutInInventory(mItem,false);
 											// The centred x position is stored before removal so
 											// the carousel can centre near the same place

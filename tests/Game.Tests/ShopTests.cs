@@ -124,6 +124,10 @@ public class ShopTests : GameTest
 		Assert.True(Active(Shop + "NoDiamonds"));
 		Assert.Equal(0, Hero.Diamond);
 		Click(Shop + "NoDiamonds/Ok");
+		Hero.Diamond = 99;
+		Click(Shop + "BuyItem");
+		Assert.Same(Hero.mInventory, tGear.Item.transform.parent);
+		Hero.Diamond = 0;
 
 		CentreOn(GoldGear);
 		Hero.Gold = 5;
