@@ -111,6 +111,7 @@ public class DungeonTests : GameTest
 		Assert.Equal("Level 1 " + Manager.encounter.fighterTwo.name, Text("Prefight/Monster/MonsterName"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Profile1ActiveDungeonLevel"));
 		Assert.True(Manager.dungeon.mThemes[0].isPlaying);
+		Assert.Empty(Driver.Errors);
 	}
 
 	[Fact]
@@ -135,6 +136,7 @@ public class DungeonTests : GameTest
 		Assert.False(Shows("PostFight/LevelUp"));
 		Assert.Equal(Hero.GetMaxHP(), Hero.HPNow);
 		Assert.False(Hero.Leveled);
+		Assert.Empty(Driver.Errors);
 	}
 
 	[Fact]
@@ -159,6 +161,7 @@ public class DungeonTests : GameTest
 		Assert.Equal(4, Hero.ShowInventory().Length);
 		Assert.Equal(3, Manager.dungeon.GetDungeonLevel());
 		Assert.Equal(3, PlayerPrefs.GetInt("Profile1ActiveDungeonLevel"));
+		Assert.Empty(Driver.Errors);
 	}
 
 	[Fact]
@@ -194,10 +197,13 @@ public class DungeonTests : GameTest
 		Assert.True(tLost == null);
 		Assert.True(tKept != null);
 
+		Click("MainMenu/Buttons/Shop");
+		Click("Shop(Clone)/BuyInsurance");
+		Click("Shop(Clone)/Back");
+		Assert.True(Hero.goblinEnsurance);
 		Click("MainMenu/Buttons/Dungeon");
 		Click("Go");
 		NoSpecials();
-		Hero.goblinEnsurance = true;
 		NextLoot(3);
 		WinFight();
 		Gear tInsured = (Gear)Loot.mShowcase.Item;
@@ -209,6 +215,7 @@ public class DungeonTests : GameTest
 		Assert.False(tInsured.pending);
 		Assert.False(Hero.goblinEnsurance);
 		Assert.Equal(Hero.GetMaxHP(), Hero.HPNow);
+		Assert.Empty(Driver.Errors);
 	}
 
 	[Fact]
@@ -230,6 +237,7 @@ public class DungeonTests : GameTest
 		Assert.Equal(2, Manager.dungeon.GetDungeonLevel());
 		Assert.Equal(tMonster, Manager.encounter.name);
 		Assert.Equal("Level 2 " + Manager.encounter.fighterTwo.name, Text("Prefight/Monster/MonsterName"));
+		Assert.Empty(Driver.Errors);
 	}
 
 	[Fact]
@@ -247,6 +255,7 @@ public class DungeonTests : GameTest
 		Assert.Equal("3", Text("Map/TopValue"));
 		Click("Cave");
 		Assert.Equal("0", Text("Map/TopValue"));
+		Assert.Empty(Driver.Errors);
 	}
 
 	// The encounter of a chosen level, made as the dungeon makes the next one.
@@ -298,6 +307,7 @@ public class DungeonTests : GameTest
 		Click("MainMenu/Buttons/Dungeon");
 		Assert.Equal("Abgeschlossen", Text("Map/Complete"));
 		Assert.False(Driver.Find("Map/TopValue").GetComponent<UILabel>().enabled);
+		Assert.Empty(Driver.Errors);
 	}
 
 	[Fact]
@@ -316,6 +326,7 @@ public class DungeonTests : GameTest
 		Hero.level = 1;
 		tMonster.level = 4;
 		Assert.Equal(73, tMonster.XpForVictory());
+		Assert.Empty(Driver.Errors);
 	}
 
 	[Fact]
@@ -341,6 +352,7 @@ public class DungeonTests : GameTest
 		WinFight();
 		Assert.False(Shows("PostFight/Bonus/SkillBonus"));
 		Assert.Equal(2, PlayerPrefs.GetInt("Profile1NextBonus"));
+		Assert.Empty(Driver.Errors);
 	}
 
 	[Fact]
@@ -358,20 +370,29 @@ public class DungeonTests : GameTest
 		Assert.Equal(2, Manager.dungeon.GetDungeonLevel());
 
 		Manager.dungeon.chanceOfFountain = 0;
+		Manager.dungeon.chanceOfMerchant = 100;
+		WinFight();
+		Click("Dismiss");
+		Assert.True(Manager.merchantActive);
+		Click("Merchant(Clone)/Resume");
+		Assert.True(Manager.PrefightIsActive());
+		Assert.Equal(3, Manager.dungeon.GetDungeonLevel());
+
+		Manager.dungeon.chanceOfMerchant = 0;
 		Manager.dungeon.chanceOfTreasure = 100;
 		NextLoot(1);
 		WinFight();
 		Click("Pick");
-		Assert.Equal(3, Manager.dungeon.GetDungeonLevel());
+		Assert.Equal(4, Manager.dungeon.GetDungeonLevel());
 		Click("Treasure(Clone)/Open");
 		Assert.Equal("Treasure!", Text("PostFight/Headline/Victory"));
-		int tXp = Hero.PlayerXP, tGold = Hero.Gold, tLoot = (int)Manager.GetComponent<GoldStats>().LootGold(3);
+		int tXp = Hero.PlayerXP, tGold = Hero.Gold, tLoot = (int)Manager.GetComponent<GoldStats>().LootGold(4);
 		Assert.Equal(tLoot.ToString(), Text("PostFight/Loot/Card/Value"));
 		Click("Pick");
 		Assert.Equal(tGold + tLoot, Hero.Gold);
 		Assert.Equal(tXp, Hero.PlayerXP);
 		Assert.False(Shows("Treasure(Clone)"));
-		Assert.Equal(3, Manager.dungeon.GetDungeonLevel());
+		Assert.Equal(4, Manager.dungeon.GetDungeonLevel());
 
 		// The roll looks at the encounter made next: none before a boss.
 		GoToLevel(19);
@@ -381,6 +402,7 @@ public class DungeonTests : GameTest
 		Assert.Equal(2, Hero.Diamond);
 		Assert.True(Manager.PrefightIsActive());
 		Assert.True(Manager.encounter.fighterTwo is Boss);
+		Assert.Empty(Driver.Errors);
 	}
 
 	[Fact]
@@ -405,5 +427,6 @@ public class DungeonTests : GameTest
 			Click("PlayerDeath(Clone)/Leave");
 		}
 		Assert.Equal(tFinalBoss, Manager.lastBoss.name);
+		Assert.Empty(Driver.Errors);
 	}
 }

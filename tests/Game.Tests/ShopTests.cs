@@ -124,6 +124,10 @@ public class ShopTests : GameTest
 		Assert.True(Active(Shop + "NoDiamonds"));
 		Assert.Equal(0, Hero.Diamond);
 		Click(Shop + "NoDiamonds/Ok");
+		Hero.Diamond = 99;
+		Click(Shop + "BuyItem");
+		Assert.Same(Hero.mInventory, tGear.Item.transform.parent);
+		Hero.Diamond = 0;
 
 		CentreOn(GoldGear);
 		Hero.Gold = 5;
@@ -281,6 +285,23 @@ public class ShopTests : GameTest
 		Click(Shop + "Filter/Pet");
 		Assert.Equal(0, Organizer.transform.childCount);
 		Assert.Null(Centred);
+		Assert.Empty(Driver.Errors);
+	}
+
+	[Fact]
+	public void SellingBuysThePlayersItemBack()
+	{
+		OpenShop();
+		Transform tRow = Driver.Find(Shop + "SellScroll/SellShouter").transform;
+		InvShowcase tCard = tRow.GetChild(2).GetComponent<InvShowcase>();
+		Item tItem = tCard.Item;
+		int tPrice = (int)Manager.GetComponent<GoldStats>().GetSellPrice(tItem.getGoldValue());
+		Assert.True(tPrice > 0);
+		Click(Shop + "SellScroll/SellShouter/Card2");
+		Click(Shop + "Sell");
+		Assert.Equal(200 + tPrice, Hero.Gold);
+		Assert.True(tItem == null);
+		Assert.Equal(2, Hero.ShowInventory().Length);
 		Assert.Empty(Driver.Errors);
 	}
 
