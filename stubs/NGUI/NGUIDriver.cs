@@ -22,10 +22,6 @@ public static class NGUIDriver
 
 	public static bool Hover(string path, bool on) { return Send(path, "OnHover", on); }
 
-	public static bool DragStart(string path) { return Send(path, "OnDragStart", null); }
-
-	public static bool DragEnd(string path) { return Send(path, "OnDragEnd", null); }
-
 	// Sets a slider or progress bar as a drag would, then runs the bar's change and drag-end callbacks.
 	public static bool SetSlider(string path, float value)
 	{

@@ -15,11 +15,7 @@ public class CombatTests : GameTest
 	/// </summary>
 	static Player City()
 	{
-		PlayerPrefs.SetString("GameLanguage", "English");
-		Boot();
-		Click("Profile1");
-		Click("Tutorial/Step1/Skip");
-		Click("Mensch");
+		NewGameInCity("Mensch");
 		return Manager().Player;
 	}
 

@@ -267,11 +267,7 @@ public class DialogTests : GameTest
 	public void LowHpHintShowsOnceAfterAFightThatLeavesThePlayerUnder35Percent()
 	{
 		Driver.PrefsPath = mPrefs;
-		PlayerPrefs.SetString("GameLanguage", "English");
-		Boot();
-		Click("Profile1");
-		Click("Tutorial/Step1/Skip");
-		Click("Elf");
+		NewGameInCity("Elf");
 		GameManager gm = GameManager.Instance();
 		ReadThrough(gm.cityDialog);
 		Click("MainMenu/Buttons/Dungeon");

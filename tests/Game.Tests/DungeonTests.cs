@@ -35,11 +35,7 @@ public class DungeonTests : GameTest
 	void EnterCity()
 	{
 		Driver.PrefsPath = mPrefs;
-		PlayerPrefs.SetString("GameLanguage", "English");
-		Boot();
-		Click("Profile1");
-		Click("Tutorial/Step1/Skip");
-		Click("Elf");
+		NewGameInCity("Elf");
 	}
 
 	void EnterWood()

@@ -31,6 +31,19 @@ public abstract class GameTest : IDisposable
 		Driver.Advance(0.5f);
 	}
 
+	/// <summary>
+	/// A new English profile 1 of the given race in the city, the tutorial skipped (level 3, 200
+	/// gold, one diamond, the starter kit).
+	/// </summary>
+	protected static void NewGameInCity(string pRace)
+	{
+		PlayerPrefs.SetString("GameLanguage", "English");
+		Boot();
+		Click("Profile1");
+		Click("Tutorial/Step1/Skip");
+		Click(pRace);
+	}
+
 	protected static void Click(string path)
 	{
 		Assert.True(NGUIDriver.Click(path), "nothing to click at " + path);

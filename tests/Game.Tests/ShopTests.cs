@@ -12,19 +12,9 @@ public class ShopTests : GameTest
 	static ShopOrganizer Organizer { get { return Driver.Find(Shop + "Scroll/ShopShouter").GetComponent<ShopOrganizer>(); } }
 	static GameObject Centred { get { return Organizer.GetComponent<UICenterOnChild>().centeredObject; } }
 
-	// A new profile that skipped the tutorial: the city with 200 gold, 1 diamond, level 3.
-	static void City()
-	{
-		PlayerPrefs.SetString("GameLanguage", "English");
-		Boot();
-		Click("Profile1");
-		Click("Tutorial/Step1/Skip");
-		Click("Elf");
-	}
-
 	static void OpenShop()
 	{
-		City();
+		NewGameInCity("Elf");
 		Click("MainMenu/Buttons/Shop");
 	}
 
@@ -59,7 +49,7 @@ public class ShopTests : GameTest
 	[Fact]
 	public void FirstVisitRollsTheStockOncePerFlagAndShowsTheMarketDialog()
 	{
-		City();
+		NewGameInCity("Elf");
 		Assert.Equal(1, PlayerPrefs.GetInt("Profile1NewShopItems"));
 		// The city's own dialog is closed first, so the market's shows at once.
 		Manager.cityDialog.gameObject.SetActive(false);
@@ -237,7 +227,7 @@ public class ShopTests : GameTest
 	[Fact]
 	public void TheMerchantInADungeonSellsAndReturnsToTheEncounter()
 	{
-		City();
+		NewGameInCity("Elf");
 		Click("MainMenu/Buttons/Dungeon");
 		Click("DungeonMenu(Clone)/Map/Go");
 		Encounter tEncounter = Manager.encounter;

@@ -40,11 +40,7 @@ public class SkillsTests : GameTest
 	void OpenSkills()
 	{
 		Driver.PrefsPath = mPrefs;
-		PlayerPrefs.SetString("GameLanguage", "English");
-		Boot();
-		Click("Profile1");
-		Click("Tutorial/Step1/Skip");
-		Click("Elf");
+		NewGameInCity("Elf");
 		Click("MainMenu/Buttons/Skills");
 	}
 
