@@ -5,38 +5,16 @@ using Xunit;
 
 public class AchievementTests : GameTest
 {
-	readonly string mPrefs = Path.Combine(Path.GetTempPath(), "achievement-tests-" + Guid.NewGuid().ToString("N") + ".json");
-
-	public override void Dispose()
-	{
-		base.Dispose();
-		File.Delete(mPrefs);
-	}
-
 	static AchievementManager Achievements { get { return AchievementManager.Instance(); } }
-	static GameManager Manager { get { return GameManager.Instance(); } }
-
-	void Restart()
-	{
-		Driver.Reset();
-		Driver.PrefsPath = mPrefs;
-		Boot();
-	}
 
 	// A new English profile in slot 1, tutorial skipped, in the city.
 	void NewGame()
 	{
-		Driver.PrefsPath = mPrefs;
 		PlayerPrefs.SetString("GameLanguage", "English");
 		Restart();
 		Click("Profile1");
 		Click("Tutorial/Step1/Skip");
 		Click("Mensch");
-	}
-
-	static string Text(string pPath)
-	{
-		return Driver.Find(pPath).GetComponent<UILabel>().text;
 	}
 
 	static string Popup()

@@ -3,11 +3,6 @@ using Xunit;
 
 public class CombatTests : GameTest
 {
-	static GameManager Manager()
-	{
-		return GameObject.Find("GameManager").GetComponent<GameManager>();
-	}
-
 	/// <summary>
 	/// A new profile from the start: profile 1, tutorial skipped, race Mensch, so the city with a
 	/// level 3 hero (strength 12, endurance 11, intelligence 9, defense 11, resistance 9,
@@ -16,7 +11,7 @@ public class CombatTests : GameTest
 	static Player City()
 	{
 		NewGameInCity("Mensch");
-		return Manager().Player;
+		return Manager.Player;
 	}
 
 	/// <summary>
@@ -34,7 +29,7 @@ public class CombatTests : GameTest
 	/// </summary>
 	static Monster Meet(string pMonster, int pLevel = 1)
 	{
-		GameManager m = Manager();
+		GameManager m = Manager;
 		m.lastBoss = new GameObject("Endboss").AddComponent<Encounter>();
 		new GameObject("Monsterfloor");
 		m.StartDungeon(0, true);
@@ -55,8 +50,8 @@ public class CombatTests : GameTest
 	/// </summary>
 	static void Fight()
 	{
-		Manager().encounter.GetComponent<Combat>().CompleteTheSet();
-		Manager().StartCombat(null);
+		Manager.encounter.GetComponent<Combat>().CompleteTheSet();
+		Manager.StartCombat(null);
 	}
 
 	/// <summary>
@@ -108,28 +103,28 @@ public class CombatTests : GameTest
 		Assert.True(NGUIDriver.Click("CombatHUD(Clone)/Tooltip/Close"));
 		Assert.DoesNotContain("Turns left", NGUIDriver.Render());
 
-		Manager().StopThePresses = true;
+		Manager.StopThePresses = true;
 		int tHP = tMonster.HPNow;
 		Driver.Advance(5f);
 		Assert.Equal(tHP, tMonster.HPNow);
-		Manager().StopThePresses = false;
+		Manager.StopThePresses = false;
 
 		Driver.Advance(20f);
-		Assert.True(Manager().PrefightIsActive());
+		Assert.True(Manager.PrefightIsActive());
 		Assert.InRange(tMonster.HPNow, 1, tHP - 1);
 		Assert.InRange(tHero.HPNow, 1, 84);
 		Assert.Equal(55 - 12 - 10, tHero.ManaNow);
 		Assert.Equal(0, tHero.manaUsed);
 		Assert.True(tMonster.GetComponent<Combat>().GetCombatRound() == null);
 
-		for (int i = 0; i < 3 && !Manager().PostfightIsActive(); i++)
+		for (int i = 0; i < 3 && !Manager.PostfightIsActive(); i++)
 		{
 			Fight();
 			Driver.Advance(25f);
 		}
 		Assert.True(tMonster.HPNow <= 0);
-		Assert.True(Manager().PostfightIsActive());
-		Assert.Equal(UIPostfightState.PostFightState.AfterBattle, Manager().getPostFightGUI().GetComponent<UIPostfightState>().state);
+		Assert.True(Manager.PostfightIsActive());
+		Assert.Equal(UIPostfightState.PostFightState.AfterBattle, Manager.getPostFightGUI().GetComponent<UIPostfightState>().state);
 		Assert.Empty(Driver.Errors);
 	}
 
@@ -141,10 +136,10 @@ public class CombatTests : GameTest
 		tHero.HPNow = 3;
 		Fight();
 		Driver.Advance(6f);
-		Assert.True(Manager().GUIDeathIsActive());
+		Assert.True(Manager.GUIDeathIsActive());
 		// The end screen (InvOrganizerEnd) sets the dead hero back to full health for the next run.
 		Assert.Equal(tHero.GetMaxHP(), tHero.HPNow);
-		Assert.False(Manager().PostfightIsActive());
+		Assert.False(Manager.PostfightIsActive());
 		Assert.Null(tHero.GetComponent<StayDead>());
 		Assert.True(tMonster.HPNow > 0);
 		Assert.Empty(Driver.Errors);

@@ -10,7 +10,6 @@ public class DevToolsTests : GameTest
 		Screen.height = 720;
 	}
 
-	static GameManager Manager { get { return GameManager.Instance(); } }
 
 	// A first launch in English, the tutorial skipped and an elf picked: the city.
 	static void NewGame()

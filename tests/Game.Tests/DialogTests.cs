@@ -5,22 +5,6 @@ using Xunit;
 
 public class DialogTests : GameTest
 {
-	readonly string mPrefs = Path.Combine(Path.GetTempPath(), "dialog-tests-" + Guid.NewGuid().ToString("N") + ".json");
-
-	public override void Dispose()
-	{
-		base.Dispose();
-		File.Delete(mPrefs);
-	}
-
-	// A start with the prefs file as the last run left it.
-	void Restart()
-	{
-		Driver.Reset();
-		Driver.PrefsPath = mPrefs;
-		Boot();
-	}
-
 	static bool Shown(string path) { return Driver.Find(path) != null; }
 
 	// Clicks the tutorial's continue button until the step is shown; a click on a line still
@@ -35,7 +19,6 @@ public class DialogTests : GameTest
 	[Fact]
 	public void NewProfileRunsTheTutorialToTheCity()
 	{
-		Driver.PrefsPath = mPrefs;
 		Boot();
 		GameManager gm = GameManager.Instance();
 		Assert.StartsWith("Welcome", Driver.Find("Tutorial/Step1").GetComponent<UILabel>().text);
@@ -95,7 +78,6 @@ public class DialogTests : GameTest
 	[Fact]
 	public void TheTutorialTakesOverADeathInItsFight()
 	{
-		Driver.PrefsPath = mPrefs;
 		Boot();
 		GameManager gm = GameManager.Instance();
 		NextUntil("Race");
@@ -121,7 +103,6 @@ public class DialogTests : GameTest
 	[Fact]
 	public void SecondNewProfileSkipsTheTutorialFromItsFirstLine()
 	{
-		Driver.PrefsPath = mPrefs;
 		Boot();
 		TutorialToCity("Mensch");
 		// The profile choice reloads the scene; the tutorial is back for a profile without it.
@@ -145,7 +126,6 @@ public class DialogTests : GameTest
 	[Fact]
 	public void CityDialogShowsOnceAndNotAfterARestart()
 	{
-		Driver.PrefsPath = mPrefs;
 		Boot();
 		TutorialToCity("Elf");
 		GameManager gm = GameManager.Instance();
@@ -266,7 +246,6 @@ public class DialogTests : GameTest
 	[Fact]
 	public void LowHpHintShowsOnceAfterAFightThatLeavesThePlayerUnder35Percent()
 	{
-		Driver.PrefsPath = mPrefs;
 		NewGameInCity("Elf");
 		GameManager gm = GameManager.Instance();
 		ReadThrough(gm.cityDialog);

@@ -5,24 +5,7 @@ using Xunit;
 
 public class DungeonTests : GameTest
 {
-	readonly string mPrefs = Path.Combine(Path.GetTempPath(), "dungeon-tests-" + Guid.NewGuid().ToString("N") + ".json");
-
-	public override void Dispose()
-	{
-		base.Dispose();
-		File.Delete(mPrefs);
-	}
-
-	static GameManager Manager { get { return GameManager.Instance(); } }
-
 	static Player Hero { get { return GameManager.Instance().Player; } }
-
-	static string Text(string path)
-	{
-		GameObject go = Driver.Find(path);
-		Assert.True(go != null, "no object at " + path);
-		return go.GetComponent<UILabel>().text;
-	}
 
 	static bool Shows(string path)
 	{
@@ -34,7 +17,6 @@ public class DungeonTests : GameTest
 	// A new Elf of profile 1 in the city (level 3, 200 gold), the tutorial skipped.
 	void EnterCity()
 	{
-		Driver.PrefsPath = mPrefs;
 		NewGameInCity("Elf");
 	}
 
@@ -224,9 +206,7 @@ public class DungeonTests : GameTest
 		string tMonster = Manager.encounter.name;
 		Assert.Equal(2, Manager.dungeon.GetDungeonLevel());
 
-		Driver.Reset();
-		Driver.PrefsPath = mPrefs;
-		Boot();
+		Restart();
 		Click("Profile1");
 		Assert.True(Manager.PrefightIsActive());
 		Assert.Equal("Wald", Manager.dungeon.dungeonName);

@@ -11,7 +11,6 @@ public class InventoryTests : GameTest
 	const string Inv = "Inventory(Clone)/";
 	const string Row = Inv + "ScrollView/InventarShouter";
 
-	static GameManager Manager { get { return GameManager.Instance(); } }
 	static Player Hero { get { return GameManager.Instance().Player; } }
 
 	/// <summary>
@@ -70,11 +69,6 @@ public class InventoryTests : GameTest
 	static InvShowcase Centred()
 	{
 		return Driver.Find(Row).GetComponent<UICenterOnChild>().centeredObject.GetComponent<InvShowcase>();
-	}
-
-	static string Text(string pPath)
-	{
-		return Driver.Find(pPath).GetComponent<UILabel>().text;
 	}
 
 	[Fact]
@@ -291,40 +285,28 @@ public class InventoryTests : GameTest
 	[Fact]
 	public void EquippedGearComesBackAfterARestart()
 	{
-		string tPrefs = Path.Combine(Path.GetTempPath(), "inventory-tests-" + Guid.NewGuid().ToString("N") + ".json");
-		try
-		{
-			Driver.PrefsPath = tPrefs;
-			ToCity();
-			Gear tCap = Give(MakeGear<Gear>(GuiList.ItemType.head, 2, GuiList.Attrib.Ausdauer));
-			Click("MainMenu/Buttons/Inventory");
-			Pick(tCap);
-			Click(Inv + "Equip");
-			string tName = tCap.getName();
-			int tMax = Hero.GetMaxHP();
-			// Leaving the inventory saves the items and what is equipped.
-			Click(Inv + "Back");
+		ToCity();
+		Gear tCap = Give(MakeGear<Gear>(GuiList.ItemType.head, 2, GuiList.Attrib.Ausdauer));
+		Click("MainMenu/Buttons/Inventory");
+		Pick(tCap);
+		Click(Inv + "Equip");
+		string tName = tCap.getName();
+		int tMax = Hero.GetMaxHP();
+		// Leaving the inventory saves the items and what is equipped.
+		Click(Inv + "Back");
 
-			Driver.Reset();
-			Driver.PrefsPath = tPrefs;
-			Boot();
-			Click("Profile1");
-			Equipment tEquipment = Hero.equipment;
-			Assert.Equal(tName, tEquipment.HeadSlot.getName());
-			Assert.Equal(2, tEquipment.HeadSlot.mItemLevel);
-			Assert.Equal(1, tEquipment.WeaponSlot.minDamage);
-			Assert.Equal(3, tEquipment.WeaponSlot.maxDamage);
-			Assert.Equal(4, Hero.ShowInventory().Length);
-			Assert.Equal(tMax, Hero.GetMaxHP());
-			Click("MainMenu/Buttons/Inventory");
-			Assert.True(CardOf(tEquipment.HeadSlot).mEquipped.gameObject.activeSelf);
-			Assert.Empty(Driver.Errors);
-		}
-		finally
-		{
-			Driver.Reset();
-			File.Delete(tPrefs);
-		}
+		Restart();
+		Click("Profile1");
+		Equipment tEquipment = Hero.equipment;
+		Assert.Equal(tName, tEquipment.HeadSlot.getName());
+		Assert.Equal(2, tEquipment.HeadSlot.mItemLevel);
+		Assert.Equal(1, tEquipment.WeaponSlot.minDamage);
+		Assert.Equal(3, tEquipment.WeaponSlot.maxDamage);
+		Assert.Equal(4, Hero.ShowInventory().Length);
+		Assert.Equal(tMax, Hero.GetMaxHP());
+		Click("MainMenu/Buttons/Inventory");
+		Assert.True(CardOf(tEquipment.HeadSlot).mEquipped.gameObject.activeSelf);
+		Assert.Empty(Driver.Errors);
 	}
 
 	[Fact]

@@ -7,7 +7,6 @@ public class ShopTests : GameTest
 {
 	const string Shop = "Shop(Clone)/";
 
-	static GameManager Manager { get { return GameManager.Instance(); } }
 	static Player Hero { get { return Manager.Player; } }
 	static ShopOrganizer Organizer { get { return Driver.Find(Shop + "Scroll/ShopShouter").GetComponent<ShopOrganizer>(); } }
 	static GameObject Centred { get { return Organizer.GetComponent<UICenterOnChild>().centeredObject; } }

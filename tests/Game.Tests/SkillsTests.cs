@@ -5,14 +5,6 @@ using Xunit;
 
 public class SkillsTests : GameTest
 {
-	readonly string mPrefs = Path.Combine(Path.GetTempPath(), "skills-tests-" + Guid.NewGuid().ToString("N") + ".json");
-
-	public override void Dispose()
-	{
-		base.Dispose();
-		File.Delete(mPrefs);
-	}
-
 	static Player Hero { get { return GameManager.Instance().Player; } }
 
 	static GameObject Find(string path)
@@ -21,8 +13,6 @@ public class SkillsTests : GameTest
 		Assert.True(go != null, "no object at " + path);
 		return go;
 	}
-
-	static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
 
 	// What a button offers: its label, or "" while it is switched off.
 	static string Offer(string path)
@@ -39,7 +29,6 @@ public class SkillsTests : GameTest
 	// A new profile (tutorial skipped: level 3 Elementargeschoss, 20 adventure points, 1 diamond) on the skills screen.
 	void OpenSkills()
 	{
-		Driver.PrefsPath = mPrefs;
 		NewGameInCity("Elf");
 		Click("MainMenu/Buttons/Skills");
 	}
@@ -198,9 +187,7 @@ public class SkillsTests : GameTest
 		Click("MainMenu/Buttons/Settings");
 		Click("Settings(Clone)/Quit");
 
-		Driver.Reset();
-		Driver.PrefsPath = mPrefs;
-		Boot();
+		Restart();
 		Click("Profile1");
 		Assert.Equal("Elementargeschoss", Hero.SkillSet[1].mAnimation);
 		Assert.Null(Hero.SkillSet[0]);

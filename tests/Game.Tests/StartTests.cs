@@ -5,34 +5,8 @@ using Xunit;
 
 public class StartTests : GameTest
 {
-	readonly string mPrefs = Path.Combine(Path.GetTempPath(), "start-tests-" + Guid.NewGuid().ToString("N") + ".json");
-
-	public override void Dispose()
-	{
-		base.Dispose();
-		File.Delete(mPrefs);
-	}
-
-	static string Text(string path)
-	{
-		GameObject go = Driver.Find(path);
-		Assert.True(go != null, "no object at " + path);
-		return go.GetComponent<UILabel>().text;
-	}
-
-	static GameManager Manager { get { return GameManager.Instance(); } }
-
-	// A start with the prefs file as the last run left it; the language is known, so the profiles show.
-	void Restart()
-	{
-		Driver.Reset();
-		Driver.PrefsPath = mPrefs;
-		Boot();
-	}
-
 	void NewGame(int pSlot, string pRace)
 	{
-		Driver.PrefsPath = mPrefs;
 		PlayerPrefs.SetString("GameLanguage", "English");
 		Restart();
 		Click("Profile" + pSlot);
@@ -59,7 +33,6 @@ public class StartTests : GameTest
 	[Fact]
 	public void SkippedNewProfileReachesTheCityWithTheStarterKit()
 	{
-		Driver.PrefsPath = mPrefs;
 		PlayerPrefs.SetString("GameLanguage", "Deutsch");
 		Boot();
 		Assert.Equal("Leer", Text("Profile2/Race"));
