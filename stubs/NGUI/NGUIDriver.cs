@@ -22,7 +22,7 @@ public static class NGUIDriver
 
 	public static bool Hover(string path, bool on) { return Send(path, "OnHover", on); }
 
-	// Sets a slider or progress bar as a drag would, then runs the bar's change and drag-end callbacks.
+	// Sets a slider or progress bar as a drag would, then runs the bar's drag-end callback.
 	public static bool SetSlider(string path, float value)
 	{
 		GameObject go = Driver.Find(path);
@@ -33,8 +33,6 @@ public static class NGUIDriver
 		if (bar == null)
 			return slider != null;
 		bar.value = value;
-		foreach (EventDelegate d in bar.onChange.ToArray())
-			d.Execute();
 		if (bar.onDragFinished != null)
 			bar.onDragFinished();
 		return true;

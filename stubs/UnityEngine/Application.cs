@@ -5,7 +5,7 @@ namespace UnityEngine
 	{
 		public static int loadedLevel { get { return Driver.LoadedScene; } }
 		public static string loadedLevelName { get { return Driver.LoadedSceneName; } }
-		public static SystemLanguage systemLanguage { get { return Driver.SystemLanguage; } set { Driver.SystemLanguage = value; } }
+		public static SystemLanguage systemLanguage { get { return Driver.SystemLanguage; } }
 
 		public static void LoadLevel(int index)
 		{
@@ -28,7 +28,6 @@ namespace UnityEngine
 
 		public static void OpenURL(string url)
 		{
-			Driver.LastUrl = url;
 			Driver.Log.WriteLine("OpenURL: " + url);
 		}
 	}

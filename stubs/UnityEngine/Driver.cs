@@ -18,7 +18,6 @@ namespace UnityEngine
 
 		public static float FrameTime { get; set; } = 1 / 30f;
 		public static bool QuitRequested { get; set; }
-		public static string LastUrl { get; set; }
 		public static SystemLanguage SystemLanguage { get; set; } = SystemLanguage.English;
 		public static int LoadedScene { get; private set; } = -1;
 		public static string LoadedSceneName { get; private set; } = "";
@@ -73,14 +72,11 @@ namespace UnityEngine
 			frame = 0;
 			pendingScene = null;
 			QuitRequested = false;
-			LastUrl = null;
 			SystemLanguage = SystemLanguage.English;
 			LoadedScene = -1;
 			LoadedSceneName = "";
 			Errors.Clear();
 		}
-
-		public static void LoadScene(int index) { LoadScene(SceneNames[index]); }
 
 		// Replaces the scene by the named one's root prefabs; Awake and OnEnable run now, Start with the next frame.
 		public static void LoadScene(string name)
@@ -211,8 +207,6 @@ namespace UnityEngine
 		}
 
 		public static GameObject Find(string pathOrName) { return Find("/" + pathOrName.TrimStart('/'), true) ?? Find(pathOrName.TrimStart('/'), true); }
-
-		public static void Send(GameObject go, string message, object arg = null) { go.SendMessage(message, arg); }
 
 		public static void Key(params KeyCode[] keys)
 		{

@@ -254,15 +254,11 @@ public class AchievementTests : GameTest
 		Assert.False(Driver.Find("Popups").GetComponent<PopupEventWorker>().showing);
 		Assert.Null(Popup());
 
-		// A level-up popup of the LevelUpWorker is no event of the list.
-		LevelUpWorker tWorker = Make<LevelUpWorker>("PostFightTest");
-		GuiLevelUpPopup tPopup = Make<GuiLevelUpPopup>("LevelUp");
-		tPopup.transform.parent = tWorker.transform;
-		tWorker.popup = tPopup;
-		Driver.Advance(0.1f);
+		// A level-up popup of the post-fight screen's LevelUpWorker is no event of the list.
+		LevelUpWorker tWorker = Manager.getPostFightGUI().GetComponentsInChildren<LevelUpWorker>(true)[0];
 		Queue(-2);
 		tWorker.ShowPopup();
-		tPopup.ClosePopup();
+		tWorker.popup.ClosePopup();
 		Assert.False(tWorker.showing);
 		Assert.Single(Manager.popupEventList);
 	}

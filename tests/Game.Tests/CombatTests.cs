@@ -30,13 +30,11 @@ public class CombatTests : GameTest
 	static Monster Meet(string pMonster, int pLevel = 1)
 	{
 		GameManager m = Manager;
-		m.lastBoss = new GameObject("Endboss").AddComponent<Encounter>();
-		new GameObject("Monsterfloor");
-		m.StartDungeon(0, true);
-		// The dungeon makes its first encounter on its first frame; the test meets its own monster.
-		Driver.Step();
+		Click("MainMenu/Buttons/Dungeon");
+		Click("Wood");
+		Click("Go");
+		// The dungeon's first encounter swapped for the test's own monster, on the dungeon's scenario.
 		Object.Destroy(m.encounter.gameObject);
-		Object.Destroy(m.scenario);
 		Monster tMonster = ((GameObject)Object.Instantiate(Resources.Load("Monsters/" + pMonster))).GetComponent<Monster>();
 		tMonster.AdjustByLevel(pLevel);
 		m.encounter = tMonster.GetComponent<Combat>();

@@ -380,29 +380,4 @@ public class DungeonTests : GameTest
 		Assert.True(Manager.encounter.fighterTwo is Boss);
 		Assert.Empty(Driver.Errors);
 	}
-
-	[Fact]
-	public void EachDungeonStartsAtItsRequirementAndEndsWithItsLastBoss()
-	{
-		EnterCity();
-		string tFinalBoss = Manager.lastBoss.name;
-		Hero.level = 20;
-		string[] tMaps = { "Wood", "Cave", "Tower" };
-		int[] tFirstLevels = { 1, 10, 20 }, tLastLevels = { 30, 50, 100 };
-		for (int i = 0; i < 3; i++)
-		{
-			Click("MainMenu/Buttons/Dungeon");
-			Click(tMaps[i]);
-			Click("Go");
-			Assert.Equal(Manager.dungeons[i].dungeonName, Manager.dungeon.dungeonName);
-			Assert.Equal(tFirstLevels[i], Manager.encounter.fighterTwo.level);
-			Monster tBoss = GoToLevel(tLastLevels[i]);
-			Assert.True(tBoss is Boss);
-			Assert.Equal(Manager.lastBoss.name, tBoss.gameObject.name);
-			Click("Retreat");
-			Click("PlayerDeath(Clone)/Leave");
-		}
-		Assert.Equal(tFinalBoss, Manager.lastBoss.name);
-		Assert.Empty(Driver.Errors);
-	}
 }

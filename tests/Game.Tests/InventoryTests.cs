@@ -31,15 +31,11 @@ public class InventoryTests : GameTest
 	}
 
 	/// <summary>
-	/// A small potion as the market sells it: a quarter of the maximum, plus one.
+	/// A small potion as the market sells it (Shop/<name>): a quarter of the maximum, plus one.
 	/// </summary>
-	static Consumable Potion(GUILoca.GuiContent pKind, Consumable.UseEffect pEffect, int pAmount = 1)
+	static Consumable Potion(string pName, int pAmount = 1)
 	{
-		Consumable tPotion = new GameObject("Potion").AddComponent<Consumable>();
-		tPotion.mItemType = GuiList.ItemType.potion;
-		tPotion.mKindOfPotion = pKind;
-		tPotion.mUseEffect = pEffect;
-		tPotion.mAmountInPercent = 25;
+		Consumable tPotion = ((GameObject)Object.Instantiate(Resources.Load("Shop/" + pName))).GetComponent<Consumable>();
 		tPotion.mAmountofConsumables = pAmount;
 		return Give(tPotion);
 	}
@@ -143,7 +139,7 @@ public class InventoryTests : GameTest
 	public void AHealingPotionHealsAndItsStackGoesDownButNotAtFullHp()
 	{
 		ToCity();
-		Consumable tPotion = Potion(GUILoca.GuiContent.PotionHeal1, Consumable.UseEffect.plusHP, 2);
+		Consumable tPotion = Potion("PotionHeal1", 2);
 		Click("MainMenu/Buttons/Inventory");
 		int tMax = Hero.GetMaxHP();
 		Pick(tPotion);
@@ -177,7 +173,7 @@ public class InventoryTests : GameTest
 	public void SellingAnUnequippedItemPaysGoldStatsSellPrice()
 	{
 		ToCity();
-		Consumable tPotion = Potion(GUILoca.GuiContent.PotionHeal1, Consumable.UseEffect.plusHP, 2);
+		Consumable tPotion = Potion("PotionHeal1", 2);
 		Click("MainMenu/Buttons/Inventory");
 		GoldStats tStats = Manager.GetComponent<GoldStats>();
 		Gear tCap = System.Array.Find(Hero.ShowGearInventory(), g => g.mItemType == GuiList.ItemType.head);
@@ -313,8 +309,8 @@ public class InventoryTests : GameTest
 	public void EnergyAndManaPotionsAreRefusedOnlyWhileTheirOwnStatIsFull()
 	{
 		ToCity();
-		Consumable tEnergy = Potion(GUILoca.GuiContent.PotionEnergy1, Consumable.UseEffect.plusAP);
-		Consumable tMana = Potion(GUILoca.GuiContent.PotionMana1, Consumable.UseEffect.plusMana);
+		Consumable tEnergy = Potion("PotionEnergy1");
+		Consumable tMana = Potion("PotionMana1");
 		Click("MainMenu/Buttons/Inventory");
 
 		Hero.actionPoints = Hero.maxActionPoints;
@@ -343,7 +339,7 @@ public class InventoryTests : GameTest
 	public void TheRowListsGearBySlotThenPotionsThenEmptySlotsAndFiltersBySlot()
 	{
 		ToCity();
-		Potion(GUILoca.GuiContent.PotionHeal1, Consumable.UseEffect.plusHP);
+		Potion("PotionHeal1");
 		Gear tBoots = Give(MakeGear<Gear>(GuiList.ItemType.feet, 1, GuiList.Attrib.Ausdauer));
 		Click("MainMenu/Buttons/Inventory");
 		List<InvShowcase> tCards = Cards();

@@ -62,16 +62,11 @@ public class SkillsTests : GameTest
 		Click("Skills/Slots/Slot2");
 		Click("Skills/Equip");
 		Click("Skills/Back");
-		// Into Wald against a Frostwolf at the pre-fight screen, as the combat tests meet one.
+		// Into Wald, at the pre-fight screen of its first monster.
 		GameManager tManager = GameManager.Instance();
-		tManager.lastBoss = new GameObject("Endboss").AddComponent<Encounter>();
-		new GameObject("Monsterfloor");
-		tManager.StartDungeon(0, true);
-		Monster tWolf = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Monsters/Frostwolf"))).GetComponent<Monster>();
-		tWolf.AdjustByLevel(1);
-		tManager.encounter = tWolf.GetComponent<Combat>();
-		tManager.ShowPreFightMenu();
-		Driver.Step();
+		Click("MainMenu/Buttons/Dungeon");
+		Click("Wood");
+		Click("Go");
 		int tMana = Hero.ManaNow;
 		Combat tCombat = tManager.encounter.GetComponent<Combat>();
 		tCombat.CompleteTheSet();

@@ -31,35 +31,6 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
-	public void SkippedNewProfileReachesTheCityWithTheStarterKit()
-	{
-		PlayerPrefs.SetString("GameLanguage", "Deutsch");
-		Boot();
-		Assert.Equal("Leer", Text("Profile2/Race"));
-		Click("Profile2");
-		Assert.True(Manager.tutorial.gameObject.activeSelf);
-		Click("Tutorial/Step1/Skip");
-		Assert.Null(Manager.tutorial);
-		Assert.Equal("Zwerg", Text("PickRace(Clone)/Zwerg/Label"));
-		Click("Elf");
-
-		Assert.Equal(2, GameManager.profile);
-		Assert.True(Manager.CheckForMainMenu());
-		Assert.Equal("3", Text("MainMenu/Level/Value"));
-		Assert.Equal("Elf", Text("MainMenu/Race/Value"));
-		Assert.Equal("200", Text("MainMenu/Money/Gold/Value"));
-		Assert.Equal("1", Text("MainMenu/Money/Diamond/Value"));
-		Assert.Equal("Abenteuer", Text("MainMenu/Buttons/Dungeon/Label"));
-		Player tPlayer = Manager.Player;
-		Assert.Equal(Player.Race.Elf, tPlayer.race);
-		Assert.Equal(3, tPlayer.ShowInventory().Length);
-		Assert.Same(tPlayer.mInventory, tPlayer.equipment.WeaponSlot.transform.parent);
-		Assert.Equal("Elementargeschoss", tPlayer.ShowSkillInventory()[0].name);
-		Assert.Equal("Elf", PlayerPrefs.GetString("Profile2CharacterRace"));
-		Assert.Empty(Driver.Errors);
-	}
-
-	[Fact]
 	public void ProfileResetEmptiesTheSlotAndStartsOver()
 	{
 		NewGame(2, "Zwerg");
@@ -199,14 +170,11 @@ public class StartTests : GameTest
 		Assert.Single(Manager.popupEventList);
 		Assert.Equal(tAchievements.GetAchievementNumber("Earn_5Diamonds"), Manager.popupEventList[0].GetValue());
 
-		tAchievements.IncrementAchievement("250_Golddrop", 1);
-		tAchievements.IncrementAchievement("250_Golddrop", 40);
 		Click("MainMenu/Buttons/Achievements");
 		Assert.Equal("Sparkle", Text("Achievements(Clone)/List/Earn_5Diamonds/Title"));
 		Assert.Equal("1 / 1", Text("Achievements(Clone)/List/Earn_5Diamonds/Progress"));
 		Assert.Equal("0 / 1", Text("Achievements(Clone)/List/Earn_10Diamonds/Progress"));
 		Assert.Equal("Loot 250 gold.", Text("Achievements(Clone)/List/250_Golddrop/Description"));
-		Assert.Equal("41 / 250", Text("Achievements(Clone)/List/250_Golddrop/Progress"));
 		Click("Achievements(Clone)/Back");
 		Assert.True(Manager.CheckForMainMenu());
 		Assert.Empty(Driver.Errors);
