@@ -117,7 +117,13 @@ public class DialogTests : GameTest
 		Assert.True(gm.tutSkipped);
 		Click("Zwerg");
 		Assert.True(gm.CheckForMainMenu());
-		Assert.Equal("3", Driver.Find("MainMenu/Level/Value").GetComponent<UILabel>().text);
+		Assert.Equal("3", Text("MainMenu/Level/Value"));
+		Assert.Equal("200", Text("MainMenu/Money/Gold/Value"));
+		Assert.Equal("1", Text("MainMenu/Money/Diamond/Value"));
+		// The starter kit: the weapon equipped from the inventory, two caps, Elementargeschoss.
+		Assert.Equal(3, gm.Player.ShowInventory().Length);
+		Assert.Same(gm.Player.mInventory, gm.Player.equipment.WeaponSlot.transform.parent);
+		Assert.Equal("Elementargeschoss", gm.Player.ShowSkillInventory()[0].name);
 		Assert.Equal(1, PlayerPrefs.GetInt("Profile2TutorialDone"));
 		Assert.Equal("Mensch", PlayerPrefs.GetString("Profile1CharacterRace"));
 		Assert.Empty(Driver.Errors);
