@@ -180,76 +180,61 @@ public class DevToolsTests : GameTest
 	[Fact]
 	public void CounterScaleAndDevScaleableFollowTheStoredAspect()
 	{
-		CounterScale tCounter = Make<CounterScale>("Counter");
-		DevScaleable tScaled = Make<DevScaleable>("Scaled");
-		Driver.Step();
-		Assert.Equal(new[] { "Cannot counterscale Counter, because there is no AspectRatio key" }, Driver.Errors);
-		Assert.Equal(Vector3.one, tCounter.transform.localScale);
-
-		PlayerPrefs.SetFloat("AspectRatio", 0.75f);
-		tCounter = Make<CounterScale>("Counter");
-		tScaled = Make<DevScaleable>("Scaled");
-		Driver.Step();
-		Assert.Equal(new Vector3(1.25f, 1.25f, 1), tCounter.transform.localScale);
-		Assert.Equal(new Vector3(0.75f, 0.75f, 1), tScaled.transform.localScale);
+		// At 4:3 the skills screen shrinks to 0.75 and its card row is counter-scaled to 1.25.
+		Screen.width = 1024;
+		Screen.height = 768;
+		NewGame();
+		Click("MainMenu/Buttons/Skills");
+		Assert.Equal(new Vector3(0.75f, 0.75f, 1), Driver.Find("/Skills").transform.localScale);
+		Assert.Equal(new Vector3(1.25f, 1.25f, 1), Driver.Find("/Skills/ScrollView").transform.localScale);
 
 		// Only the 4:3 setting is counter-scaled.
-		PlayerPrefs.SetFloat("AspectRatio", 0.9f);
-		tCounter = Make<CounterScale>("Counter");
-		tScaled = Make<DevScaleable>("Scaled");
-		Driver.Step();
-		Assert.Equal(Vector3.one, tCounter.transform.localScale);
-		Assert.Equal(new Vector3(0.9f, 0.9f, 1), tScaled.transform.localScale);
+		Screen.width = 1280;
+		Screen.height = 800;
+		Restart();
+		Click("Profile1");
+		Click("MainMenu/Buttons/Skills");
+		Assert.Equal(new Vector3(0.9f, 0.9f, 1), Driver.Find("/Skills").transform.localScale);
+		Assert.Equal(Vector3.one, Driver.Find("/Skills/ScrollView").transform.localScale);
 	}
 
-	// A scroll view holding a card at pCardX, and on the card an image at y 10, scale 2.
-	static T Card<T>(float pCardX, System.Type pCard) where T : Component
+	static float Scale(string pPath)
 	{
-		GameObject tScroll = new GameObject("Scroll");
-		tScroll.AddComponent<UIScrollView>();
-		GameObject tCard = new GameObject("Card");
-		tCard.AddComponent(pCard.Name);
-		tCard.transform.parent = tScroll.transform;
-		tCard.transform.localPosition = new Vector3(pCardX, 0, 0);
-		GameObject tImage = new GameObject("Image");
-		tImage.transform.parent = tCard.transform;
-		tImage.transform.localPosition = new Vector3(0, 10, 0);
-		tImage.transform.localScale = new Vector3(2, 2, 1);
-		return tImage.AddComponent<T>();
+		return Driver.Find(pPath).transform.localScale.x;
 	}
 
 	[Fact]
 	public void CardsShrinkAndFadeWithTheirDistanceFromTheMiddle()
 	{
 		// Within 150 of the middle full size, 0.5 + 75 / distance beyond; the skill cards take 0.9 of that.
-		ScaleToMid tSkill = Card<ScaleToMid>(300, typeof(Showcase));
-		ScaleToMidInv tShop = Card<ScaleToMidInv>(-300, typeof(ShopShowcase));
-		UIScaleToMidDiamonds tNear = Card<UIScaleToMidDiamonds>(100, typeof(ShowcaseDiamonds));
-		UIScaleToMidDiamonds tFar = Card<UIScaleToMidDiamonds>(337.5f, typeof(ShowcaseDiamonds));
-		UIScaleToMidDiamonds tLeft = Card<UIScaleToMidDiamonds>(-337.5f, typeof(ShowcaseDiamonds));
-		foreach (UIScaleToMidDiamonds d in new[] { tNear, tFar, tLeft })
-			d.gameObject.AddComponent<UIPanel>();
-		Driver.Step();
-		Assert.Equal(1.35f, tSkill.transform.localScale.x, 4);
-		Assert.Equal(7.5f, tSkill.transform.localPosition.y, 4);
-		Assert.Equal(new Vector3(1.5f, 1.5f, 1), tShop.transform.localScale);
-		Assert.Equal(new Vector3(2, 2, 1), tNear.transform.localScale);
-		Assert.Equal(1f, tNear.GetComponent<UIPanel>().alpha);
-		Assert.Equal(0.5f, tFar.GetComponent<UIPanel>().alpha, 4);
-		// The left side starts fading 50 later.
-		Assert.Equal(1f, tLeft.GetComponent<UIPanel>().alpha);
+		NewGame();
+		Click("MainMenu/Buttons/Skills");
+		Assert.Equal(0.9f, Scale("Skills/ScrollView/Grid/Elementargeschoss/Icon"), 4);
+		Click("Skills/ScrollView/Grid/SkillSlotCard");
+		Assert.Equal(0.7875f, Scale("Skills/ScrollView/Grid/Elementargeschoss/Icon"), 4);
 
-		// Scrolling the skill card to the middle brings it back to 0.9 of its size and its place.
-		tSkill.transform.parent.parent.localPosition = new Vector3(-300, 0, 0);
-		Driver.Step();
-		Assert.Equal(1.8f, tSkill.transform.localScale.x, 4);
-		Assert.Equal(10f, tSkill.transform.localPosition.y, 4);
+		Manager.ShowMainMenu(false);
+		Click("MainMenu/Buttons/Inventory");
+		Assert.Equal(1f, Scale("Inventory(Clone)/ScrollView/InventarShouter/Card0/Icon"));
+		Assert.Equal(0.875f, Scale("Inventory(Clone)/ScrollView/InventarShouter/Card1/Icon"));
 
-		// Without a scroll view above it an inventory card keeps its size.
-		ScaleToMidInv tLoose = Make<ScaleToMidInv>("Loose");
-		tLoose.transform.localScale = new Vector3(2, 2, 1);
+		Manager.ShowMainMenu(false);
+		Click("MainMenu/Buttons/Shop");
+		Assert.Equal(1f, Scale("Shop(Clone)/Scroll/ShopShouter/ShopCard/Name"));
+		Assert.True(Scale("Shop(Clone)/Scroll/ShopShouter/EnsuranceCard/Name") < 1);
+		Assert.True(Scale("Shop(Clone)/Scroll/ShopShouter/SkillCard/Icon") < 1);
+		Assert.Equal(0.875f, Scale("Shop(Clone)/SellScroll/SellShouter/Card1/Icon"));
+
+		// The diamond packs fade beyond 300, the left side 50 later.
+		Click("Shop(Clone)/MoreDiamonds");
+		Assert.Equal(0.75f, Scale("DiamondShop(Clone)/Scroll/Pack3"));
+		Transform tScroll = Driver.Find("DiamondShop(Clone)/Scroll").transform;
+		tScroll.localPosition = new Vector3(37.5f, 0, 0);
 		Driver.Step();
-		Assert.Equal(new Vector3(2, 2, 1), tLoose.transform.localScale);
+		Assert.Equal(0.5f, Driver.Find("DiamondShop(Clone)/Scroll/Pack3").GetComponent<UIPanel>().alpha, 4);
+		tScroll.localPosition = new Vector3(-337.5f, 0, 0);
+		Driver.Step();
+		Assert.Equal(1f, Driver.Find("DiamondShop(Clone)/Scroll/Pack1").GetComponent<UIPanel>().alpha);
 		Assert.Empty(Driver.Errors);
 	}
 

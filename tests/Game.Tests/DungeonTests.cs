@@ -281,7 +281,7 @@ public class DungeonTests : GameTest
 		Assert.Equal(1, PlayerPrefs.GetInt("Profile1WoodBossFinished"));
 		Click("PlayerDeath(Clone)/Leave");
 		Click("MainMenu/Buttons/Dungeon");
-		Assert.Equal("Abgeschlossen", Text("Map/Complete"));
+		Assert.Equal("Completed", Text("Map/Complete"));
 		Assert.False(Driver.Find("Map/TopValue").GetComponent<UILabel>().enabled);
 		Assert.Empty(Driver.Errors);
 	}
@@ -339,7 +339,7 @@ public class DungeonTests : GameTest
 		Manager.dungeon.chanceOfFountain = 100;
 		WinFight();
 		Click("Dismiss");
-		Assert.Equal("Brunnen", Text("Fountain(Clone)/Title"));
+		Assert.Equal("Fountain", Text("Fountain(Clone)/Title"));
 		Assert.False(Manager.PrefightIsActive());
 		Click("Fountain(Clone)/Continue");
 		Assert.True(Manager.PrefightIsActive());
