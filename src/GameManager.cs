@@ -525,6 +525,8 @@ public class GameManager : MonoBehaviour {
 		PlayerPrefs.DeleteKey("Profile" + profile + "EnsuranceUse");
 		PlayerPrefs.DeleteKey("Profile" + profile + "Wins");
 		PlayerPrefs.DeleteKey("Profile" + profile + "BossKills");
+		PlayerPrefs.DeleteKey("Profile" + profile + "PlayerActionPoints");
+		PlayerPrefs.DeleteKey("Profile" + profile + "LastAPDateTime");
 
 		GetComponent<AchievementManager>().ClearAchievements();
 
@@ -671,6 +673,7 @@ public class GameManager : MonoBehaviour {
 			saver.SavePlayer();
 			saver.SavePlayerItems();
 			saver.SaveEquipment();
+			saver.SavePlayerSkills();
 		}
 		
 		BlankGUI();
@@ -1579,6 +1582,13 @@ public class GameManager : MonoBehaviour {
 		if (tAchievements.HasPlayerAchieved(aID))
 			return;
 		tAchievements.GivePlayerAchievement(aID);
+		Achievement tAchievement = tAchievements.GetAchievementFromList(aID);
+		// The login count in ManagerStart runs before the profile's player is loaded; then no one takes it.
+		if (player != null) {
+			player.GetExperience(tAchievement.giveXP);
+			player.IncreaseGold(tAchievement.giveGold, false);
+			player.IncreaseDiamonds(tAchievement.giveDiamond);
+		}
 		PopupEvent tPopup = new PopupEvent();
 		tPopup.Init(tAchievements.GetAchievementNumber(aID));
 		popupEventList.Add(tPopup);

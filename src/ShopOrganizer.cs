@@ -317,10 +317,14 @@ public class ShopOrganizer : MonoBehaviour
 		SkillMin skillMin	=	Instantiate(Resources.Load("PlayerSkills/" + mStandardSkill, typeof(SkillMin))) as SkillMin;
 		skillMin.transform.parent	=	temp2.transform;
 		temp2.SetSkill(skillMin);
+		// The cards show what BuySkill charges: gold for the standard skill, diamonds for the other.
+		temp2.mGoldValue.text	=	mGameManager.GetComponent<GoldStats>().StandardSkillGold().ToString();
 		
 		SkillMin skillMin2		=	Instantiate(Resources.Load("PlayerSkills/" + mSecondLevelSkill, typeof(SkillMin))) as SkillMin;
 		skillMin2.transform.parent	=	temp4.transform;
 		temp4.SetSkill(skillMin2);
+		temp4.mGoldValue.text	=	mGameManager.GetComponent<GoldStats>().DiamondPriceSkill().ToString();
+		temp4.Diamond();
 	}
 	
 	/// <summary>

@@ -298,4 +298,27 @@ public class AchievementTests : GameTest
 		Assert.Equal(0, sk.BrownieKills);
 		Assert.False(Achievements.HasPlayerAchieved("Dungeon1Win"));
 	}
+
+	[Fact]
+	public void TheWaldsLastBossGivesTheXpGoldAndDiamondOfItsAchievement()
+	{
+		NewGame();
+		EnterWood();
+		// Level 30's encounter, made as the dungeon makes the next one.
+		Manager.dungeon.SetDungeonProgress(29, -1);
+		Manager.getPreFightGUI().gameObject.SetActive(false);
+		Manager.EndEncounter(true);
+		Driver.Advance(0.5f);
+		Player tHero = Manager.Player;
+		int tGold = tHero.Gold, tXp = tHero.PlayerXP + Manager.encounter.fighterTwo.XpForVictory() - tHero.NeededXP();
+		WinFight();
+		while (Popup() != null && Popup() != "Lord of the forest")
+			Click("Popups/AchievementPopup");
+		Assert.Equal("Reward: 200 XP, 200 gold, 1 diamonds", Text("Popups/AchievementPopup/Reward"));
+		Assert.Equal(tGold + 200, tHero.Gold);
+		Assert.Equal(2, tHero.Diamond);
+		// The fight's XP made level 4, the achievement's 200 XP come on top.
+		Assert.Equal(4, tHero.level);
+		Assert.Equal(tXp + 200, tHero.PlayerXP);
+	}
 }

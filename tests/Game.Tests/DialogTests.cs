@@ -131,7 +131,7 @@ public class DialogTests : GameTest
 		GameManager gm = GameManager.Instance();
 		Assert.True(gm.cityDialog.gameObject.activeSelf);
 		for (int i = 0; i < 6 && gm.cityDialog.gameObject.activeSelf; i++)
-			Click("Dialogs/cityDialog/Next");
+			Next(gm.cityDialog);
 		Assert.False(gm.cityDialog.gameObject.activeSelf);
 		// Back in the city from a menu: no dialog.
 		Click("MainMenu/Buttons/Settings");
@@ -173,14 +173,14 @@ public class DialogTests : GameTest
 
 		// Each line: the first click shows it whole, the second goes on.
 		for (int i = 0; i < 6; i++)
-			Click("Dialogs/cityDialog/Next");
+			Next(gm.cityDialog);
 		Assert.False(gm.cityDialog.gameObject.activeSelf);
 		Driver.Advance(2f);
 		Assert.Contains("Your hit points are low!", Screen());
 		Assert.Same(gm.lowHpDialog, dm.currentDialog);
 
 		// The line is whole by now, so one click ends it.
-		Click("Dialogs/lowHpDialog/Next");
+		Next(gm.lowHpDialog);
 		Assert.False(gm.lowHpDialog.gameObject.activeSelf);
 		Assert.False(dm.IsDialogActive());
 		// The chain that queued them is gone, so the next dialog plays on its own.
@@ -189,6 +189,21 @@ public class DialogTests : GameTest
 		Driver.Advance(2f);
 		Assert.Contains("A treasure chest! Take what lies inside.", Screen());
 		Assert.Same(gm.firstTreasureDialog, dm.currentDialog);
+	}
+
+	[Fact]
+	public void TheMarketDialogQueuedBehindTheCitysSecondLinePlaysAfterIt()
+	{
+		NewGameInCity("Elf");
+		GameManager gm = Manager;
+		for (int i = 0; i < 4 && !Shown("Dialogs/cityDialog/2"); i++)
+			Next(gm.cityDialog);
+		Click("MainMenu/Buttons/Shop");
+		ReadThrough(gm.cityDialog);
+		Driver.Advance(2f);
+		Assert.Contains("The market! Here you buy gear, potions and new skills for gold.", Screen());
+		ReadThrough(gm.marketDialog);
+		Assert.False(GameObject.Find("Dialogs").GetComponent<DialogManager>().IsDialogActive());
 	}
 
 	[Fact]
@@ -201,15 +216,15 @@ public class DialogTests : GameTest
 		Assert.NotEqual("Level 5! You are making good progress.", line.text);
 		Assert.StartsWith(line.text, "Level 5! You are making good progress.");
 
-		Click("Dialogs/dungeonForest5Dialog/Next");
+		Click("Dialogs/dungeonForest5Dialog/1/Next");
 		Assert.Equal("Level 5! You are making good progress.", line.text);
 		Assert.True(line.gameObject.activeSelf);
 
-		Click("Dialogs/dungeonForest5Dialog/Next");
+		Click("Dialogs/dungeonForest5Dialog/1/Next");
 		Assert.False(line.gameObject.activeSelf);
 		Assert.StartsWith("Watch your", GameObject.Find("Dialogs/dungeonForest5Dialog/2").GetComponent<UILabel>().text);
-		Click("Dialogs/dungeonForest5Dialog/Next");
-		Click("Dialogs/dungeonForest5Dialog/Next");
+		Click("Dialogs/dungeonForest5Dialog/2/Next");
+		Click("Dialogs/dungeonForest5Dialog/2/Next");
 		Assert.False(gm.dungeonForest5Dialog.gameObject.activeSelf);
 		Assert.False(GameObject.Find("Dialogs").GetComponent<DialogManager>().IsDialogActive());
 	}
@@ -227,8 +242,14 @@ public class DialogTests : GameTest
 	static void ReadThrough(SequentialEventManager pDialog)
 	{
 		for (int i = 0; i < 12 && pDialog.gameObject.activeSelf; i++)
-			Click("Dialogs/" + pDialog.name + "/Next");
+			Next(pDialog);
 		Assert.False(pDialog.gameObject.activeSelf);
+	}
+
+	// Clicks the Next button of the dialog's first line on show; each line has its own.
+	static void Next(SequentialEventManager pDialog)
+	{
+		Click("Dialogs/" + pDialog.name + "/" + Array.Find(pDialog.sEvent, e => e.gameObject.activeSelf).name + "/Next");
 	}
 
 	// Fights round after round until the fight is over.

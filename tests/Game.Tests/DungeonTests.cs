@@ -405,4 +405,23 @@ public class DungeonTests : GameTest
 		Assert.Equal(tFinalBoss, Manager.lastBoss.name);
 		Assert.Empty(Driver.Errors);
 	}
+
+	[Fact]
+	public void TheFountainHealsHitPointsAndManaEachTimeItShows()
+	{
+		EnterWood();
+		NoSpecials();
+		Manager.dungeon.chanceOfFountain = 100;
+		for (int i = 0; i < 2; i++)
+		{
+			WinFight();
+			Hero.HPNow = 1;
+			Hero.ManaNow = 1;
+			Click("Dismiss");
+			Click("Fountain(Clone)/Continue");
+			Assert.Equal(Hero.GetMaxHP().ToString(), Text("Prefight/Life/Now"));
+			Assert.Equal(Hero.totalManaPoints().ToString(), Text("Prefight/Mana/Now"));
+		}
+		Assert.Empty(Driver.Errors);
+	}
 }

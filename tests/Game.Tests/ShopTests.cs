@@ -184,6 +184,25 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
+	public void TheSkillCardsShowWhatBuyingTakes()
+	{
+		OpenShop();
+		Hero.Diamond = 5;
+		ShowcaseSkill tCard = CentreOn(c => c.GetComponent<ShowcaseSkill>() != null && c.GetComponent<ShowcaseSkill>().MSkill.mSkillName == "Elementargeschoss").GetComponent<ShowcaseSkill>();
+		Assert.Equal("100", tCard.mGoldValue.text);
+		Assert.Equal("Gold", tCard.mGold.spriteName);
+		Click(Shop + "BuySkill");
+		Assert.Equal(100, Hero.Gold);
+
+		tCard = CentreOn(c => c.GetComponent<ShowcaseSkill>() != null && c.GetComponent<ShowcaseSkill>().MSkill.mSkillName != "Elementargeschoss").GetComponent<ShowcaseSkill>();
+		Assert.Equal("5", tCard.mGoldValue.text);
+		Assert.Equal("Diamant", tCard.mGold.spriteName);
+		Click(Shop + "BuySkill");
+		Assert.Equal(0, Hero.Diamond);
+		Assert.Equal(100, Hero.Gold);
+	}
+
+	[Fact]
 	public void SkillPurchasesAreRefusedWithoutDiamondsOrAFreeSlot()
 	{
 		OpenShop();

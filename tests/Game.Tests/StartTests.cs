@@ -136,9 +136,10 @@ public class StartTests : GameTest
 		Assert.Equal(3, tPlayer.level);
 		Assert.Equal(3, tPlayer.ShowInventory().Length);
 		Assert.Equal(1, tPlayer.equipment.WeaponSlot.mItemLevel);
-		Assert.Equal("Elementargeschoss", tPlayer.SkillSet[0].name);
+		Assert.Equal("Elementargeschoss", tPlayer.ShowSkillInventory()[0].name);
 
 		// Leaving the settings saves the skills; they load back by name.
+		tPlayer.EquipSkill(tPlayer.ShowSkillInventory()[0], 0);
 		tPlayer.SkillSet[0].mSkillXp = 4;
 		Click("MainMenu/Buttons/Settings");
 		Click("Settings(Clone)/Back");
@@ -148,6 +149,32 @@ public class StartTests : GameTest
 		Assert.Equal(4, tSkills[0].mSkillXp);
 		Assert.Same(tSkills[0], Manager.Player.SkillSet[0]);
 		Assert.Empty(Driver.Errors);
+	}
+
+	[Fact]
+	public void AResetSlotKeepsNoActionPointsOrSkillsOfTheOldCharacter()
+	{
+		NewGame(1, "Elf");
+		Click("MainMenu/Buttons/Shop");
+		for (int i = 0; i < 8; i++)
+			Click("Shop(Clone)/Next");
+		Click("Shop(Clone)/BuySkill");
+		Click("Shop(Clone)/Back");
+		Assert.Equal("Elementargeschoss", PlayerPrefs.GetString("Profile1PlayerSkill1"));
+		// An action point of an hour ago, as the regeneration saves it.
+		PlayerPrefs.SetInt("Profile1PlayerActionPoints", 11);
+		PlayerPrefs.SetString("Profile1LastAPDateTime", DateTime.Now.AddHours(-1).ToString());
+		Click("MainMenu/Buttons/Settings");
+		Click("Settings(Clone)/Profiles");
+		Click("NewProfile");
+		Click("NewProfilePopup/Reset1");
+		Click("Tutorial/Step1/Skip");
+		Click("Zwerg");
+		QuitAndRestart(1);
+		Assert.Equal("10", Text("MainMenu/ActionPoints/Now"));
+		Click("MainMenu/Buttons/Skills");
+		Assert.Equal("1/7", Text("Skills/ScrollView/Grid/SkillSlotCard"));
+		Assert.Equal(3, Manager.Player.ShowSkillInventory()[0].mSkillXp);
 	}
 
 	[Fact]
