@@ -49,7 +49,7 @@ public class Achievement : MonoBehaviour , IComparable<Achievement>
         }
         else
         {
-            return 1;
+            return this.title > other.title ? 1 : 0;
         }
     }
 }
@@ -248,7 +248,7 @@ public class AchievementManager : MonoBehaviour
 
     /// <summary>
     /// fixedValue other than -1 replaces progress instead of adding increase. The first call for an
-    /// id only creates the key at 1 and returns 1, with no Steam update or achieved check.
+    /// id only sets the key and scoreValue to 1 and returns 1, with no Steam update or achieved check.
     /// </summary>
     public int IncrementAchievement(string id, int increase = 1, int fixedValue = -1)
 	{
@@ -295,6 +295,7 @@ public class AchievementManager : MonoBehaviour
             {
                 int value = 0;
                 PlayerPrefs.SetInt("Profile" + GameManager.profile + "Achievement" + id, ++value);
+                GetAchievementFromList(id).scoreValue = value;
 				return value;
             }
         }

@@ -492,6 +492,7 @@ public class GameManager : MonoBehaviour {
 		PlayerPrefs.DeleteKey("Profile" + profile + "EliteEncounter2");
 		PlayerPrefs.DeleteKey("Profile" + profile + "Woods30BossDownDialog");
 		PlayerPrefs.DeleteKey("Profile" + profile + "Catacombs100BossDownDialog");
+		PlayerPrefs.DeleteKey("Profile" + profile + "Cave50BossDownDialog");
 		PlayerPrefs.DeleteKey("Profile" + profile + "Cave60CombatDialog");
 		PlayerPrefs.DeleteKey("Profile" + profile + "Catacombs100CombatDialog");
 		PlayerPrefs.DeleteKey("Profile" + profile + "PlayerLowHpOnce");
@@ -670,14 +671,16 @@ public class GameManager : MonoBehaviour {
 			player.InitializeHitPoints();
 			player.InitializeManaPoints();
 			
-			saver.SavePlayer();
-			saver.SavePlayerItems();
-			saver.SaveEquipment();
-			saver.SavePlayerSkills();
+			if (saver != null) {
+				saver.SavePlayer();
+				saver.SavePlayerItems();
+				saver.SaveEquipment();
+				saver.SavePlayerSkills();
+			}
 		}
 		
 		BlankGUI();
-		if (guiMainMenu == null) {
+		if (guiMainMenu != null) {
 			guiMainMenu.gameObject.SetActive(true);
 		}
 		// Leaving a fight mid-way destroys the encounter and its scenario objects.
@@ -687,7 +690,7 @@ public class GameManager : MonoBehaviour {
 		}
 		previousMenu = guiMainMenu;
 
-		saver.SavePlayer();
+		if (saver != null) saver.SavePlayer();
 
 		if(fadeIn) {
 			Debug.Log("We shoul fade in now!");

@@ -37,16 +37,21 @@ public class GlobalVariables : MonoBehaviour
 	{
 		
 		int storedReal = 0;
-		// Empty names are skipped, so saved indices can have gaps while NumberOfGlobals counts
-		// only stored pairs.
+		// Empty names are skipped and their keys deleted, so saved indices can have gaps while
+		// NumberOfGlobals counts only stored pairs.
 		for (int i = 0; i < editorLength; i++)
 		{
 		
-		if (globalName[i] != string.Empty)
+		if (!string.IsNullOrEmpty(globalName[i]))
 		{
 			PlayerPrefs.SetString("Profile" + GameManager.profile + "GlobalName" + i, globalName[i]);
 			PlayerPrefs.SetString("Profile" + GameManager.profile + "GlobalValue" + i, globalValue[i]);
 			storedReal++;
+		}
+		else
+		{
+			PlayerPrefs.DeleteKey("Profile" + GameManager.profile + "GlobalName" + i);
+			PlayerPrefs.DeleteKey("Profile" + GameManager.profile + "GlobalValue" + i);
 		}
 		}
 		PlayerPrefs.SetInt("Profile" + GameManager.profile + "NumberOfGlobals", storedReal);
@@ -60,16 +65,17 @@ public class GlobalVariables : MonoBehaviour
 		else 
 			editorLength = 0;
 		
-		// Adds 100 spare slots for CreateNewGlobal; more than 100 new globals overflow the array.
+		// Adds 100 spare slots for CreateNewGlobal, which grows the arrays when they are full.
 		globalName = new string[editorLength + 100];
 		globalValue = new string[editorLength + 100];
 		
 		// Scans every slot because saved indices can be gappy, e.g. 3 stored over indices 0, 2 and
-		// 5.
+		// 5; editorLength then ends after the last one found, here 6.
 		for (int i = 0; i <  globalName.Length; i++)
 		{
 			if (PlayerPrefs.HasKey("Profile" + GameManager.profile + "GlobalName" + i))
 			{
+					editorLength = i + 1;
 					globalName[i] = (PlayerPrefs.GetString("Profile" + GameManager.profile + "GlobalName" + i));
 					if (PlayerPrefs.HasKey("Profile" + GameManager.profile + "GlobalValue" + i))
 					globalValue[i] = PlayerPrefs.GetString("Profile" + GameManager.profile + "GlobalValue" + i);
@@ -80,8 +86,7 @@ public class GlobalVariables : MonoBehaviour
 	//Reset globals. Uses the current length
 	public void ResetGlobals()
 	{
-		// Deletes only keys below editorLength, so keys from a gapped save at higher indices
-		// remain.
+		// Deletes the keys below editorLength, which LoadGlobals sets past the last saved index.
 		for (int i = 0; i < editorLength; i++)
 		{
 		PlayerPrefs.DeleteKey("Profile" + GameManager.profile + "GlobalName" + i);
@@ -144,7 +149,12 @@ public class GlobalVariables : MonoBehaviour
 	//wrapper for new ones
 	public void CreateNewGlobal(string pName, string pValue)
 	{
-		// Appends without checking for an existing name and throws past the array size.
+		// Appends without checking for an existing name; full arrays get 100 more slots.
+		if (editorLength >= globalName.Length)
+		{
+			System.Array.Resize(ref globalName, editorLength + 100);
+			System.Array.Resize(ref globalValue, editorLength + 100);
+		}
 		globalName[editorLength] = pName;
 		globalValue[editorLength] = pValue;
 		editorLength++;

@@ -179,12 +179,14 @@ public class SaveManager : MonoBehaviour
 		}
 		PlayerPrefs.SetInt("Profile" + GameManager.profile + "PlayerGoblinInsurance", iLowHpOnce_Temp);
 		
-		// PopupEventList is written from index 0 upward with no deletion of old keys. If the list
-		// shrinks, the stale higher indices are still read back on load.
+		// PopupEventList is written from index 0 upward, and the keys of a longer earlier list
+		// after it are deleted, so a shorter list does not read back the old entries on load.
 		int i = 0;
 		foreach(PopupEvent pE in manager.popupEventList) {
 			PlayerPrefs.SetInt("Profile" + GameManager.profile + "PopupEventList" + i++, pE.GetValue());
 		}
+		while (PlayerPrefs.HasKey("Profile" + GameManager.profile + "PopupEventList" + i))
+			PlayerPrefs.DeleteKey("Profile" + GameManager.profile + "PopupEventList" + i++);
 		
 		AchievementManager.Instance().SaveAchievements();		
 	}

@@ -317,4 +317,48 @@ public class AchievementTests : GameTest
 		Assert.Equal(4, tHero.level);
 		Assert.Equal(tXp + 200, tHero.PlayerXP);
 	}
+
+	static void Tutorial(string pStep)
+	{
+		for (int i = 0; i < 20 && Driver.Find("Tutorial/" + pStep) == null; i++)
+			Click("Tutorial/Next");
+	}
+
+	[Fact]
+	public void TheTutorialsFirstStepsSurviveItsSave()
+	{
+		Boot();
+		Tutorial("Race");
+		Click("Tutorial/Race/Elf");
+		Tutorial("Fight");
+		WinFight();
+		Click("PostFight/Loot/Pick");
+		Tutorial("End");
+		Click("Tutorial/End/City");
+		Assert.True(Manager.CheckForMainMenu());
+		Assert.Equal(1, Achievements.GetAchievementProgress("10_Winstreak"));
+		// Two achievements of one title sort as equals, and one as equal to itself.
+		Achievement a = Make<Achievement>(), b = Make<Achievement>();
+		Assert.Equal(0, a.CompareTo(b));
+		Assert.Equal(0, a.CompareTo(a));
+	}
+
+	[Fact]
+	public void AClosedPopupStaysClosedWhenTheRunResumes()
+	{
+		NewGame();
+		EnterWood();
+		Manager.Player.LevelUp(false);
+		WinFight();
+		Click("Dismiss");
+		Assert.Single(Manager.popupEventList);
+		Click("Popups/LevelUpPopup");
+		WinFight();
+		Click("Dismiss");
+		Assert.Empty(Manager.popupEventList);
+		Restart();
+		Click("Profile1");
+		Assert.True(Manager.PrefightIsActive());
+		Assert.Empty(Manager.popupEventList);
+	}
 }
