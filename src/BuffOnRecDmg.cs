@@ -97,9 +97,9 @@ public class BuffOnRecDmg : MonoBehaviour
             Debug.Log(pReceiver.name + "'s KLON GOT DAMAGE: " + storage + " it mow has " + mHealthStorage + " left");
         }
 
-        if (mReturnMagicDmgPercent > 0 && pReceiver != null)
+        if (mReturnPhysDmgPercent > 0 && pReceiver != null)
 		{
-			pReceiver.TakeDamage(new int[3]{pRawDmg[0] * mReturnPhysDmgPercent,0,0},0);
+			pAttacker.TakeDamage(new int[3]{pRawDmg[0] * mReturnPhysDmgPercent/100,0,0},0);
 		}
 		
 		if(mPhyDmgRedPercent > 0)
@@ -108,9 +108,9 @@ public class BuffOnRecDmg : MonoBehaviour
 			pRawDmg[0] = pRawDmg[0] * (100-mPhyDmgRedPercent)/100;
 		}
 		
-		if(mReturnPhysDmgPercent > 0 && pReceiver != null)
+		if(mReturnMagicDmgPercent > 0 && pReceiver != null)
 		{
-			pReceiver.TakeDamage(new int[3]{0,GetComponent<SkillBuff>().GetTarget().totalIntelligence() * mReturnMagicDmgPercent/100,0},0);
+			pAttacker.TakeDamage(new int[3]{0,GetComponent<SkillBuff>().GetTarget().totalIntelligence() * mReturnMagicDmgPercent/100,0},0);
 			mStoredDamage += pRawDmg[0] + pRawDmg[1];
 		}
 		
@@ -267,15 +267,14 @@ public class BuffOnRecDmg : MonoBehaviour
 
 			if(counterProjectile != null)
 			{
-				FireProjectile();
+				FireProjectile(pAttacker);
 			}
 	}
 	
-	void FireProjectile()
+	void FireProjectile(Combatant pAttacker)
 	{
 		Projectile currentProjectile = Instantiate(counterProjectile, GetComponent<SkillBuff>().GetSource().GetHead(), Quaternion.identity) as Projectile;	
-		Combatant target = GetComponent<SkillBuff>().GetTarget();
-		currentProjectile.SetTarget(target);
+		currentProjectile.SetTarget(pAttacker);
 	}
 
 

@@ -82,8 +82,7 @@ public class Consumable : Item
 			
 		case UseEffect.plusAuHP:
 				mPlayer.Heal((int)((float)mPlayer.GetMaxHP() * mAmountInPercent / 100f) + 1);
-				// Mana is assigned rather than added, so it replaces the current value.
-				mPlayer.ManaNow = (int)((float)mPlayer.totalManaPoints() * mAmountInPercent / 100f) + 1;
+				mPlayer.RestoreMana((int)((float)mPlayer.totalManaPoints() * mAmountInPercent / 100f) + 1);
 				break;
 		}
 

@@ -28,7 +28,10 @@ public class Monster : Combatant {
 	{
 		level = newLevel;
 		AdjustByLevel();
-		DetermineHitPoints();
+		if(elite)
+			EliteHP();
+		else
+			DetermineHitPoints();
 		if(equipment.weaponSlot != null)
 		{	
 			equipment.weaponSlot.SetDamageRange(level);

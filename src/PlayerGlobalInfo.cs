@@ -46,7 +46,7 @@ public class PlayerGlobalInfo : MonoBehaviour {
 
     public int NeededXpForLevel(int pLevel)
     {
-        float lvl = GetComponent<GameManager>().player.level;
+        float lvl = pLevel;
         // Linear plus quadratic term: lvl 3 with linear 100 and expo 10 gives 300 + 90 = 390.
         float ret_val = lvl * mPLvlLinear + mPLvlExpo * lvl * lvl;
         return (int)ret_val;

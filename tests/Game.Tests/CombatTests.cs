@@ -273,6 +273,25 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
+	public void ReturnPercentsHitTheAttackerWithTheirShare()
+	{
+		CombatRound tRound = HeldRound("Frostwolf");
+		Combatant tHero = tRound.Fighters[0];
+		Combatant tWolf = tRound.Fighters[1];
+		BuffOnRecDmg tReturn = Lay(tRound, "PlayerSkills/Granitfaust", tHero).GetComponent<BuffOnRecDmg>();
+		tReturn.mReturnPhysDmgPercent = 50;
+		tRound.GetBimbo().OnReceiveDamage(SkillList.SkillType.melee, new[] { 20, 0, 0 }, tHero, tWolf);
+		// Half of the physical 20: 10 against defense 4, plus the magic minimum.
+		Assert.Equal(40 - 9, tWolf.HPNow);
+		tReturn.mReturnPhysDmgPercent = 0;
+		tReturn.mReturnMagicDmgPercent = 100;
+		tRound.GetBimbo().OnReceiveDamage(SkillList.SkillType.magic, new[] { 0, 20, 0 }, tHero, tWolf);
+		// The hero's intelligence 9 as magic against resistance 6, plus the physical minimum.
+		Assert.Equal(31 - 7, tWolf.HPNow);
+		Assert.Equal(85, tHero.HPNow);
+	}
+
+	[Fact]
 	public void AttributeAndConversionBuffsLastTheirTurns()
 	{
 		CombatRound tRound = HeldRound("Frostwolf");
@@ -332,5 +351,40 @@ public class CombatTests : GameTest
 		Assert.Equal(11, tHero.ManaNow);
 		Assert.Empty(tMoskito.GetComponent<Combat>().GetCombatRound().GetBimbo().fighterTwoBuffs);
 		Assert.Empty(Driver.Errors);
+	}
+
+	[Fact]
+	public void LevelsKeepAnElitesHitPointsAndTheXpNeedIsForTheLevelAsked()
+	{
+		Player tHero = City();
+		// Linear 100 and quadratic 10: level 3 needs 390, level 4 needs 400 + 160.
+		Assert.Equal(560, Manager.GetComponent<PlayerGlobalInfo>().NeededXpForLevel(4));
+		Assert.Equal(390, tHero.NeededXP());
+		Monster tWolf = Meet("Frostwolf", 5);
+		tWolf.MakeElite();
+		int tHP = tWolf.GetMaxHP();
+		tWolf.AdjustByLevel(5);
+		Assert.Equal(tHP, tWolf.GetMaxHP());
+		Assert.Equal(tHP, tWolf.HPNow);
+	}
+
+	[Fact]
+	public void AHealAndManaPotionAddsItsMana()
+	{
+		Player tHero = City();
+		Consumable tPotion = ((GameObject)Object.Instantiate(Resources.Load("Shop/PotionHeal1"))).GetComponent<Consumable>();
+		tPotion.mUseEffect = Consumable.UseEffect.plusAuHP;
+		tHero.PutInInventory(tPotion, false);
+		tHero.HPNow = 10;
+		tHero.ManaNow = 40;
+		Click("MainMenu/Buttons/Inventory");
+		foreach (Transform t in Driver.Find("Inventory(Clone)/ScrollView/InventarShouter").GetComponent<UIGrid>().GetChildList())
+			if ((object)t.GetComponent<InvShowcase>().Item == tPotion)
+				Click("Inventory(Clone)/ScrollView/InventarShouter/" + t.name);
+		Click("Inventory(Clone)/Drink");
+		// A quarter of each maximum (85 HP, 55 mana) plus one, added: 22 HP and 14 mana.
+		Assert.Equal(10 + 22, tHero.HPNow);
+		Assert.Equal(54, tHero.ManaNow);
+		Assert.Equal(54, PlayerPrefs.GetInt("Profile1PlayerMana"));
 	}
 }
