@@ -24,11 +24,10 @@ public class ButtonManager : MonoBehaviour
 	{
 		foreach (UIButton button in disable) {
 			Debug.Log ("Disabling button " + button.name);
-			// Checks for any Collider but then switches off a BoxCollider only; a button with
-			// another collider type will fail here.
+			// Any collider type is switched off.
 			if (button.GetComponent<Collider> ()) {
 				Debug.Log (button.name + "'scollider is going off");
-				button.GetComponent<BoxCollider> ().enabled = false;
+				button.GetComponent<Collider> ().enabled = false;
 			}
 			if (button.transform.GetComponentInChildren<UISprite> ()) {
 				Debug.Log (button.name + "'s background sprite is going grey");

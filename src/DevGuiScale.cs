@@ -68,9 +68,9 @@ public class DevGuiScale : MonoBehaviour {
 	
 	void Awake()
 	{
-        // Buckets width/height into a scale: below 1.4 (e.g. 4:3 = 1.33) gives 0.75, below 1.5
-        // gives 0.85, below 1.7 (e.g. 16:10 = 1.6) gives 0.9, anything wider (e.g. 16:9 = 1.78)
-        // gives 1.
+        // Buckets width/height into a scale: below 1.4 (e.g. 4:3 = 1.33) gives 0.75, up to 1.5
+        // (3:2) gives 0.85, below 1.7 (e.g. 16:10 = 1.6) gives 0.9, anything wider (e.g. 16:9 =
+        // 1.78) gives 1.
         int width = Screen.width;
         int height = Screen.height;
         float aspect = (float)width / (float)height;
@@ -78,7 +78,7 @@ public class DevGuiScale : MonoBehaviour {
         if (aspect < 1.4)
             PlayerPrefs.SetFloat("AspectRatio", 0.75f);
 
-        else if (aspect < 1.5)
+        else if (aspect <= 1.5)
             PlayerPrefs.SetFloat("AspectRatio", 0.85f);
 
         else if (aspect < 1.7)

@@ -251,7 +251,7 @@ public class InvShowcase : Showcase
 
 	public Item GetItem()
 	{
-		return GetComponent<Item>();
+		return mItem;
 	}
 
 	public void SetBground(string pSprite)

@@ -121,9 +121,8 @@ public class Player : Combatant {
 
     public bool HasInvSpace(int pAdd)
     {
-        // Strict less-than: with 8 items and 10 slots, adding 2 gives 10, which is not below 10,
-        // so it is refused.
-        return ShowInventory().Length + pAdd < mMaxInvSlots;
+        // With 8 items and 10 slots, adding 2 gives 10, which still fits.
+        return ShowInventory().Length + pAdd <= mMaxInvSlots;
     }
 
     public bool HasSkillSpace()

@@ -74,13 +74,12 @@ public class ScaleToMidInv : MonoBehaviour
             GetComponent<Transform>().localScale = new Vector3(myNewWidth, myNewHeight, 1);
             GetComponent<Transform>().localPosition = new Vector3(GetComponent<Transform>().localPosition.x, mStartY * nextScale, GetComponent<Transform>().localPosition.z);
 
-            // The alpha is computed only to the right of mid. Example: 337.5 units away gives
-            // 1-(37.5/75)=0.5, and it is clamped at 0.
+            // Left of mid the card counts mRightAndLeftDistance closer. Example: 337.5 units away
+            // gives 1-(37.5/75)=0.5, and it is clamped at 0; the panel caps it at 1.
             if(_MyRealloc < 0)
             {
                 _Reallocation -= mRightAndLeftDistance;
             }
-            else
             {
                 float nextAlpha = 1 - (_Reallocation - mFullAlphaDistance)/ mDistanceToFade;
                 if (nextAlpha < 0)
@@ -93,6 +92,7 @@ public class ScaleToMidInv : MonoBehaviour
                     // Adds a UIPanel to the card once, if it has none.
                     gameObject.AddComponent<UIPanel>();
                 }
+                GetComponent<UIPanel>().alpha = nextAlpha;
             }
         }
 

@@ -138,7 +138,7 @@ public class SequentialEvent :  MonoBehaviour
 				if (obj.GetComponent<TutButtons>())
 					obj.GetComponent<TutButtons>().ClickMe();
 				// A clicked button that is theButton finishes this event at once.
-				if (obj.GetComponent<UIButton>() == theButton) //the button that was clicked is the button this is waiting for?
+				if (theButton != null && obj.GetComponent<UIButton>() == theButton) //the button that was clicked is the button this is waiting for?
 					finished = true;
 			}
 			foreach (string vObj in vDeactivate) //for non-gameobject entities.

@@ -81,5 +81,6 @@ public class SettingsSlider : MonoBehaviour {
 	void OnDestroy()
 	{
 		slider.onChange.Remove(evt);
+		slider.onDragFinished -= SliderUpdate;
 	}
 }

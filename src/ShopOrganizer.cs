@@ -792,7 +792,7 @@ public class ShopOrganizer : MonoBehaviour
 	
 	private void SndSkillRandom()
 	{
-		int randSkill	=	UnityEngine.Random.Range(1,  4);
+		int randSkill	=	UnityEngine.Random.Range(1,  5);
 		
 		switch(randSkill)
 		{

@@ -235,10 +235,10 @@ public class UIButtonEquip : MonoBehaviour {
 										
 										// falls Tutorial was tut
 										if (mGameManager.tutorial != null) {
-											// The tutorial hint is hidden once upgrading is
-											// available and shown while the skill still has to be
-											// learned.
-											if (mGameManager.Globals.GetGlobal("Skill Upgrade") == "true") {
+											// The tutorial hint, where the button has one, is hidden
+											// once upgrading is available and shown while the skill
+											// still has to be learned.
+											if (mGameManager.Globals.GetGlobal("Skill Upgrade") == "true" && transform.Find("New Olli") != null) {
 												transform.Find("New Olli").gameObject.SetActive(false);
 											}
 										}
@@ -249,7 +249,7 @@ public class UIButtonEquip : MonoBehaviour {
 
 									// falls Tutorial was tut
 									if (mGameManager.tutorial != null) {
-										if (mGameManager.Globals.GetGlobal("Skill Upgrade") == "true") {
+										if (mGameManager.Globals.GetGlobal("Skill Upgrade") == "true" && transform.Find("New Olli") != null) {
 											transform.Find("New Olli").gameObject.SetActive(true);
 										}
 									}

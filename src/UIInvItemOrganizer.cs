@@ -136,13 +136,13 @@ public class UIInvItemOrganizer : MonoBehaviour
     /// <summary>
     /// Adds a quality suffix. Qualities 0 and 1 share "_Q0", and qualities 2 to 4 give "_Q1" to
     /// "_Q3", so a weapon of quality 3 becomes "Schwert_Q2". Other qualities add nothing, and the
-    /// none type never gets a suffix.
+    /// none type and types without a base, such as pet, never get a suffix.
     /// </summary>
     string ChangeItemIcon(GuiList.ItemType pItemType, int pQuality)
     {
         string lName = ItemTypeName(pItemType);
     	
-		if(pItemType != GuiList.ItemType.none)
+		if(pItemType != GuiList.ItemType.none && lName != String.Empty)
 		{
 			switch (pQuality)
             {

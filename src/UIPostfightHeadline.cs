@@ -63,8 +63,8 @@ public class UIPostfightHeadline : MonoBehaviour
 
 	private void Update()
 	{
-		// Shrinking stops once the x scale falls below the stored x scale.
-		if (mVictory.transform.localScale.x >= orig.x)
+		// Shrinking stops once the x scale is no longer above the stored x scale.
+		if (mVictory.transform.localScale.x > orig.x)
 		{
 			mVictory.transform.localScale = mVictory.transform.localScale - new Vector3(0.2f, 0.2f, 0);
 			mVictory.transform.localPosition = mVictory.transform.localPosition + new Vector3(0, 2, 0);

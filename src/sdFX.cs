@@ -21,13 +21,13 @@ public class sdFX : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-		// One AudioSource per sound name; clips are matched to sources by index, so other
-		// AudioSources on the object shift that pairing.
-		foreach (string sound in sounds)
+		// One AudioSource per sound name; clips are matched to the added sources by index, so
+		// other AudioSources on the object are left alone.
+		audio = new AudioSource[sounds.Length];
+		for (int i = 0; i < sounds.Length; i++)
 		{
-			gameObject.AddComponent<AudioSource>();
+			audio[i] = gameObject.AddComponent<AudioSource>();
 		}
-		audio = GetComponents<AudioSource>();
 		for (int i = 0; i < audio.Length; i++)
 		{
 			audio[i].minDistance = 5f;
@@ -67,8 +67,7 @@ public class sdFX : MonoBehaviour
 		{
 			if (randomSound)
 			{
-				// Picks by sounds.Length while indexing audio, which only matches when the object
-				// had no other AudioSource.
+				// Picks by sounds.Length, which is also the length of audio.
 				int x = Random.Range(0, sounds.Length);
 				StartCoroutine(PlaySound(audio[x], (soundDelay.Length >= x + 1 ? soundDelay[x] : 0)));
 			}

@@ -203,6 +203,11 @@ public class DevToolsTests : GameTest
 		return Driver.Find(pPath).transform.localScale.x;
 	}
 
+	static float Alpha(string pPath)
+	{
+		return Driver.Find(pPath).GetComponent<UIPanel>().alpha;
+	}
+
 	[Fact]
 	public void CardsShrinkAndFadeWithTheirDistanceFromTheMiddle()
 	{
@@ -217,6 +222,11 @@ public class DevToolsTests : GameTest
 		Click("MainMenu/Buttons/Inventory");
 		Assert.Equal(1f, Scale("Inventory(Clone)/ScrollView/InventarShouter/Card0/Icon"));
 		Assert.Equal(0.875f, Scale("Inventory(Clone)/ScrollView/InventarShouter/Card1/Icon"));
+		// The cards fade from 300 to 375, the left side 50 later.
+		Assert.Equal(0f, Alpha("Inventory(Clone)/ScrollView/InventarShouter/Card2/Icon"));
+		Click("Inventory(Clone)/ScrollView/InventarShouter/Card3");
+		Assert.Equal(1f, Alpha("Inventory(Clone)/ScrollView/InventarShouter/Card2/Icon"));
+		Assert.Equal(1f / 3, Alpha("Inventory(Clone)/ScrollView/InventarShouter/Card1/Icon"), 4);
 
 		Manager.ShowMainMenu(false);
 		Click("MainMenu/Buttons/Shop");
@@ -236,6 +246,27 @@ public class DevToolsTests : GameTest
 		Driver.Step();
 		Assert.Equal(1f, Driver.Find("DiamondShop(Clone)/Scroll/Pack1").GetComponent<UIPanel>().alpha);
 		Assert.Empty(Driver.Errors);
+	}
+
+	[Fact]
+	public void TheButtonManagerSwitchesOffAnyColliderAndGreysItsButtons()
+	{
+		GameObject tRow = new GameObject("Buttons");
+		tRow.SetActive(false);
+		ButtonManager tManager = tRow.AddComponent<ButtonManager>();
+		UIButton[] tButtons = { Make<UIButton>("One"), Make<UIButton>("Two") };
+		foreach (UIButton tButton in tButtons)
+		{
+			tButton.gameObject.AddComponent<Collider>();
+			tButton.gameObject.AddComponent<UISprite>();
+		}
+		typeof(ButtonManager).GetField("disable", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(tManager, tButtons);
+		tRow.SetActive(true);
+		foreach (UIButton tButton in tButtons)
+		{
+			Assert.False(NGUIDriver.Click(tButton.name));
+			Assert.Equal(Color.grey, tButton.GetComponent<UISprite>().color);
+		}
 	}
 
 	[Fact]

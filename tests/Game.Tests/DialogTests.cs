@@ -385,6 +385,14 @@ public class DialogTests : GameTest
 		Assert.Equal(0, timed.timedFinish);
 		// The timer clicks the button once, which also finishes the event through SEventButton.
 		Assert.Equal(1, clicks);
+
+		// Without a button, a clicked object without one does not finish it; the timer does.
+		SequentialEvent clock = MakeEvent("", "", false, 3, null);
+		clock.click = new[] { new GameObject("Plain") };
+		clock.gameObject.SetActive(true);
+		Assert.False(clock.Finished);
+		Driver.Advance(0.1f);
+		Assert.True(clock.Finished);
 	}
 }
 

@@ -255,4 +255,35 @@ public class SkillsTests : GameTest
 		Assert.Null(Driver.Find("Skills/Tooltip"));
 		Assert.Empty(Driver.Errors);
 	}
+
+	[Fact]
+	public void TheTutorialHintOfTheLearnButtonMayBeMissing()
+	{
+		OpenSkills();
+		GameObject tTutorial = new GameObject("Tutorial");
+		tTutorial.SetActive(false);
+		GameManager.Instance().tutorial = tTutorial.AddComponent<SequentialEventManager>();
+		GameManager.Instance().Globals.SetGlobal("Skill Upgrade", "true");
+		UnityEngine.Object.Destroy(Find("Skills/Learn").transform.Find("New Olli").gameObject);
+		Click("Skills/Learn");
+		Click("Skills/ScrollView/Grid/Flammenhieb");
+		Assert.Equal("Learn", Offer("Skills/Learn"));
+		Click("Skills/Learn");
+		Assert.True(Skill("Flammenhieb").mlearned);
+		Assert.Equal("Upgrade", Offer("Skills/Learn"));
+	}
+
+	[Fact]
+	public void AnEffectPlaysItsSoundsBesideAnAudioSourceAlreadyThere()
+	{
+		PlayerPrefs.SetFloat("OptionEffectVolume", 0.5f);
+		AudioSource tOwn = Make<AudioSource>("Effect");
+		sdFX tFX = tOwn.gameObject.AddComponent<sdFX>();
+		tFX.sounds = new[] { "Hit" };
+		Driver.Step(2);
+		AudioSource tAdded = tOwn.GetComponents<AudioSource>()[1];
+		Assert.Equal("Hit", tAdded.clip.name);
+		Assert.Equal(0.5f, tAdded.volume);
+		Assert.Null(tOwn.clip);
+	}
 }
