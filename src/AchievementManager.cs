@@ -131,11 +131,11 @@ public class AchievementManager : MonoBehaviour
 
     public string[] GetIdList()
     {
-        List<string> soho = new List<string>();
+        List<string> ids = new List<string>();
         foreach (Achievement a in achievements)
-            soho.Add(a.id);
+            ids.Add(a.id);
 
-        return soho.ToArray();
+        return ids.ToArray();
     }
 
     /// <summary>
