@@ -125,8 +125,7 @@ public class AchievementManager : MonoBehaviour
     /// </summary>
     public List<Achievement> GetSortedList()
     {
-        List<Achievement> soho = new List<Achievement>(achievements);
-        return soho;
+        return new List<Achievement>(achievements);
     }
 
     public string[] GetIdList()
