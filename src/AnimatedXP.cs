@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using IEnumerator = System.Collections.IEnumerator;
 
 /// <summary>
 /// Animates the experience bar from the stored old value up to the current value after a won fight;
