@@ -28,11 +28,11 @@ public class AnimatedXP : MonoBehaviour
 			// later starts from the current experience and shows no growth.
 			PlayerPrefs.SetInt("Profile" + GameManager.profile + "PlayerOldXp", this.targetXp);
 			this.xpDiff = this.targetXp - this.oldXp;
-			this.shownXp = (float)this.oldXp;
+			this.shownXp = this.oldXp;
 		}
 		else
 		{
-			this.mXPBar.moveBar((float)PlayerPrefs.GetInt("Profile" + GameManager.profile + "PlayerExperience"));
+			this.mXPBar.moveBar(PlayerPrefs.GetInt("Profile" + GameManager.profile + "PlayerExperience"));
 		}
 	}
 
@@ -43,15 +43,15 @@ public class AnimatedXP : MonoBehaviour
 		{
 			// The step is a fortieth of the gain per frame, so the fill takes about 40 frames
 			// whatever the size of the gain; a zero or negative gain never moves it.
-			float num = (float)this.xpDiff / 40f;
-			if (this.shownXp < (float)this.targetXp)
+			float num = this.xpDiff / 40f;
+			if (this.shownXp < this.targetXp)
 			{
 				this.shownXp += num;
 			}
 			// Clamps the overshoot from the last step so the bar stops exactly on the target.
-			if (this.shownXp > (float)this.targetXp)
+			if (this.shownXp > this.targetXp)
 			{
-				this.shownXp = (float)this.targetXp;
+				this.shownXp = this.targetXp;
 			}
 			this.mXPBar.moveBar(this.shownXp);
 		}
