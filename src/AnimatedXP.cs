@@ -43,10 +43,10 @@ public class AnimatedXP : MonoBehaviour
 		{
 			// The step is a fortieth of the gain per frame, so the fill takes about 40 frames
 			// whatever the size of the gain; a zero or negative gain never moves it.
-			float num = this.xpDiff / 40f;
+			float step = this.xpDiff / 40f;
 			if (this.shownXp < this.targetXp)
 			{
-				this.shownXp += num;
+				this.shownXp += step;
 			}
 			// Clamps the overshoot from the last step so the bar stops exactly on the target.
 			if (this.shownXp > this.targetXp)
