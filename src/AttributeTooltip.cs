@@ -25,49 +25,49 @@ public class AttributeTooltip : MonoBehaviour
 		// a visible tooltip.
 		this.mStart = Time.time;
 		this.mFadeOut = false;
-		GUILoca.GuiContent text;
-		GUILoca.GuiContent text2;
+		GUILoca.GuiContent nameText;
+		GUILoca.GuiContent descText;
 		switch (pAttribute)
 		{
 		case GuiList.Attrib.Ausdauer:
-			text = GUILoca.GuiContent.AttributeEndurance;
-			text2 = GUILoca.GuiContent.AttributeEnduranceDesc;
+			nameText = GUILoca.GuiContent.AttributeEndurance;
+			descText = GUILoca.GuiContent.AttributeEnduranceDesc;
 			this.mAttribIcon.spriteName = "Sta";
 			break;
 		case GuiList.Attrib.Initiative:
-			text = GUILoca.GuiContent.AttributeInitiative;
-			text2 = GUILoca.GuiContent.AttributeInitiativeDesc;
+			nameText = GUILoca.GuiContent.AttributeInitiative;
+			descText = GUILoca.GuiContent.AttributeInitiativeDesc;
 			this.mAttribIcon.spriteName = "Ini";
 			break;
 		case GuiList.Attrib.Intelligenz:
-			text = GUILoca.GuiContent.AttributeIntelligence;
-			text2 = GUILoca.GuiContent.AttributeIntelligenceDesc;
+			nameText = GUILoca.GuiContent.AttributeIntelligence;
+			descText = GUILoca.GuiContent.AttributeIntelligenceDesc;
 			this.mAttribIcon.spriteName = "Int";
 			break;
 		case GuiList.Attrib.Resistenz:
-			text = GUILoca.GuiContent.AttributeResistance;
-			text2 = GUILoca.GuiContent.AttributeResistanceDesc;
+			nameText = GUILoca.GuiContent.AttributeResistance;
+			descText = GUILoca.GuiContent.AttributeResistanceDesc;
 			this.mAttribIcon.spriteName = "Res";
 			break;
 		case GuiList.Attrib.Ruestung:
-			text = GUILoca.GuiContent.AttributeArmor;
-			text2 = GUILoca.GuiContent.AttributeArmorDesc;
+			nameText = GUILoca.GuiContent.AttributeArmor;
+			descText = GUILoca.GuiContent.AttributeArmorDesc;
 			this.mAttribIcon.spriteName = "Arm";
 			break;
 		case GuiList.Attrib.Schaden:
-			text = GUILoca.GuiContent.AttributeDamage;
-			text2 = GUILoca.GuiContent.AttributeDamageDesc;
+			nameText = GUILoca.GuiContent.AttributeDamage;
+			descText = GUILoca.GuiContent.AttributeDamageDesc;
 			this.mAttribIcon.spriteName = "Dmg";
 			break;
 		case GuiList.Attrib.Staerke:
-			text = GUILoca.GuiContent.AttributeStrength;
-			text2 = GUILoca.GuiContent.AttributeStrengthDesc;
+			nameText = GUILoca.GuiContent.AttributeStrength;
+			descText = GUILoca.GuiContent.AttributeStrengthDesc;
 			this.mAttribIcon.spriteName = "Str";
 			break;
 		// Unknown attributes fall back to the endurance text and icon.
 		default:
-			text = GUILoca.GuiContent.AttributeEndurance;
-			text2 = GUILoca.GuiContent.AttributeEnduranceDesc;
+			nameText = GUILoca.GuiContent.AttributeEndurance;
+			descText = GUILoca.GuiContent.AttributeEnduranceDesc;
 			this.mAttribIcon.spriteName = "Sta";
 			break;
 		}
@@ -78,13 +78,13 @@ public class AttributeTooltip : MonoBehaviour
 		}
 		if (this.mDesc.GetComponent<IlluminatedLabel>() != null)
 		{
-			this.mDesc.GetComponent<IlluminatedLabel>().SetText(base.GetComponent<GUILoca>().LocaGui(text2));
+			this.mDesc.GetComponent<IlluminatedLabel>().SetText(base.GetComponent<GUILoca>().LocaGui(descText));
 		}
 		else
 		{
-			this.mDesc.text = base.GetComponent<GUILoca>().LocaGui(text2);
+			this.mDesc.text = base.GetComponent<GUILoca>().LocaGui(descText);
 		}
-		this.mName.text = base.GetComponent<GUILoca>().LocaGui(text);
+		this.mName.text = base.GetComponent<GUILoca>().LocaGui(nameText);
 	}
 
 	public void FadeOutImmediatly()
