@@ -24,7 +24,7 @@ public class BarActionLabels : MonoBehaviour
 		}
 		// A maximum of zero gives a division by zero in float, which yields NaN or infinity rather
 		// than an exception.
-		float sliderValue = (float)this.mPlayer.actionPoints / (float)this.mPlayer.maxActionPoints;
+		float sliderValue = (float)this.mPlayer.actionPoints / this.mPlayer.maxActionPoints;
 		this.mSlider.sliderValue = sliderValue;
 		this.mActLife.text = this.mPlayer.actionPoints.ToString();
 		this.mMaxLife.text = this.mPlayer.maxActionPoints.ToString();

@@ -15,7 +15,7 @@ public class BarLifeLabels : UILabeledBar
 		}
 		this.mPlayer = this.mGameManager.Player;
 		// The player is fetched anew each frame, so a replaced player object is picked up.
-		float sliderValue = (float)this.mPlayer.HPNow / (float)this.mPlayer.totalHitPoints();
+		float sliderValue = (float)this.mPlayer.HPNow / this.mPlayer.totalHitPoints();
 		this.mSlider.sliderValue = sliderValue;
 		this.mActLife.text = this.mPlayer.HPNow.ToString();
 		this.mMaxLife.text = this.mPlayer.totalHitPoints().ToString();

@@ -30,7 +30,7 @@ public class BarLifeMonster : UILabeledBar
 		// A total of zero leaves the bar empty instead of dividing by zero.
 		if (this.mMonster.totalHitPoints() != 0)
 		{
-			num = (float)this.mMonster.HPNow / (float)this.mMonster.totalHitPoints();
+			num = (float)this.mMonster.HPNow / this.mMonster.totalHitPoints();
 		}
 		this.mSlider.sliderValue = num;
 		this.mActLife.text = this.mMonster.HPNow.ToString();

@@ -15,7 +15,7 @@ public class BarManaLabels : UILabeledBar
 		}
 		this.mPlayer = this.mGameManager.Player;
 		// A total of zero gives NaN or infinity in float instead of an exception.
-		float sliderValue = (float)this.mPlayer.ManaNow / (float)this.mPlayer.totalManaPoints();
+		float sliderValue = (float)this.mPlayer.ManaNow / this.mPlayer.totalManaPoints();
 		this.mSlider.sliderValue = sliderValue;
 		this.mActLife.text = this.mPlayer.ManaNow.ToString();
 		this.mMaxLife.text = this.mPlayer.totalManaPoints().ToString();

@@ -21,7 +21,7 @@ public class BarXPLabels : MonoBehaviour
 	public void BarUpdate()
 	{
 		this.mPlayer = this.mGameManager.Player;
-		float sliderValue = (float)this.mPlayer.PlayerXP / (float)this.mPlayer.NeededXP();
+		float sliderValue = (float)this.mPlayer.PlayerXP / this.mPlayer.NeededXP();
 		this.mSlider.sliderValue = sliderValue;
 		this.mActLife.text = this.mPlayer.PlayerXP.ToString();
 		this.mMaxLife.text = this.mPlayer.NeededXP().ToString();
@@ -33,6 +33,6 @@ public class BarXPLabels : MonoBehaviour
 	/// </summary>
 	public void moveBar(float pXp)
 	{
-		this.mSlider.sliderValue = pXp / (float)this.mPlayer.NeededXP();
+		this.mSlider.sliderValue = pXp / this.mPlayer.NeededXP();
 	}
 }
