@@ -26,13 +26,13 @@ public class BarLifeMonster : UILabeledBar
 		yield return new WaitForSeconds(0.1f);
 		this.mMonster = this.mGameManager.encounter.fighterTwo;
 		this.mMonster.UpdateHitPointsRelative();
-		float num = 0f;
+		float fill = 0f;
 		// A total of zero leaves the bar empty instead of dividing by zero.
 		if (this.mMonster.totalHitPoints() != 0)
 		{
-			num = (float)this.mMonster.HPNow / this.mMonster.totalHitPoints();
+			fill = (float)this.mMonster.HPNow / this.mMonster.totalHitPoints();
 		}
-		this.mSlider.sliderValue = num;
+		this.mSlider.sliderValue = fill;
 		this.mActLife.text = this.mMonster.HPNow.ToString();
 		this.mMaxLife.text = this.mMonster.totalHitPoints().ToString();
 		yield break;
