@@ -201,7 +201,7 @@ public class BuffOnAction : MonoBehaviour
 		  	|| (mBlockRanged && GetComponent<SkillBuff>().GetTarget().SkillSet[pRound.GetTurn()].mSkillType[0] == SkillList.SkillType.ranged)
 			||(mBlockMagic && GetComponent<SkillBuff>().GetTarget().SkillSet[pRound.GetTurn()].mSkillType[0] == SkillList.SkillType.magic))
 		{
-			int num = pRound.GetCombatantIndex(GetComponent<SkillBuff>().GetTarget());
+			int targetIndex = pRound.GetCombatantIndex(GetComponent<SkillBuff>().GetTarget());
 		}
 		return 1;
 	}
