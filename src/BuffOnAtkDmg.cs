@@ -14,7 +14,7 @@ public class BuffOnAtkDmg : MonoBehaviour
 		buffedDmg[0] = pRawDmg[0] * mPhysicPercent /100;
 		// 100 physical at 50/50 gives 50 physical plus 50 added magic. Integer division truncates
 		// slot 0.
-		buffedDmg[1] = (int)(pRawDmg[1] + ((float)pRawDmg[0] * (float)mPhysicToMagicPercent /100));
+		buffedDmg[1] = (int)(pRawDmg[1] + ((float)pRawDmg[0] * mPhysicToMagicPercent /100));
 		buffedDmg[2] = pRawDmg[2];
 		return buffedDmg;
 	}

@@ -137,9 +137,9 @@ public class BuffOnRecDmg : MonoBehaviour
 			
 			int[] reflectedDamage;
 			if(mReflectAsMagic)
-				reflectedDamage = new int[3]{0,(int)((float)pRawDmg[0] * (float)mReflectPercent /100),0};
+				reflectedDamage = new int[3]{0,(int)((float)pRawDmg[0] * mReflectPercent /100),0};
 			else
-				reflectedDamage = new int[3]{(int)((float)pRawDmg[0] * (float)mReflectPercent /100),0,0};
+				reflectedDamage = new int[3]{(int)((float)pRawDmg[0] * mReflectPercent /100),0,0};
 			
 			pAttacker.TakeDamage(reflectedDamage,mDelayAfterReflect);
 			if(mFXOnReflect != null)
@@ -159,9 +159,9 @@ public class BuffOnRecDmg : MonoBehaviour
 			
 			int[] reflectedDamage;
 			if(mReflectAsMagic)
-				reflectedDamage = new int[3]{0,(int)((float)pRawDmg[0] * (float)mReflectPercent /100),0};
+				reflectedDamage = new int[3]{0,(int)((float)pRawDmg[0] * mReflectPercent /100),0};
 			else
-				reflectedDamage = new int[3]{(int)((float)pRawDmg[0] * (float)mReflectPercent /100),0,0};
+				reflectedDamage = new int[3]{(int)((float)pRawDmg[0] * mReflectPercent /100),0,0};
 			
 			pAttacker.TakeDamage(reflectedDamage,mDelayAfterReflect);
 			if(mFXOnReflect != null)
@@ -177,9 +177,9 @@ public class BuffOnRecDmg : MonoBehaviour
 			
 			int[] reflectedDamage;
 			if(mReflectAsMagic)
-				reflectedDamage = new int[3]{0,(int)((float)pRawDmg[0] * (float)mReflectPercent /100),0};
+				reflectedDamage = new int[3]{0,(int)((float)pRawDmg[0] * mReflectPercent /100),0};
 			else
-				reflectedDamage = new int[3]{(int)((float)pRawDmg[0] * (float)mReflectPercent /100),0,0};
+				reflectedDamage = new int[3]{(int)((float)pRawDmg[0] * mReflectPercent /100),0,0};
 			pAttacker.TakeDamage(reflectedDamage,mDelayAfterReflect);
 			if(mFXOnReflect != null)
 				Instantiate(mFXOnReflect,ParticleSpawnPoint(pAttacker),Quaternion.identity);
