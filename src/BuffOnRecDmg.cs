@@ -124,9 +124,9 @@ public class BuffOnRecDmg : MonoBehaviour
 				// A counter marks the hit as blocked but does not itself zero the damage. The
 				// animation waits for the attacker's FX delay.
 				blocked = true;
-				Combatant neener = GetComponent<SkillBuff>().mSource;
-				ActiveBuffBimbo minibuffbimbo = neener.round.GetBimbo();
-				StartCoroutine(DoCounterAni(pAttacker.SkillSet[pRound.GetTurn()].mFXDelay,neener,pAttacker));
+				Combatant counterer = GetComponent<SkillBuff>().mSource;
+				ActiveBuffBimbo minibuffbimbo = counterer.round.GetBimbo();
+				StartCoroutine(DoCounterAni(pAttacker.SkillSet[pRound.GetTurn()].mFXDelay,counterer,pAttacker));
 			}		
 		}
 		// Reflection is a percentage of the physical slot only, even for magic hits; 40 at 50
@@ -234,22 +234,22 @@ public class BuffOnRecDmg : MonoBehaviour
 	
 	
 //FX
-	IEnumerator DoCounterAni(float delay, Combatant neener, Combatant pAttacker)
+	IEnumerator DoCounterAni(float delay, Combatant counterer, Combatant pAttacker)
 	{
 		yield return new WaitForSeconds(delay);
 		
-		neener.animation["Konter"].layer = 1;
-			Debug.Log(neener.name + " is doing counter animation");
-			neener.animation.Play("Konter");
+		counterer.animation["Konter"].layer = 1;
+			Debug.Log(counterer.name + " is doing counter animation");
+			counterer.animation.Play("Konter");
 			// The queued idle only plays when the buff is not set to stay active and the
 			// countering combatant is still alive.
-			if(neener.HPNow > 0 && !mStayActive)
+			if(counterer.HPNow > 0 && !mStayActive)
 			{
-				neener.resetIdle();
-				neener.animation.PlayQueued(neener.idleNow.name);
+				counterer.resetIdle();
+				counterer.animation.PlayQueued(counterer.idleNow.name);
 			}
 			
-			int[] ouch = neener.DealDiscreetDamage(neener.autoHit);
+			int[] ouch = counterer.DealDiscreetDamage(counterer.autoHit);
 			pAttacker.TakeDamage(ouch,0);
 			
 			
@@ -263,7 +263,7 @@ public class BuffOnRecDmg : MonoBehaviour
 				}
 			
 			if(GetComponent<SkillBuff>().mParticle != null)
-					Instantiate(GetComponent<SkillBuff>().mParticle, ParticleSpawnPoint(neener), Quaternion.identity);
+					Instantiate(GetComponent<SkillBuff>().mParticle, ParticleSpawnPoint(counterer), Quaternion.identity);
 
 			if(counterProjectile != null)
 			{
