@@ -224,9 +224,7 @@ public class BuffOnRecDmg : MonoBehaviour
 			{
 				if(!gameObject.GetComponent<BuffLoca>())
 					gameObject.AddComponent<BuffLoca>();
-				string pString;
-				pString = GetComponent<BuffLoca>().Loca(mFloaterOnRecDmg);
-				DoAStringFloater(pString);
+				DoAStringFloater(GetComponent<BuffLoca>().Loca(mFloaterOnRecDmg));
 			}
 		}
 		return pRawDmg;

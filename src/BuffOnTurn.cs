@@ -62,8 +62,7 @@ public class BuffOnTurn : MonoBehaviour
 		{
 			// Requires a BuffOnRecDmg on the same object. A negative pool is passed on to Heal
 			// unchanged.
-			int ouch0 = GetComponent<BuffOnRecDmg>().HealthStorage;
-			pBuffed.Heal(ouch0);
+			pBuffed.Heal(GetComponent<BuffOnRecDmg>().HealthStorage);
 		}
 	}
 	
