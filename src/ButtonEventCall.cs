@@ -80,7 +80,7 @@ public class ButtonEventCall : MonoBehaviour {
 	/// Shared scratch for ShopBuyItem; it holds the centered shop entry so its x position can be
 	/// read after the item is removed.
 	/// </summary>
-	GameObject obj2;
+	GameObject centeredEntry;
 
 	void Start () {
 		// GUILoca is added before the label lookup because the localisation call below fetches it
@@ -421,7 +421,7 @@ public class ButtonEventCall : MonoBehaviour {
 				// ShopBuyItem assumes mSource holds a UICenterOnChild whose centred object has a
 				// ShopShowcase.
 				mItem = mSource.GetComponent<UICenterOnChild>().centeredObject.GetComponent<ShopShowcase>().Item;
-				obj2 = mSource.GetComponent<UICenterOnChild>().centeredObject;
+				centeredEntry = mSource.GetComponent<UICenterOnChild>().centeredObject;
 				
 				// mGameManager was already used on the line before this check, so a null manager
 				// has thrown before reaching it.
@@ -486,7 +486,7 @@ public class ButtonEventCall : MonoBehaviour {
 											// The centred x position is stored before removal so
 											// the carousel can centre near the same place
 											// afterwards.
-											float tempCenterPos = obj2.transform.localPosition.x;
+											float tempCenterPos = centeredEntry.transform.localPosition.x;
 											mSource.GetComponent<ShopOrganizer>().RemoveItem(mItem);
 											mSource.GetComponent<ShopOrganizer>().Organize(tempCenterPos);
 										}
@@ -496,7 +496,7 @@ public class ButtonEventCall : MonoBehaviour {
 									}
 								} else if(cPlayer.Purchase(mItem.getGoldValue(),false)){
 									cPlayer.PutInInventory(mItem,false);
-									float tempCenterPos = obj2.transform.localPosition.x;
+									float tempCenterPos = centeredEntry.transform.localPosition.x;
 									mSource.GetComponent<ShopOrganizer>().RemoveItem(mItem);
 									mSource.GetComponent<ShopOrganizer>().Organize(tempCenterPos);
 									mSoundManager.PlaySound(GuiList.GUISound.buy);
