@@ -12,9 +12,9 @@ public class ButtonNewProfile : MonoBehaviour
 		base.gameObject.AddComponent<GUILoca>();
 		if (base.GetComponentInChildren<UILabel>())
 		{
-			UILabel componentInChildren = base.GetComponentInChildren<UILabel>();
+			UILabel label = base.GetComponentInChildren<UILabel>();
 			// The label's own text serves as the localization key.
-			componentInChildren.text = base.GetComponent<GUILoca>().Loca(componentInChildren.text);
+			label.text = base.GetComponent<GUILoca>().Loca(label.text);
 		}
 	}
 
