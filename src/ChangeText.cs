@@ -25,8 +25,7 @@ public class ChangeText : MonoBehaviour
 		// Calls made before Start has run are ignored, since loca is still null.
 		if (this.loca != null)
 		{
-			string text = this.loca.Loca(pText);
-			this.mText.text = text;
+			this.mText.text = this.loca.Loca(pText);
 		}
 	}
 }
