@@ -73,7 +73,7 @@ public class DevGuiScale : MonoBehaviour {
         // 1.78) gives 1.
         int width = Screen.width;
         int height = Screen.height;
-        float aspect = (float)width / (float)height;
+        float aspect = (float)width / height;
 
         if (aspect < 1.4)
             PlayerPrefs.SetFloat("AspectRatio", 0.75f);

@@ -14,7 +14,7 @@ public class GlobalsButton : MonoBehaviour
 	void Start () 
 	{
 		if(manager == null)
-			manager = ((GameObject)GameObject.Find("GameManager")).GetComponent<GameManager>();
+			manager = GameObject.Find("GameManager").GetComponent<GameManager>();
 	}
 	
 	void OnClick()
