@@ -55,7 +55,7 @@ public class DialogManager : MonoBehaviour
 		return false;
 	}
 	
-	private void CreateDialogSEM(SequentialEventManager semsem)
+	private void CreateDialogSEM(SequentialEventManager queuedDialog)
 	{
 		Debug.Log("There is already a dialog active. Adding as SequentialEvent");
 		
@@ -66,17 +66,17 @@ public class DialogManager : MonoBehaviour
 		newSem.sEvent = new SequentialEvent[2];
 		
 		// The newcomer is hidden until the chain reaches it.
-		semsem.gameObject.SetActive(false);
+		queuedDialog.gameObject.SetActive(false);
 		
 		// Add SE components so that our new SEM can manage events sequentially
 		currentDialog.gameObject.AddComponent<SequentialEvent>();
-		semsem.gameObject.AddComponent<SequentialEvent>();
+		queuedDialog.gameObject.AddComponent<SequentialEvent>();
 		
 		newSem.sEvent[0] = currentDialog.GetComponent<SequentialEvent>();
-		newSem.sEvent[1] = semsem.GetComponent<SequentialEvent>();
+		newSem.sEvent[1] = queuedDialog.GetComponent<SequentialEvent>();
 		// Both dialogs and the chain restart so that playback begins at the first event.
 		currentDialog.RestartEvents();
-		semsem.RestartEvents();
+		queuedDialog.RestartEvents();
 		newSem.RestartEvents();
 	}
 	
