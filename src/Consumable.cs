@@ -61,34 +61,34 @@ public class Consumable : Item
 	public void UsePotion()
 	{
 		GameManager gameManager = GameObject.Find("GameManager").GetComponent<GameManager>();
-		Player mPlayer = gameManager.Player;
+		Player player = gameManager.Player;
 
 		switch (mUseEffect)
 		{
 			case UseEffect.plusHP:
 				// The +1 guarantees at least one point even for small pools, e.g. max HP 40 at 2%
 				// gives (int)0.8 + 1 = 1.
-				mPlayer.Heal((int)((float)mPlayer.GetMaxHP() * mAmountInPercent / 100f) + 1);
+				player.Heal((int)((float)player.GetMaxHP() * mAmountInPercent / 100f) + 1);
 				break;
 			case UseEffect.plusMana:
-				mPlayer.RestoreMana((int)((float)mPlayer.totalManaPoints() * mAmountInPercent / 100f) + 1);
+				player.RestoreMana((int)((float)player.totalManaPoints() * mAmountInPercent / 100f) + 1);
 				break;
 			case UseEffect.plusAP:
-				mPlayer.AddActionPoints((int)((float)mPlayer.maxActionPoints * mAmountInPercent / 100f) + 1);
+				player.AddActionPoints((int)((float)player.maxActionPoints * mAmountInPercent / 100f) + 1);
 				break;
 			case UseEffect.plusXP:
 				// This effect changes nothing, but a use is still consumed.
 				break;
 			
 		case UseEffect.plusAuHP:
-				mPlayer.Heal((int)((float)mPlayer.GetMaxHP() * mAmountInPercent / 100f) + 1);
-				mPlayer.RestoreMana((int)((float)mPlayer.totalManaPoints() * mAmountInPercent / 100f) + 1);
+				player.Heal((int)((float)player.GetMaxHP() * mAmountInPercent / 100f) + 1);
+				player.RestoreMana((int)((float)player.totalManaPoints() * mAmountInPercent / 100f) + 1);
 				break;
 		}
 
 		// Health and mana are saved per profile after every use.
-		PlayerPrefs.SetInt("Profile" + GameManager.profile + "PlayerHealth", mPlayer.HPNow);	
-		PlayerPrefs.SetInt("Profile" + GameManager.profile + "PlayerMana", mPlayer.ManaNow);
+		PlayerPrefs.SetInt("Profile" + GameManager.profile + "PlayerHealth", player.HPNow);	
+		PlayerPrefs.SetInt("Profile" + GameManager.profile + "PlayerMana", player.ManaNow);
 		
 		mAmountofConsumables --;
 		
