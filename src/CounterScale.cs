@@ -6,16 +6,16 @@ public class CounterScale : MonoBehaviour {
 	void Start () {
 		if(PlayerPrefs.HasKey("AspectRatio"))
 		{
-			float mAspect = PlayerPrefs.GetFloat("AspectRatio");
+			float aspect = PlayerPrefs.GetFloat("AspectRatio");
 			// Only the 0.75 setting written by DevGuiScale is counter-scaled; 1.25 partly offsets
 			// that 0.75 shrink.
-			if (mAspect == 0.75f)
+			if (aspect == 0.75f)
 			{
-                Vector3 CounterScale = new Vector3();
-                CounterScale.z = 1;
-				CounterScale.x = 1.25f;
-                CounterScale.y = 1.25f;
-				transform.localScale = CounterScale;	
+                Vector3 scale = new Vector3();
+                scale.z = 1;
+				scale.x = 1.25f;
+                scale.y = 1.25f;
+				transform.localScale = scale;	
 			}
 		}
 		else
