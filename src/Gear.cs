@@ -58,12 +58,12 @@ public class Gear : Item {
 	/// <param name="pAttrib">P attribute.</param>
 	public bool hasAttrib(GuiList.Attrib pAttrib)
 	{
-		bool otherAttrib = false;
+		bool found = false;
 		// Leer passed in matches any empty slot, so asking about Leer is true whenever fewer than
 		// four slots are set.
 		if (mAttrib1 == pAttrib || mAttrib2 == pAttrib || mAttrib3 == pAttrib || mAttrib4 == pAttrib) 
-			otherAttrib = true;
-		return otherAttrib;
+			found = true;
+		return found;
 	}
 	
 	/// <summary>
