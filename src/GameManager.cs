@@ -656,13 +656,13 @@ public class GameManager : MonoBehaviour {
 				GameObject head2 = Instantiate(Resources.Load("SmartCap")) as GameObject;
 				head2.transform.parent = player.mInventory;
 
-				GameObject skill = Instantiate(Resources.Load("StarterWeapon")) as GameObject;
-				skill.transform.parent = player.mInventory;
-				player.equipment.WeaponSlot = skill.GetComponent<Weapon>();
+				GameObject weapon = Instantiate(Resources.Load("StarterWeapon")) as GameObject;
+				weapon.transform.parent = player.mInventory;
+				player.equipment.WeaponSlot = weapon.GetComponent<Weapon>();
 
-				GameObject skill0 = Instantiate(Resources.Load("PlayerSkills/Elementargeschoss")) as GameObject;
-				skill0.transform.parent = player.mSkills;
-				skill0.GetComponent<SkillMin>().mSkillXp = 3;
+				GameObject skill = Instantiate(Resources.Load("PlayerSkills/Elementargeschoss")) as GameObject;
+				skill.transform.parent = player.mSkills;
+				skill.GetComponent<SkillMin>().mSkillXp = 3;
 			}else{
 				player.Gold = 200;
 			}
@@ -1120,9 +1120,9 @@ public class GameManager : MonoBehaviour {
 		}
 		guiInventory.gameObject.SetActive(true);
 
-		InvOrganizer test = GameObject.Find("InventarShouter").GetComponent<InvOrganizer>();
+		InvOrganizer organizer = GameObject.Find("InventarShouter").GetComponent<InvOrganizer>();
 
-		test.StartCoroutine(test.CenterOnEnd());
+		organizer.StartCoroutine(organizer.CenterOnEnd());
 	}
 	public void ShowShopGUI() {
 		BlankGUI();
