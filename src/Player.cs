@@ -16,7 +16,7 @@ public class Player : Combatant {
 	public int adventurePoints;
 	public int lastXpInc;
 
-    private int mGold2 = 100;
+    private int mStoredGold = 100;
     private int mDiamond = 0;
     private bool leveled;
     public Transform mInventory;
@@ -47,14 +47,14 @@ public class Player : Combatant {
     {
         get
         {
-            return mGold2;
+            return mStoredGold;
         }
         set
         {
-            mGold2 = value;
+            mStoredGold = value;
             if (SteamLink.Instance != null)
             {
-                SteamLink.LeaderBoard.UploadScore(mGold2, "Gold");
+                SteamLink.LeaderBoard.UploadScore(mStoredGold, "Gold");
             }
         }
     }
@@ -494,18 +494,18 @@ public class Player : Combatant {
         // destroyed.
         if (pItem is Consumable)
         {
-            Consumable[] invoetory = mInventory.GetComponentsInChildren<Consumable>();
+            Consumable[] inventory = mInventory.GetComponentsInChildren<Consumable>();
             Consumable cItem = (Consumable)pItem;
-            for (int z = 0; z < invoetory.Length; z++)
+            for (int z = 0; z < inventory.Length; z++)
             {
-                if (cItem.mKindOfPotion == invoetory[z].mKindOfPotion)
+                if (cItem.mKindOfPotion == inventory[z].mKindOfPotion)
                 {
-                    invoetory[z].mAmountofConsumables += 1;
+                    inventory[z].mAmountofConsumables += 1;
                     if (pending)
                     {
                         // Only pending pickups add to the losable count that
                         // LosePendingConsumables uses on death.
-                        invoetory[z].mAmountofLoseableConsumables++;
+                        inventory[z].mAmountofLoseableConsumables++;
                     }
                     Destroy(pItem.gameObject);
                     return;
