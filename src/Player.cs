@@ -183,14 +183,12 @@ public class Player : Combatant {
 
     public Item[] ShowInventory()
     {
-        Item[] t = GetComponentsInChildren<Item>();
-        return t;
+        return GetComponentsInChildren<Item>();
     }
 
     public Gear[] ShowGearInventory()
     {
-        Gear[] t = GetComponentsInChildren<Gear>();
-        return t;
+        return GetComponentsInChildren<Gear>();
     }
 
 	public SkillMin[] ShowSkillInventory()
@@ -223,8 +221,7 @@ public class Player : Combatant {
     public int CountLearnedSkills()
     {
         int retVal = 0;
-        SkillMin[] t = GetComponentsInChildren<SkillMin>();
-        foreach (SkillMin skill in t)
+        foreach (SkillMin skill in GetComponentsInChildren<SkillMin>())
         {
             if (skill != autoHit && skill.mlearned == true)
             {
