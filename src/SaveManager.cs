@@ -113,71 +113,71 @@ public class SaveManager : MonoBehaviour
 		PlayerPrefs.SetInt("Profile" + GameManager.profile + "PlayerMaxSkillSlots", manager.Player.mMaxSkillSlots);
 		
 		// after first encounter of the low HP warning, the player gets noticed
-		int iLowHpOnce_Temp = 0;
+		int iFlagTemp = 0;
 		if (manager.PlayerLowHPOnce) {
-			iLowHpOnce_Temp = 1;
+			iFlagTemp = 1;
 		} else {
-			iLowHpOnce_Temp = 0;
+			iFlagTemp = 0;
 		}
-		PlayerPrefs.SetInt("Profile" + GameManager.profile + "PlayerLowHpOnce", iLowHpOnce_Temp);	
+		PlayerPrefs.SetInt("Profile" + GameManager.profile + "PlayerLowHpOnce", iFlagTemp);	
 		
 		// after first encounter of the low mana warning, the player gets noticed
 		if (manager.PlayerLowMPOnce) {
-			iLowHpOnce_Temp = 1;
+			iFlagTemp = 1;
 		} else {
-			iLowHpOnce_Temp = 0;
+			iFlagTemp = 0;
 		}
-		PlayerPrefs.SetInt("Profile" + GameManager.profile + "PlayerLowMpOnce", iLowHpOnce_Temp);
+		PlayerPrefs.SetInt("Profile" + GameManager.profile + "PlayerLowMpOnce", iFlagTemp);
 
 		if (manager.PlayerDiedOnce) {
-			iLowHpOnce_Temp = 1;
+			iFlagTemp = 1;
 		} else {
-			iLowHpOnce_Temp = 0;
+			iFlagTemp = 0;
 		}
-		PlayerPrefs.SetInt("Profile" + GameManager.profile + "PlayerDiedOnce", iLowHpOnce_Temp);
+		PlayerPrefs.SetInt("Profile" + GameManager.profile + "PlayerDiedOnce", iFlagTemp);
 		
 		//after the first meeting with the player, the merchant gets gone
 		if (manager.PlayerMetMerchantOnce) {
-			iLowHpOnce_Temp = 1;
+			iFlagTemp = 1;
 		} else {
-			iLowHpOnce_Temp = 0;
+			iFlagTemp = 0;
 		}
-		PlayerPrefs.SetInt("Profile" + GameManager.profile + "PlayerMetMerchantOnce", iLowHpOnce_Temp);
+		PlayerPrefs.SetInt("Profile" + GameManager.profile + "PlayerMetMerchantOnce", iFlagTemp);
 
 		if (manager.PlayerMetFontainOnce) {
-			iLowHpOnce_Temp = 1;
+			iFlagTemp = 1;
 		} else {
-			iLowHpOnce_Temp = 0;
+			iFlagTemp = 0;
 		}
-		PlayerPrefs.SetInt("Profile" + GameManager.profile + "PlayerMetFontainOnce", iLowHpOnce_Temp);
+		PlayerPrefs.SetInt("Profile" + GameManager.profile + "PlayerMetFontainOnce", iFlagTemp);
 		
 		if (manager.PlayerMetTreasureOnce) {
-			iLowHpOnce_Temp = 1;
+			iFlagTemp = 1;
 		} else {
-			iLowHpOnce_Temp = 0;
+			iFlagTemp = 0;
 		}
-		PlayerPrefs.SetInt("Profile" + GameManager.profile + "PlayerMetTreasureOnce", iLowHpOnce_Temp);	
+		PlayerPrefs.SetInt("Profile" + GameManager.profile + "PlayerMetTreasureOnce", iFlagTemp);	
 		
 		if (manager.PlayerCaveActive) {
-			iLowHpOnce_Temp = 1;
+			iFlagTemp = 1;
 		} else {
-			iLowHpOnce_Temp = 0;
+			iFlagTemp = 0;
 		}
-		PlayerPrefs.SetInt("Profile" + GameManager.profile + "PlayerCaveActive", iLowHpOnce_Temp);
+		PlayerPrefs.SetInt("Profile" + GameManager.profile + "PlayerCaveActive", iFlagTemp);
 		
 		if (manager.PlayerCatacombsActive) {
-			iLowHpOnce_Temp = 1;
+			iFlagTemp = 1;
 		} else {
-			iLowHpOnce_Temp = 0;
+			iFlagTemp = 0;
 		}
-		PlayerPrefs.SetInt("Profile" + GameManager.profile + "PlayerCatacombsActive", iLowHpOnce_Temp);
+		PlayerPrefs.SetInt("Profile" + GameManager.profile + "PlayerCatacombsActive", iFlagTemp);
 
 		if (manager.Player.goblinEnsurance) {
-			iLowHpOnce_Temp = 1;
+			iFlagTemp = 1;
 		} else {
-			iLowHpOnce_Temp = 0;
+			iFlagTemp = 0;
 		}
-		PlayerPrefs.SetInt("Profile" + GameManager.profile + "PlayerGoblinInsurance", iLowHpOnce_Temp);
+		PlayerPrefs.SetInt("Profile" + GameManager.profile + "PlayerGoblinInsurance", iFlagTemp);
 		
 		// PopupEventList is written from index 0 upward, and the keys of a longer earlier list
 		// after it are deleted, so a shorter list does not read back the old entries on load.
@@ -498,8 +498,8 @@ public class SaveManager : MonoBehaviour
 			}
 
 			if (PlayerPrefs.HasKey("Profile" + GameManager.profile + "PlayerDiedOnce")) {
-				int diedetwasonce = PlayerPrefs.GetInt("Profile" + GameManager.profile + "PlayerDiedOnce");
-				if (diedetwasonce == 1) {
+				int savedFlag = PlayerPrefs.GetInt("Profile" + GameManager.profile + "PlayerDiedOnce");
+				if (savedFlag == 1) {
 					manager.PlayerDiedOnce = true;
 				} else {
 					manager.PlayerDiedOnce = false;	
@@ -509,8 +509,8 @@ public class SaveManager : MonoBehaviour
 			}
 
 			if (PlayerPrefs.HasKey("Profile" + GameManager.profile + "PlayerLowHpOnce")) {
-				int diedetwasonce = PlayerPrefs.GetInt("Profile" + GameManager.profile + "PlayerLowHpOnce");
-				if (diedetwasonce == 1) {
+				int savedFlag = PlayerPrefs.GetInt("Profile" + GameManager.profile + "PlayerLowHpOnce");
+				if (savedFlag == 1) {
 					manager.PlayerLowHPOnce = true;
 				} else {
 					manager.PlayerLowHPOnce = false;	
@@ -520,8 +520,8 @@ public class SaveManager : MonoBehaviour
 			}
 			
 			if (PlayerPrefs.HasKey("Profile" + GameManager.profile + "PlayerLowMpOnce")) {
-				int diedetwasonce = PlayerPrefs.GetInt("Profile" + GameManager.profile + "PlayerLowMpOnce");
-				if (diedetwasonce == 1) {
+				int savedFlag = PlayerPrefs.GetInt("Profile" + GameManager.profile + "PlayerLowMpOnce");
+				if (savedFlag == 1) {
 					manager.PlayerLowMPOnce = true;
 				} else {
 					manager.PlayerLowMPOnce = false;	
@@ -531,8 +531,8 @@ public class SaveManager : MonoBehaviour
 			}
 		
 			if (PlayerPrefs.HasKey("Profile" + GameManager.profile + "PlayerMetMerchantOnce")) {
-				int diedetwasonce = PlayerPrefs.GetInt("Profile" + GameManager.profile + "PlayerMetMerchantOnce");
-				if (diedetwasonce == 1) {
+				int savedFlag = PlayerPrefs.GetInt("Profile" + GameManager.profile + "PlayerMetMerchantOnce");
+				if (savedFlag == 1) {
 					manager.PlayerMetMerchantOnce = true;
 				} else {
 					manager.PlayerMetMerchantOnce = false;	
@@ -542,8 +542,8 @@ public class SaveManager : MonoBehaviour
 			}
 			
 			if (PlayerPrefs.HasKey("Profile" + GameManager.profile + "PlayerMetFontainOnce")) {
-				int diedetwasonce = PlayerPrefs.GetInt("Profile" + GameManager.profile + "PlayerMetFontainOnce");
-				if (diedetwasonce == 1) {
+				int savedFlag = PlayerPrefs.GetInt("Profile" + GameManager.profile + "PlayerMetFontainOnce");
+				if (savedFlag == 1) {
 					manager.PlayerMetFontainOnce = true;
 				} else {
 					manager.PlayerMetFontainOnce = false;	
@@ -553,8 +553,8 @@ public class SaveManager : MonoBehaviour
 			}
 			
 			if (PlayerPrefs.HasKey("Profile" + GameManager.profile + "PlayerCaveActive")) {
-				int diedetwasonce = PlayerPrefs.GetInt("Profile" + GameManager.profile + "PlayerCaveActive");
-				if (diedetwasonce == 1) {
+				int savedFlag = PlayerPrefs.GetInt("Profile" + GameManager.profile + "PlayerCaveActive");
+				if (savedFlag == 1) {
 					manager.PlayerCaveActive = true;
 				} else {
 					manager.PlayerCaveActive = false;	
@@ -564,8 +564,8 @@ public class SaveManager : MonoBehaviour
 			}
 			
 			if (PlayerPrefs.HasKey("Profile" + GameManager.profile + "PlayerCatacombsActive")) {
-				int diedetwasonce = PlayerPrefs.GetInt("Profile" + GameManager.profile + "PlayerCatacombsActive");
-				if (diedetwasonce == 1) {
+				int savedFlag = PlayerPrefs.GetInt("Profile" + GameManager.profile + "PlayerCatacombsActive");
+				if (savedFlag == 1) {
 					manager.PlayerCatacombsActive = true;
 				} else {
 					manager.PlayerCatacombsActive = false;	
@@ -575,8 +575,8 @@ public class SaveManager : MonoBehaviour
 			}
 			
 			if (PlayerPrefs.HasKey("Profile" + GameManager.profile + "PlayerMetTreasureOnce")) {
-				int diedetwasonce = PlayerPrefs.GetInt("Profile" + GameManager.profile + "PlayerMetTreasureOnce");
-				if (diedetwasonce == 1) {
+				int savedFlag = PlayerPrefs.GetInt("Profile" + GameManager.profile + "PlayerMetTreasureOnce");
+				if (savedFlag == 1) {
 					manager.PlayerMetTreasureOnce = true;
 				} else {
 					manager.PlayerMetTreasureOnce = false;	
