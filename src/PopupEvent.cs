@@ -10,9 +10,9 @@ public class PopupEvent
     //-1: ach, -2: lvlup //always positive values for popups that last longer!
     private Achievement achievement;
 
-    public void Init(int pAch)
+    public void Init(int pValue)
     {
-        value = pAch;
+        value = pValue;
     }
 
     public Achievement GetAchievement()
