@@ -39,28 +39,28 @@ public class ScaleToMidInv : MonoBehaviour
     {
         if (mDrag != null)
         {
-            float _MyRealloc = 0;
+            float offset = 0;
 
             // Falls back to a ShopShowcase parent when there is no Showcase parent.
             if (NGUITools.FindInParents<Showcase>(this.gameObject) != null)
             {
-                _MyRealloc = (NGUITools.FindInParents<Showcase>(this.gameObject).GetComponent<Transform>().localPosition.x +
+                offset = (NGUITools.FindInParents<Showcase>(this.gameObject).GetComponent<Transform>().localPosition.x +
                     mDrag.panel.cachedTransform.localPosition.x) - mDistanceFromMid;
             }
             else
             {
-                _MyRealloc = (NGUITools.FindInParents<ShopShowcase>(this.gameObject).GetComponent<Transform>().localPosition.x +
+                offset = (NGUITools.FindInParents<ShopShowcase>(this.gameObject).GetComponent<Transform>().localPosition.x +
                     mDrag.panel.cachedTransform.localPosition.x) - mDistanceFromMid;
             }
             
-            float _Reallocation = Mathf.Abs(_MyRealloc);
+            float distance = Mathf.Abs(offset);
 
             float nextScale = 1f;
-            if (_Reallocation != 0)
+            if (distance != 0)
             {
                 // Example: with 100 units away, the scale is 0.5+0.75, which the cap brings down
                 // to 1.
-                nextScale = 0.5f + (75f / _Reallocation);
+                nextScale = 0.5f + (75f / distance);
             }
 
             if (nextScale > 1)
@@ -76,12 +76,12 @@ public class ScaleToMidInv : MonoBehaviour
 
             // Left of mid the card counts mRightAndLeftDistance closer. Example: 337.5 units away
             // gives 1-(37.5/75)=0.5, and it is clamped at 0; the panel caps it at 1.
-            if(_MyRealloc < 0)
+            if(offset < 0)
             {
-                _Reallocation -= mRightAndLeftDistance;
+                distance -= mRightAndLeftDistance;
             }
             {
-                float nextAlpha = 1 - (_Reallocation - mFullAlphaDistance)/ mDistanceToFade;
+                float nextAlpha = 1 - (distance - mFullAlphaDistance)/ mDistanceToFade;
                 if (nextAlpha < 0)
                 {
                     nextAlpha = 0;
