@@ -48,8 +48,7 @@ public class SettingsSlider : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		UIProgressBar.OnDragFinished OnSliderUpdate = new UIProgressBar.OnDragFinished(SliderUpdate);
-		slider.onDragFinished += OnSliderUpdate;
+		slider.onDragFinished += SliderUpdate;
 	}
 	
 	public void OnDragFinished()
