@@ -125,19 +125,19 @@ public class UIButtonEquip : MonoBehaviour {
 			// sfx:
 			mSoundManager.PlaySound(GuiList.GUISound.click);
 			
-			SkillMin skill1 = mSlideOrga.centeredObject.GetComponent<ShowcaseSkill>().MSkill;
-			Transform skill1Trans = mSlideOrga.centeredObject.transform;
+			SkillMin evolution = mSlideOrga.centeredObject.GetComponent<ShowcaseSkill>().MSkill;
+			Transform evolutionTrans = mSlideOrga.centeredObject.transform;
 			
-			int price1 = skill1.GetPrice();
+			int learnPrice = evolution.GetPrice();
 			
-			if (price1 <= mGameManager.Player.adventurePoints) {
+			if (learnPrice <= mGameManager.Player.adventurePoints) {
 				
 				// Reduce Currencies
-				mGameManager.Player.adventurePoints -= price1;
+				mGameManager.Player.adventurePoints -= learnPrice;
 				transform.parent.GetComponentInChildren<UIShowAdventurePoints>().Show();
 				
 				// Adjust Skill Level
-				skill1.mlearned = true;
+				evolution.mlearned = true;
 				
 				// The achievement tracker is optional, so learning still works when no instance
 				// exists.
@@ -145,7 +145,7 @@ public class UIButtonEquip : MonoBehaviour {
 					SkilltreeAchievements.Instance.IncLearnedSkills(mGameManager.player.CountLearnedSkills());
 				}
 				
-				mSlideOrga.GetComponent<SkillOrganize>().Organize(skill1);
+				mSlideOrga.GetComponent<SkillOrganize>().Organize(evolution);
 				mSkillOrga.PlaceSkills();
 			}
 			else {
@@ -155,11 +155,11 @@ public class UIButtonEquip : MonoBehaviour {
 						
 			break;
 		case GuiList.ButtonFunction.BuyInv:
-			int price2 = (int)mGameManager.GetComponent<GoldStats>().mDiamondPriceSkillSlot;
+			int slotPrice = (int)mGameManager.GetComponent<GoldStats>().mDiamondPriceSkillSlot;
 			
 			// The true flag is passed for the diamond price of a slot; on failure a popup is shown
 			// instead of a slot being added.
-			if (mPlayer.Purchase(price2, true)) {
+			if (mPlayer.Purchase(slotPrice, true)) {
 				mPlayer.mMaxSkillSlots++;
 			}
 			else {
