@@ -29,9 +29,9 @@ public class SkillCenterer : MonoBehaviour {
 
 	void OnDragEnd()
 	{
-        foreach (GameObject trans in bgSprites)
+        foreach (GameObject sprite in bgSprites)
         {
-            trans.SetActive(false);
+            sprite.SetActive(false);
         }
         bgSprites = new List<GameObject>();
 	}
