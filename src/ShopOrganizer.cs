@@ -518,11 +518,11 @@ public class ShopOrganizer : MonoBehaviour
 		
 		for(int i = 0; i < mItems.Length; i++)
 		{
-			GuiList.ItemType itS	=	CreateItemType();
+			GuiList.ItemType itemType	=	CreateItemType();
 			
 			if(i < merchantStats.mAmountOfGoldItems)
 			{
-				mItems[i]	=	CreateNewShopItem(itS, merchantStats.DetermineGoldQuality());
+				mItems[i]	=	CreateNewShopItem(itemType, merchantStats.DetermineGoldQuality());
 				
 				// Check for duplicate stuff
 				for(int z = 0; z < i; z++)
@@ -538,7 +538,7 @@ public class ShopOrganizer : MonoBehaviour
 			}
 			else
 			{
-				mItems[i]	=	CreateNewShopItem(itS, merchantStats.DetermineDiamondQuality());
+				mItems[i]	=	CreateNewShopItem(itemType, merchantStats.DetermineDiamondQuality());
 			}
 		}
 		
@@ -555,30 +555,30 @@ public class ShopOrganizer : MonoBehaviour
 	{
 		GuiList.ItemType item;
 
-		int[] arithm	=	new int[7];
+		int[] rolls	=	new int[7];
 		
 		for(int i = 0; i < mItempref.Length; i++)
 		{
-			arithm[i]	=	UnityEngine.Random.Range(20, 30);
+			rolls[i]	=	UnityEngine.Random.Range(20, 30);
 		}
 		
-		int hereWeGo	=	0;
+		int winner	=	0;
 		for(int i = 0; i < mItempref.Length; i++)
 		{
-			int left	=	mItempref[hereWeGo] + arithm[hereWeGo];
-			int right	=	mItempref[i] + arithm[i];
+			int left	=	mItempref[winner] + rolls[winner];
+			int right	=	mItempref[i] + rolls[i];
 			if(right > left)
 			{
-				hereWeGo	=	i;
+				winner	=	i;
 			}
 			mItempref[i] += (int)(right * 0.2);
 		}
-		mItempref[hereWeGo]	=	0;
+		mItempref[winner]	=	0;
 		
 		// The index order is weapon, head, shoulder, legs, hands, feet, breast, which differs from
-		// the order the showcases are listed in. mItempref and arithm must both stay seven long to
+		// the order the showcases are listed in. mItempref and rolls must both stay seven long to
 		// match these cases.
-		switch(hereWeGo)
+		switch(winner)
 		{
 			case 0:
 				item	=	GuiList.ItemType.weapon;
