@@ -231,7 +231,7 @@ public class Combatant : MonoBehaviour
         int tOldTotalHP = hitPoints;
         // The ratio keeps the fighter at the same fraction of health when the maximum changes.
         // hitPoints must already be above zero here, because this divides by it.
-        float tRatio = (float) ((float) HPNow/(float) hitPoints);
+        float tRatio = (float) HPNow/hitPoints;
         int tScaleValue = 1;
 
         if (this is Player)
@@ -293,7 +293,7 @@ public class Combatant : MonoBehaviour
         // example, 25 of 50 with a new maximum of 60 becomes 30.
         if (tOldManaTotal > 0)
         {
-            tRatio = (float) tCurrentMana/(float) tOldManaTotal;
+            tRatio = (float) tCurrentMana/tOldManaTotal;
         }
 
         manaPoints = totalManaPoints();
