@@ -210,7 +210,7 @@ public class UIDungeonChoice : MonoBehaviour {
 	/// always returns true.
 	/// </summary>
 	public bool StartDungeon() {
-		bool flag = true;
+		bool success = true;
 		if (mActDungeonPos == -1) {
 			mGameManager.ShowMainMenu(false);
 		} else {
@@ -235,9 +235,9 @@ public class UIDungeonChoice : MonoBehaviour {
 	
 				popup.ShowWindow(0);
 	
-				flag = false;
+				success = false;
 			}	
 		}
-		return flag;
+		return success;
 	}
 }
