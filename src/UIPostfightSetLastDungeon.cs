@@ -103,23 +103,23 @@ public class UIPostfightSetLastDungeon : MonoBehaviour
     /// </summary>
     public int DungeonNumber(Dungeon pDungeon)
     {
-        int mReturn=-1;
+        int number=-1;
         switch (pDungeon.dungeonName)
         {
             case "Wald":
-                mReturn = 0;
+                number = 0;
                 break;
             case "Hoehle":
-                mReturn = 1;
+                number = 1;
                 break;
             case "Verlies":
-                mReturn = 2;
+                number = 2;
                 break;
             default:
-                mReturn = -1;
+                number = -1;
                 break;
         }
-                return mReturn;
+                return number;
     }
     
 }
