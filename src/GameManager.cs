@@ -280,8 +280,6 @@ public class GameManager : MonoBehaviour {
 	}
     
 
-	private static Dictionary<string, int> cb, cc;
-
 	#region SetUp (Awake, Start, Init)
 	/// <summary>
 	/// Setup order matters. Instance and language are set first, then the screen references, then
