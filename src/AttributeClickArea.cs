@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using System.Diagnostics;
 using UnityEngine;
 
 public class AttributeClickArea : MonoBehaviour
@@ -11,7 +10,7 @@ public class AttributeClickArea : MonoBehaviour
 
 	private void OnClick()
 	{
-		UnityEngine.Debug.Log("Clicked!");
+		Debug.Log("Clicked!");
 		this.tooltipper.SetAttribute(this.attribute);
 	}
 
