@@ -39,10 +39,5 @@ public class AttributeClickArea : MonoBehaviour
 		{
 			this.tooltipper.SetAttribute(this.attribute);
 		}
-		yield break;
-	}
-
-	public AttributeClickArea()
-	{
 	}
 }

@@ -35,6 +35,5 @@ public class BarLifeMonster : UILabeledBar
 		this.mSlider.sliderValue = fill;
 		this.mActLife.text = this.mMonster.HPNow.ToString();
 		this.mMaxLife.text = this.mMonster.totalHitPoints().ToString();
-		yield break;
 	}
 }
